@@ -1,0 +1,249 @@
+// Stand-in for the Unity engine (UnityEngine): time, input, screen, application and device services.
+// Time is simulated (a frame is 1/30 s); the pointer is the host's; the device is a 1080x1920
+// portrait Android phone.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		internal const float FrameTime = 1f / 30f;
+
+		public static float deltaTime { get; private set; }
+		internal static float unscaledDeltaTime { get; private set; }
+		public static float time { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float realtimeSinceStartup => (float)s_Realtime;
+		public static int frameCount { get; private set; }
+		public static float timeScale { get; set; } = 1f;
+
+		internal static double s_Realtime;
+
+		internal static void Advance()
+		{
+			frameCount++;
+			unscaledDeltaTime = FrameTime;
+			deltaTime = FrameTime * timeScale;
+			time += deltaTime;
+			unscaledTime += FrameTime;
+			s_Realtime += FrameTime;
+		}
+
+		internal static void Reset()
+		{
+			deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+			s_Realtime = 0.0;
+			frameCount = 0;
+			timeScale = 1f;
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; internal set; }
+		public Vector2 position { get; internal set; }
+		public Vector2 deltaPosition { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+		public int tapCount { get; internal set; }
+	}
+
+	// One pointer (mouse button 0 / finger 0), fed by the host. Input's y runs from the bottom.
+	public static class Input
+	{
+		internal static Vector2 s_Pos, s_LastPos;
+		internal static bool s_Held, s_DownThisFrame, s_UpThisFrame;
+
+		public static Vector3 mousePosition => new Vector3(s_Pos.x, Screen.height - s_Pos.y, 0f);
+		public static bool GetMouseButton(int button) => button == 0 && s_Held;
+		public static bool GetMouseButtonDown(int button) => button == 0 && s_DownThisFrame;
+		public static bool GetMouseButtonUp(int button) => button == 0 && s_UpThisFrame;
+
+		public static int touchCount => s_Held || s_UpThisFrame ? 1 : 0;
+		public static Touch GetTouch(int index)
+		{
+			if (index != 0 || touchCount == 0) throw new ArgumentException("Index out of bounds.");
+			Vector2 pos = mousePosition;
+			Vector2 delta = s_Pos - s_LastPos;
+			return new Touch
+			{
+				position = pos,
+				deltaPosition = new Vector2(delta.x, -delta.y),
+				tapCount = 1,
+				phase = s_DownThisFrame ? TouchPhase.Began : s_UpThisFrame ? TouchPhase.Ended : delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary,
+			};
+		}
+		public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) };
+
+		internal static void EndFrame()
+		{
+			s_DownThisFrame = s_UpThisFrame = false;
+			s_LastPos = s_Pos;
+		}
+
+		internal static void Reset()
+		{
+			s_Pos = s_LastPos = Vector2.zero;
+			s_Held = s_DownThisFrame = s_UpThisFrame = false;
+		}
+	}
+
+	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+
+	public struct Resolution
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; private set; } = 1080;
+		public static int height { get; private set; } = 1920;
+		public static bool fullScreen { get; set; } = true;
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+		public static Resolution currentResolution => new Resolution { width = 1080, height = 1920 };
+
+		public static void SetResolution(int w, int h, bool full)
+		{
+			width = w;
+			height = h;
+			fullScreen = full;
+		}
+
+		internal static void Reset()
+		{
+			SetResolution(1080, 1920, true);
+			orientation = ScreenOrientation.Portrait;
+		}
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public static class Application
+	{
+		internal static string s_DataPath;
+		internal static readonly List<string> s_OpenedUrls = new List<string>();
+		internal static bool s_QuitRequested;
+
+		public static RuntimePlatform platform => RuntimePlatform.Android;
+		public static bool isEditor => false;
+		// The servers are in-process stand-ins, so they are always reachable.
+		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (s_DataPath == null) SetDataPath(null);
+				return s_DataPath;
+			}
+		}
+
+		internal static void SetDataPath(string dir)
+		{
+			dir = dir ?? Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+			if (string.IsNullOrEmpty(dir))
+				dir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? Path.GetTempPath(), ".mining-clicker");
+			Directory.CreateDirectory(dir);
+			s_DataPath = Path.GetFullPath(dir);
+		}
+
+		public static void OpenURL(string url)
+		{
+			s_OpenedUrls.Add(url);
+			Debug.Log("OpenURL: " + url);
+		}
+
+		public static void Quit()
+		{
+			s_QuitRequested = true;
+			Debug.Log("Application.Quit");
+		}
+
+		// There is no browser page to run the script in; it is only logged.
+		public static void ExternalEval(string script) => Debug.Log("ExternalEval: " + script);
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel => "Headless host";
+		public static string operatingSystem => "Android OS (stand-in on " + Environment.OSVersion + ")";
+	}
+
+	public static class Debug
+	{
+		internal static readonly List<string> s_Errors = new List<string>();
+
+		public static void Log(object message) => Console.Error.WriteLine(message);
+		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+		public static void LogError(object message)
+		{
+			s_Errors.Add(message?.ToString());
+			Console.Error.WriteLine("Error: " + message);
+		}
+		public static void LogException(Exception exception)
+		{
+			s_Errors.Add(exception.ToString());
+			Console.Error.WriteLine("Exception: " + exception);
+		}
+		// Pauses the editor; a player has no editor to pause.
+		public static void Break() { }
+	}
+
+	public static class Handheld
+	{
+		// There is no motor to run.
+		public static void Vibrate() { }
+	}
+
+	// There is no Java VM here: a Java class's static "setX(v)" keeps v and "getX()" gives it back,
+	// which is all the clipboard plugin's class does.
+	public class AndroidJavaClass : IDisposable
+	{
+		static readonly Dictionary<string, object> s_Statics = new Dictionary<string, object>();
+		readonly string m_ClassName;
+
+		public AndroidJavaClass(string className) { m_ClassName = className; }
+
+		public void CallStatic(string methodName, params object[] args)
+		{
+			if (methodName.StartsWith("set") && args.Length == 1) s_Statics[m_ClassName + "." + methodName.Substring(3)] = args[0];
+			else throw new InvalidOperationException($"{m_ClassName}.{methodName} is not available in the stand-in.");
+		}
+
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			if (methodName.StartsWith("get") && args.Length == 0)
+				return s_Statics.TryGetValue(m_ClassName + "." + methodName.Substring(3), out object v) ? (T)v : default;
+			throw new InvalidOperationException($"{m_ClassName}.{methodName} is not available in the stand-in.");
+		}
+
+		public void Dispose() { }
+
+		internal static void Reset() => s_Statics.Clear();
+	}
+
+	public static class Social
+	{
+		public static SocialPlatforms.ISocialPlatform Active { get; set; }
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ISocialPlatform
+	{
+		ILocalUser localUser { get; }
+	}
+
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+	}
+}
