@@ -1,5 +1,3 @@
-using Syvirel;
-
 public class MobGUI {
 
 	public bool mobComplete;
