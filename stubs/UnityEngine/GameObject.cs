@@ -42,6 +42,7 @@ namespace UnityEngine
 		public T GetComponent<T>() { foreach (Component c in m_Components) if (c is T t) return t; return default; }
 		public Component GetComponent(Type type) => m_Components.FirstOrDefault(type.IsInstanceOfType);
 		public Component GetComponent(string type) => m_Components.FirstOrDefault(c => c.GetType().Name == type);
+		public T[] GetComponents<T>() => m_Components.OfType<T>().ToArray();
 
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive)
