@@ -1,5 +1,4 @@
 using Fentetix;
-using FentetixExtensions;
 using UnityEngine;
 
 /// <summary>

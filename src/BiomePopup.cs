@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Struts;
 using I2.Loc;
-using LML;
 
 public class BiomePopup : PopupView
 {

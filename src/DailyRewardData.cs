@@ -1,4 +1,3 @@
-using NOT_UnityGlobalScript;
 
 /// <summary>
 /// Plain value type, so assigning or passing it copies every field except the shared dayBoxes

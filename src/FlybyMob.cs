@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Syvirel;
 
 /// <summary>
 /// A tappable creature that crosses the screen once; per-type art, sound, health and speed are

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Fentetix;
-using FentetixExtensions;
 using I2.Loc;
 using M8;
 

@@ -1,4 +1,3 @@
-using Syvirel;
 
 public class MobGUI {
 

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
-using Uniject;
 using UnityEngine;
 using UnityEngine.UI;
 

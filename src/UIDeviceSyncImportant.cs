@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using com.CYNORIX.ClientErrorLogger;
-using com.CYNORIX.Common;
-using com.CYNORIX.Logic;
 using Facebook.Unity;
 using I2.Loc;
 using ResourceManager;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using HedgehogTeam.EasyTouch;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 using I2.Loc;
 
-using TylerPinkston.EasyStrings;
 using TMPro;
 
 public class UIMythicalBlockPopup : UIScreenManager.UIScreen

@@ -10,7 +10,6 @@ using static I2.Loc.ScriptLocalization;
 #if PM_TWOD
 using TileTypes;
 #endif
-using HedgehogTeam.EasyTouch;
 #if BEST_HTTP_ASSET && HAS_THIRD_PARTY
 using BestHTTP;
 #endif

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using I2.Loc;
-using PromptDialog;
-using SimpleJsonLegacy;
 using UnityEngine;
 using UnityEngine.UI;
 
