@@ -1,0 +1,134 @@
+// Stand-in for the PlayFab title's backend: an in-process server that keeps its players (linked
+// identities and user data) in playfab_server.json in the data folder, runs the title's
+// CloudScript functions and serves the title news from PlayFab/TitleNews.json beside the program.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PlayFab.ClientModels;
+using PlayFab.Json;
+using StandIn;
+using UnityEngine;
+
+namespace PlayFab
+{
+    internal static class TitleServer
+    {
+        // Kinds of identity a player can be found by.
+        public const string CustomId = "CustomId";
+        public const string AndroidDevice = "AndroidDevice";
+        public const string Facebook = "Facebook";
+
+        // The user data key CheckAndSave keeps the save under.
+        public const string SaveDataKey = "SaveData";
+
+        public class Player
+        {
+            public string PlayFabId;
+            public Dictionary<string, string> Linked = new Dictionary<string, string>();
+            public Dictionary<string, string> Data = new Dictionary<string, string>();
+        }
+
+        public class Failure : Exception
+        {
+            public readonly PlayFabError Error;
+
+            public Failure(PlayFabErrorCode code, string message, int httpCode = 400, string httpStatus = "BadRequest") : base(message)
+            {
+                Error = new PlayFabError { Error = code, ErrorMessage = message, HttpCode = httpCode, HttpStatus = httpStatus };
+            }
+        }
+
+        static string StorePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "playfab_server.json"); }
+        }
+
+        public static List<Player> Load()
+        {
+            if (!File.Exists(StorePath))
+                return new List<Player>();
+            return JsonConvert.DeserializeObject<List<Player>>(File.ReadAllText(StorePath));
+        }
+
+        public static void Save(List<Player> players)
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(StorePath, JsonConvert.SerializeObject(players, Formatting.Indented));
+        }
+
+        public static Player Find(List<Player> players, string playFabId)
+        {
+            Player player = players.Find(p => p.PlayFabId == playFabId);
+            if (player == null)
+                throw new Failure(PlayFabErrorCode.InvalidSessionTicket, "The session's player is unknown to this server", 401, "Unauthorized");
+            return player;
+        }
+
+        public static Player FindByIdentity(List<Player> players, string kind, string identifier)
+        {
+            if (string.IsNullOrEmpty(identifier))
+                throw new Failure(PlayFabErrorCode.InvalidParams, kind + " is empty");
+            string linked;
+            return players.Find(p => p.Linked.TryGetValue(kind, out linked) && linked == identifier);
+        }
+
+        /// <summary>
+        /// A new player's id is 16 hex digits made from the identifier the account is created with.
+        /// </summary>
+        public static Player Create(List<Player> players, string kind, string identifier)
+        {
+            string id = MakeId(identifier);
+            for (int n = 1; players.Exists(p => p.PlayFabId == id); n++)
+                id = MakeId(identifier + n);
+            var player = new Player { PlayFabId = id };
+            player.Linked[kind] = identifier;
+            players.Add(player);
+            return player;
+        }
+
+        static string MakeId(string seed)
+        {
+            return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(seed)), 0, 8);
+        }
+
+        public static ExecuteCloudScriptResult RunCloudScript(string playFabId, string functionName, object functionParameter)
+        {
+            var args = functionParameter == null ? new JObject() : JObject.FromObject(functionParameter);
+            var result = new ExecuteCloudScriptResult();
+            switch (functionName)
+            {
+                case "UnixCheck":
+                    result.FunctionResult = new JsonObject { { "unixtime", (long)(Engine.UtcNow - DateTime.UnixEpoch).TotalSeconds } };
+                    break;
+                case "RetrieveGameBalance":
+                    // The server holds no balance of its own, so it never has a newer one to send.
+                    break;
+                case "CheckAndSave":
+                    var players = Load();
+                    var player = Find(players, playFabId);
+                    player.Data[SaveDataKey] = (string)args["mSaveData"];
+                    Save(players);
+                    var answer = new JsonObject { { "resultMessage", "saved" } };
+                    string customId;
+                    if (player.Linked.TryGetValue(CustomId, out customId))
+                        answer["custom_id"] = customId;
+                    result.FunctionResult = answer;
+                    break;
+                default:
+                    result.Error = new ScriptExecutionError { Message = "No CloudScript function named " + functionName };
+                    break;
+            }
+            return result;
+        }
+
+        public static List<TitleNewsItem> TitleNews()
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, "PlayFab", "TitleNews.json");
+            return JsonConvert.DeserializeObject<List<TitleNewsItem>>(File.ReadAllText(path));
+        }
+    }
+}
