@@ -1,0 +1,98 @@
+// Stand-in for the Facebook Unity SDK: init and read-permission login sign in a local player on the
+// next engine frame; app events and purchases are kept in FB.LoggedEvents in memory.
+using System;
+using System.Collections.Generic;
+using StandIn;
+
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+
+    public delegate void FacebookDelegate<T>(T result);
+
+    public interface ILoginResult
+    {
+        string Error { get; }
+    }
+
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+
+        public string TokenString { get; internal set; }
+    }
+
+    public static class FB
+    {
+        // The token the local player signs in with.
+        const string LocalPlayerToken = "local-facebook-player";
+
+        public class LoggedEvent
+        {
+            public string Name;
+            public float? ValueToSum;
+            public string Currency;
+            public Dictionary<string, object> Parameters;
+        }
+
+        class LoginResult : ILoginResult
+        {
+            public string Error { get; set; }
+        }
+
+        public static readonly List<LoggedEvent> LoggedEvents = new List<LoggedEvent>();
+
+        public static bool IsInitialized { get; private set; }
+
+        public static bool IsLoggedIn
+        {
+            get { return AccessToken.CurrentAccessToken != null; }
+        }
+
+        public static void Init(InitDelegate onInitComplete)
+        {
+            NextFrame(() =>
+            {
+                IsInitialized = true;
+                if (onInitComplete != null)
+                    onInitComplete();
+            });
+        }
+
+        public static void ActivateApp()
+        {
+            LogAppEvent("fb_mobile_activate_app");
+        }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            NextFrame(() =>
+            {
+                var result = new LoginResult();
+                if (IsInitialized)
+                    AccessToken.CurrentAccessToken = new AccessToken { TokenString = LocalPlayerToken };
+                else
+                    result.Error = "The SDK is not initialized";
+                if (callback != null)
+                    callback(result);
+            });
+        }
+
+        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
+        {
+            LoggedEvents.Add(new LoggedEvent { Name = logEvent, ValueToSum = valueToSum, Parameters = parameters });
+        }
+
+        public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
+        {
+            LoggedEvents.Add(new LoggedEvent { Name = "fb_mobile_purchase", ValueToSum = logPurchase, Currency = currency, Parameters = parameters });
+        }
+
+        static void NextFrame(Action action)
+        {
+            Action run = null;
+            run = () => { Engine.FrameUpdate -= run; action(); };
+            Engine.FrameUpdate += run;
+        }
+    }
+}
