@@ -1,0 +1,12 @@
+// Stand-in for the AppsFlyer SDK: the rich events it is given are kept in AppsFlyer.TrackedEvents in memory.
+using System.Collections.Generic;
+
+public static class AppsFlyer
+{
+    public static readonly List<KeyValuePair<string, Dictionary<string, string>>> TrackedEvents = new List<KeyValuePair<string, Dictionary<string, string>>>();
+
+    public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)
+    {
+        TrackedEvents.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, eventValues));
+    }
+}
