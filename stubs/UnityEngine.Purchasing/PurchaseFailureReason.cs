@@ -1,0 +1,11 @@
+// Stand-in for Unity IAP's purchase failure reasons.
+namespace UnityEngine.Purchasing
+{
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        PaymentDeclined,
+        UserCancelled
+    }
+}
