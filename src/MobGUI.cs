@@ -1,3 +1,4 @@
+
 public class MobGUI {
 
 	public bool mobComplete;
