@@ -1,0 +1,48 @@
+/// <summary>
+/// Biome gear items; biomeItems is saved as an array indexed by this value. Order of Translation's
+/// title table, the only list of them.
+/// </summary>
+public enum BiomeItem
+{
+  AlienEgg,
+  AncientMap,
+  AsteroidKey,
+  Binoculars,
+  BlazeRod,
+  CactusShield,
+  CarrotOnAStick,
+  ClayPot,
+  Coffee,
+  DandelionFlower,
+  DinoEgg,
+  Divinghelmet,
+  EggTimer,
+  GoldenRecord,
+  HardenedClayBowl,
+  Harpoon,
+  HeadScarf,
+  IceSculpture,
+  IronBucket,
+  JungleSpear,
+  Lantern,
+  Lead,
+  MagicConch,
+  MiningLamp,
+  NetherStar,
+  NetherWart,
+  NetheriteBow,
+  OrchidFlower,
+  Paper,
+  PumpkinSpice,
+  Seashell,
+  SharpeningStone,
+  SiftingPan,
+  SnowBall,
+  SnowCone,
+  SpaceHelmet,
+  Starfish,
+  TinFoilHat,
+  TopazIdol,
+  WaterCanteen,
+  WinterGloves
+}

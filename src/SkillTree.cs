@@ -1,0 +1,9 @@
+/// <summary>
+/// Skill-tree branches.
+/// </summary>
+public enum SkillTree
+{
+  Player,
+  Chest,
+  Idle
+}

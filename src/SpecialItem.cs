@@ -1,0 +1,10 @@
+/// <summary>
+/// Upgradable special items. Order of SpecialItems' description table.
+/// </summary>
+public enum SpecialItem
+{
+  Fuel,
+  Lighter,
+  BlockDoubler,
+  Hopper
+}
