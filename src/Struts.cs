@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.ComponentModel;
 
 public static class Struts
 {
@@ -151,6 +152,61 @@ public static class Struts
         AxeInfo,
         BootsInfo,
         TrophyInfo
+    }
+
+    /// <summary>
+    /// Store purchases paid in blocks rather than money; the code names no member.
+    /// </summary>
+    public enum nonIAP { }
+
+    /// <summary>
+    /// Old chest-size state: Small, the default, is the only one the code names.
+    /// </summary>
+    public enum ChestSizes { Small }
+
+    /// <summary>
+    /// A product's price as the int IAPController's price table holds; PurchaseIntToFloat makes it a
+    /// price in dollars.
+    /// </summary>
+    public static int CostIntForIAP(IAP iap)
+    {
+        return (int)IAPController.IAPcosts[iap];
+    }
+
+    public static float PurchaseIntToFloat(int cost)
+    {
+        return IAPController.PurchaseIntToFloat(cost);
+    }
+
+    /// <summary>
+    /// A product's store id is its enum name, in the old Soomla store as well.
+    /// </summary>
+    public static string ProductIDforIAP(IAP iap)
+    {
+        return iap.ToString();
+    }
+
+    public static string SoomlaIDforIAP(IAP iap)
+    {
+        return ProductIDforIAP(iap);
+    }
+
+    /// <summary>
+    /// The member's [Description] text, or its name when it has none.
+    /// </summary>
+    public static string GetEnumDescription(Enum value)
+    {
+        var field = value.GetType().GetField(value.ToString());
+        var attr = field == null ? null : (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
+        return attr == null ? value.ToString() : attr.Description;
+    }
+
+    /// <summary>
+    /// A pickaxe's strength is its base damage in the balance table.
+    /// </summary>
+    public static int getPickaxeStrength(Pickaxe pick)
+    {
+        return GameBalance.gameBalance.PickaxeDef[pick].baseDamage;
     }
 
     /// <summary>
