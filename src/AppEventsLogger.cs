@@ -75,7 +75,7 @@ public static class AppEventsLogger
 
 	#region main functions
 
-	public static void LogTutorial(Struts.TutorialType tutType, bool completed = false){
+	public static void LogTutorial(TutorialType tutType, bool completed = false){
 		ExecuteLogCall( () => _logTutorial(tutType, completed));
 		// The second attribution service is called directly, outside the FB.IsInitialized check,
 		// so it receives completed tutorials even when the Facebook event is dropped.
@@ -86,7 +86,7 @@ public static class AppEventsLogger
 		ExecuteLogCall(() => _logAchievement(id));
 	}
 
-	public static void LogBiomeUnlock(Struts.Biomes biome, int inventoryRunicValue){
+	public static void LogBiomeUnlock(Biomes biome, int inventoryRunicValue){
 		ExecuteLogCall(() => _logBiomeUnlock(biome, inventoryRunicValue));
 		AppsFlyerLogger.LogBiomeUnlock(biome, inventoryRunicValue);
 	}
@@ -99,7 +99,7 @@ public static class AppEventsLogger
 		ExecuteLogCall(() => _logAbilityUpgrade(level, ability));
 	}
 
-	public static void LogMobKill(Struts.Biomes biome, string mobType){
+	public static void LogMobKill(Biomes biome, string mobType){
 		ExecuteLogCall(() => _logCreepKill(biome, mobType));
 	}
 
@@ -131,7 +131,7 @@ public static class AppEventsLogger
 		ExecuteLogCall(() => _logPicksSpent(picks, content));
 	}
 
-	public static void LogGearUnlock(Struts.PPSEquipment item, int level){
+	public static void LogGearUnlock(PPSEquipment item, int level){
 		ExecuteLogCall(() => _logGearUnlock(item, level));
 	}
 
@@ -171,21 +171,21 @@ public static class AppEventsLogger
 		AppsFlyerLogger.LogPrestige(prestigeLevel, runicAwarded);
 	}
 
-	public static void LogPurchaseInitiated(Struts.IAP iap, string info){
+	public static void LogPurchaseInitiated(IAP iap, string info){
 		ExecuteLogCall(() => _logPurchaseInitiated(iap, info));
 		AppsFlyerLogger.LogInitCheckout(iap, false);
 	}
 
-	public static void LogPurchase(Struts.IAP iap, PFRecieptValidation.PurchaseCompletedScenarios scenario){
+	public static void LogPurchase(IAP iap, PFRecieptValidation.PurchaseCompletedScenarios scenario){
 		ExecuteLogCall(() => _logPurchase(iap, scenario));
 	}
 
-	public static void LogValidPurchase(Struts.IAP iap){
+	public static void LogValidPurchase(IAP iap){
 		ExecuteLogCall(() => _logValidPurchase(iap));
 		AppsFlyerLogger.LogAFPurchase(iap, false);
 	}
 
-	public static void LogPurchaseFailure(string errorCode, Struts.IAP? iap, string extra = null){
+	public static void LogPurchaseFailure(string errorCode, IAP? iap, string extra = null){
 		ExecuteLogCall(() => _logPurchaseFailure(errorCode, iap, extra));
 	}
 
@@ -273,7 +273,7 @@ public static class AppEventsLogger
 		{
 			{ "current_pps", GameData.picksPStext },
 			{ "pick_rank", PickaxeController.GetStrRank(PickaxeController.CachedBestPick).ToString() },
-			{ "current_progress", PrestigeController.Level + ":" + ((Struts.Biomes)GameData.TopBiomeIndex()).ToString() }
+			{ "current_progress", PrestigeController.Level + ":" + ((Biomes)GameData.TopBiomeIndex()).ToString() }
 		};
 	}
 
@@ -281,7 +281,7 @@ public static class AppEventsLogger
 	/// Calls with completed false log the same event name as completed ones, told apart only by the
 	/// '0'/'1' status values.
 	/// </summary>
-	static void _logTutorial(Struts.TutorialType tutType, bool completed){
+	static void _logTutorial(TutorialType tutType, bool completed){
 		char status = completed ? '1' : '0';
 		var paramDict = CreateParamDict();
 		// The status is stored as a char, while the popup events store "1"/"0" strings and the
@@ -299,7 +299,7 @@ public static class AppEventsLogger
 		FB.LogAppEvent("fb_mobile_achievement_unlocked", 1f, paramDict);
 	}
 
-	static void _logBiomeUnlock(Struts.Biomes biome, int inventoryRunicValue){
+	static void _logBiomeUnlock(Biomes biome, int inventoryRunicValue){
 		int iBiome = (int)biome;
 		var paramDict = CreateParamDict();
 		paramDict["fb_level"] = iBiome.ToString();
@@ -325,7 +325,7 @@ public static class AppEventsLogger
 		FB.LogAppEvent(AbilityUpgrade, 1, paramDict);
 	}
 
-	static void _logCreepKill(Struts.Biomes biome, string mobType){
+	static void _logCreepKill(Biomes biome, string mobType){
 		var paramDict = CreateParamDict();
 		paramDict["fb_level"] = ((int)biome).ToString();
 		paramDict["fb_content_type"] = biome.ToString();
@@ -384,7 +384,7 @@ public static class AppEventsLogger
 		FB.LogAppEvent("fb_mobile_spent_credits", fPicks, paramDict);
 	}
 
-	static void _logGearUnlock(Struts.PPSEquipment item, int level){
+	static void _logGearUnlock(PPSEquipment item, int level){
 		var paramDict = CreateParamDict();
 		paramDict["fb_level"] = level.ToString();
 		paramDict["fb_content_id"] = item.ToString();
@@ -521,7 +521,7 @@ public static class AppEventsLogger
 
 	#region IAP
 
-	static void _logPurchaseInitiated(Struts.IAP iap, string info){
+	static void _logPurchaseInitiated(IAP iap, string info){
 		// The integer IAP cost is converted to a float price by Struts.PurchaseIntToFloat before
 		// being used as the event value.
 		int iCost = Struts.CostIntForIAP(iap);
@@ -532,7 +532,7 @@ public static class AppEventsLogger
 		FB.LogAppEvent("fb_mobile_initiated_checkout", fCost, paramDict);
 	}
 
-	static void _logPurchase(Struts.IAP iap, PFRecieptValidation.PurchaseCompletedScenarios scenario){
+	static void _logPurchase(IAP iap, PFRecieptValidation.PurchaseCompletedScenarios scenario){
 		int iCost = Struts.CostIntForIAP(iap);
 		float fCost = Struts.PurchaseIntToFloat(iCost);
 		var paramDict = CreateParamDict();
@@ -548,7 +548,7 @@ public static class AppEventsLogger
 		}
 	}
 
-	static void _logValidPurchase(Struts.IAP iap){
+	static void _logValidPurchase(IAP iap){
 		int iCost = Struts.CostIntForIAP(iap);
 		float fCost = Struts.PurchaseIntToFloat(iCost);
 		var paramDict = CreateParamDict();
@@ -556,7 +556,7 @@ public static class AppEventsLogger
 		FB.LogAppEvent(ValidPurchase, fCost, paramDict);
 	}
 
-	static void _logPurchaseFailure(string errorCode, Struts.IAP? iap, string extra){
+	static void _logPurchaseFailure(string errorCode, IAP? iap, string extra){
 		var paramDict = CreateParamDict();
 		// With no IAP the cost and value are 0 and no content id is set, so the failure is logged
 		// with only its error code.

@@ -33,7 +33,7 @@ public static class AppsFlyerLogger
         }
     }
 
-    public static void LogInitCheckout(Struts.IAP iap, bool wrapped = false) {
+    public static void LogInitCheckout(IAP iap, bool wrapped = false) {
         // Each Log method first re-enters itself through ExecuteAFCall with wrapped set to true;
         // only the wrapped pass builds and sends the event, so every body below runs inside the
         // try/catch.
@@ -52,7 +52,7 @@ public static class AppsFlyerLogger
         AppsFlyer.trackRichEvent(InitCheckout, eventValues);
     }
 
-    public static void LogAFPurchase(Struts.IAP iap, bool wrapped = false) {
+    public static void LogAFPurchase(IAP iap, bool wrapped = false) {
         if (!wrapped) {
             ExecuteAFCall(() => LogAFPurchase(iap, true));
             return;
@@ -94,7 +94,7 @@ public static class AppsFlyerLogger
         AppsFlyer.trackRichEvent(AdView, eventValues);
     }
 
-    public static void LogBiomeUnlock(Struts.Biomes biome, int inventoryRunicValue, bool wrapped = false) {
+    public static void LogBiomeUnlock(Biomes biome, int inventoryRunicValue, bool wrapped = false) {
         if (!wrapped) {
             ExecuteAFCall(() => LogBiomeUnlock(biome, inventoryRunicValue, true));
             return;
@@ -103,7 +103,7 @@ public static class AppsFlyerLogger
         Dictionary<string, string> eventValues = new Dictionary<string, string>();
         eventValues.Add("af_content_type", "biome");
         eventValues.Add("af_content_id", biome.ToString());
-        // The level is the biome's enum ordinal, so reordering Struts.Biomes changes the level
+        // The level is the biome's enum ordinal, so reordering Biomes changes the level
         // numbers reported.
         eventValues.Add("af_level", ((int)biome).ToString());
         // Score is the already formatted picks-per-second text, not a raw number.

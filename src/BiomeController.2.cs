@@ -16,7 +16,7 @@ public class Plain : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Plain;
+        biomeLocation = Biomes.Plain;
         double stableDamage = 0;
 
 
@@ -57,7 +57,7 @@ public class Desert : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Desert;
+        biomeLocation = Biomes.Desert;
         double stableDamage = 0;
 
         currentBlocks = new List<Block>();
@@ -87,7 +87,7 @@ public class Snow : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Snow;
+        biomeLocation = Biomes.Snow;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -116,7 +116,7 @@ public class Cave : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Cave;
+        biomeLocation = Biomes.Cave;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -143,7 +143,7 @@ public class Nether : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Nether;
+        biomeLocation = Biomes.Nether;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -171,7 +171,7 @@ public class Mesa : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Mesa;
+        biomeLocation = Biomes.Mesa;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -199,7 +199,7 @@ public class Jungle : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Jungle;
+        biomeLocation = Biomes.Jungle;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -226,7 +226,7 @@ public class Ocean : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Ocean;
+        biomeLocation = Biomes.Ocean;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -253,7 +253,7 @@ public class Moon : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Moon;
+        biomeLocation = Biomes.Moon;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
@@ -280,14 +280,14 @@ public class Winter : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Snow;
+        biomeLocation = Biomes.Snow;
         double stableDamage = 0;
         currentBlocks = new List<Block>();
         biomeIdleMaxHit = 10;
 
         // The stat calculation is given Winter, while biomeLocation above, which keys the PPS
         // lookup below, is Snow.
-        Biome.BiomeStatCalculation(Struts.Biomes.Winter, 
+        Biome.BiomeStatCalculation(Biomes.Winter, 
             ref stableDamage, currentBlocks);
         BlockHealthRarityRatio = stableDamage;
         biomeIdleMaxHit = stableDamage * IdleDamagePercentCap;
@@ -311,7 +311,7 @@ public class Yogg : Biome
 
     public override void InitBlockData()
     {
-        biomeLocation = Struts.Biomes.Yogg;
+        biomeLocation = Biomes.Yogg;
         double stableDamage = 0;
         // BiomeYogCreate builds the block list here in place of BiomeStatCalculation, so
         // currentBlocks must be populated by that call before the indexing below.

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Struts;
+using static Struts;
 using I2.Loc;
 using LML;
 

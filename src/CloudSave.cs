@@ -181,9 +181,9 @@ public class CloudSave : MonoBehaviour
     public void ShowRecoveryPopup(EncryptPrefs encPrefs)
     {
         // Closes the general tutorial first, so its overlay does not sit over the recovery popup.
-        if (GameData.IsTutorialEnabled(Struts.TutorialType.General))
+        if (GameData.IsTutorialEnabled(TutorialType.General))
         {
-            ResourceManager.mainGUI.tutorialCallback(Struts.TutorialType.General);
+            ResourceManager.mainGUI.tutorialCallback(TutorialType.General);
         }
         ResourceManager.PopupViewController.ShowPopup(new CloudRecovPopup(encPrefs, UploadConfirmedAction, GameData.CloudLoadEncryptPrefs), false);
     }

@@ -58,7 +58,7 @@ public class CreeperGUI {
 	public CreeperGUI(Rect windowRect) {
 		
 		string holiday = string.Empty;
-		if(GameData.ACTIVE_SEASON == Struts.SpecialEvent.Winter)
+		if(GameData.ACTIVE_SEASON == SpecialEvent.Winter)
 			holiday = "_xmas";
 		
 		creepImgLeft = (Texture2D)Resources.Load("Textures/GUI/creep_angle_left"+holiday);
@@ -77,23 +77,23 @@ public class CreeperGUI {
 		hitaudio[3] = Resources.Load("Audio/creeper/say4") as AudioClip;
 		
 		switch(GameData.currentBiome.activeBiome) {
-		case Struts.Biomes.Plain:
+		case Biomes.Plain:
 			cLevels = 3;
 			cWalls = 18;
 			break;
-		case Struts.Biomes.Desert:
+		case Biomes.Desert:
 			cLevels = 4;
 			cWalls = 22;
 			break;
-		case Struts.Biomes.Snow:
+		case Biomes.Snow:
 			cLevels = 5;
 			cWalls = 26;
 			break;
-		case Struts.Biomes.Cave:
+		case Biomes.Cave:
 			cLevels = 6;
 			cWalls = 30;
 			break;
-		case Struts.Biomes.Nether:
+		case Biomes.Nether:
 			cLevels = 8;
 			cWalls = 35;
 			break;
@@ -274,7 +274,7 @@ public class CreeperGUI {
 				ResourceManager.AudioManager.audioPlay(explosion, 1);
 				
 				switch(GameData.ACTIVE_SEASON) {
-				case Struts.SpecialEvent.Winter:
+				case SpecialEvent.Winter:
 					if(!GameData.magicCrumbs && ResourceManager.rand.NextDouble() <= .2) {
 						ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItemPickaxe);
 						ResourceManager.imagePulse.showIndicator((Texture2D)Resources.Load("Textures/Upgrades/magiccrumbs"));

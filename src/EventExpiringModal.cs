@@ -25,7 +25,7 @@ public class EventExpiringModal : MonoBehaviour
         PopupGroup.alpha = 0f;
     }
 
-    public void Initalize(Struts.SpecialEvent eventExpiring, int daysRemaining)
+    public void Initalize(SpecialEvent eventExpiring, int daysRemaining)
     {
         EventTitle.text = Translation.GetLocString(eventExpiring);
         // Plural only above 1, so 3 gives "3 days remaining!" and 1 gives "1 day remaining!".

@@ -105,7 +105,7 @@ public class GeneralTutorial : MonoBehaviour {
 		if(loopCheck && GameData.loadSucceeded){
 				
 
-			if(GameData.IsTutorialEnabled(Struts.TutorialType.General)){
+			if(GameData.IsTutorialEnabled(TutorialType.General)){
 				mainGUI.ToggleGUIState(mainGUI.GUIState.OldTutorials, true);
 				ShowTutorial();
 			} else {
@@ -502,10 +502,10 @@ public class GeneralTutorial : MonoBehaviour {
 	/// </summary>
 	void Cleanup(bool didInteract = false){
 		mainGUI.ToggleGUIState(mainGUI.GUIState.OldTutorials, false);
-		GameData.DisableTutorial(Struts.TutorialType.General);
+		GameData.DisableTutorial(TutorialType.General);
 		if(tapFingerAni != null){LeanTween.cancel(tapFingerAni.Value);}
 		if(didInteract){			
-			AppEventsLogger.LogTutorial(Struts.TutorialType.General, false);
+			AppEventsLogger.LogTutorial(TutorialType.General, false);
 		}
 
 		// Must unsubscribe before Destroy, or the block manager would keep calling into a

@@ -53,14 +53,14 @@ public class MobController : MonoBehaviour {
 		if (ResourceManager.mainGUI.isDefaultGUI() 
 			&& GameData.currentChestSize == Struts.ChestSizes.Small 
 			&& !PickaxePowerController.IsActive 
-			&& !GameData.IsTutorialEnabled(Struts.TutorialType.General) 
+			&& !GameData.IsTutorialEnabled(TutorialType.General) 
 			&& !ResourceManager.PopupViewController.PopupActive() 
 			&& !BossController.IsActive 
 			&& !UIFestiveEggController.EggsShown
 			|| force) {
 			// During Easter, once more than two creepers have exploded, the bunny chance is
 			// checked before any biome mob.
-			if (GameData.ACTIVE_SEASON == Struts.SpecialEvent.Easter && GameData.creepersExploded > 2) {
+			if (GameData.ACTIVE_SEASON == SpecialEvent.Easter && GameData.creepersExploded > 2) {
 				if (ResourceManager.rand.NextDouble() <= GameBalance.gameBalance.eggMobChance) {
 					
 					CreepMob newCreep = new CreepMob();
@@ -70,7 +70,7 @@ public class MobController : MonoBehaviour {
 				}
 			}
 			switch (GameData.currentBiome.biomeLocation) {
-			case Struts.Biomes.Mesa:
+			case Biomes.Mesa:
 				// Mesa and Moon show their flyby 75% of the time and otherwise fall through to a
 				// creeper; Ocean always shows one of its two flybys.
 				if (ResourceManager.rand.NextDouble() > 0.25) {
@@ -78,14 +78,14 @@ public class MobController : MonoBehaviour {
 					return;
 				}
 				break;
-			case Struts.Biomes.Ocean:
+			case Biomes.Ocean:
 				if (ResourceManager.rand.NextDouble() > 0.5) {
 					ResourceManager.MobController.ShowMob(new FlybyMob(FlybyMob.FlybyType.Starfish));
 				}else{
 					ResourceManager.MobController.ShowMob(new FlybyMob(FlybyMob.FlybyType.Guardian));
 				}
 				return;
-			case Struts.Biomes.Moon:
+			case Biomes.Moon:
 				if (ResourceManager.rand.NextDouble() > 0.25) {
 					ResourceManager.MobController.ShowMob(new FlybyMob(FlybyMob.FlybyType.Asteroid));
 					return;

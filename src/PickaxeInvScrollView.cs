@@ -27,7 +27,7 @@ public class PickaxeInvScrollView : GUITouchScrollView
 	private Inventory InvResources;
 	class PickRow
 	{
-		public Struts.Pickaxe pick;
+		public Pickaxe pick;
 		public string Label;
 		public float strength;
 		public string strengthStr;
@@ -232,7 +232,7 @@ public class PickaxeInvScrollView : GUITouchScrollView
 			if(GameData.pickaxesUnlocked[i])
 			{
 				PickRow thisPick = new PickRow();
-				thisPick.pick = (Struts.Pickaxe)i;
+				thisPick.pick = (Pickaxe)i;
 				thisPick.Label = Struts.GetEnumDescription(thisPick.pick)+" Pickaxe";
 
 				thisPick.strength = ((float)Struts.getPickaxeStrength(thisPick.pick))/100f;

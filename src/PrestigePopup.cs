@@ -419,7 +419,7 @@ public class PrestigePopup : PopupView
 		}
 
 		//animation
-		if(GameData.IsTutorialEnabled(Struts.TutorialType.PrestigeInfo) ){
+		if(GameData.IsTutorialEnabled(TutorialType.PrestigeInfo) ){
 			if(!infoTutAnimationBegun){
 
 				infoTutAnimationBegun = true;
@@ -438,8 +438,8 @@ public class PrestigePopup : PopupView
 	}
 
 	void InfoButtonClick(){
-		if(GameData.IsTutorialEnabled(Struts.TutorialType.PrestigeInfo) ){
-			GameData.DisableTutorial(Struts.TutorialType.PrestigeInfo);
+		if(GameData.IsTutorialEnabled(TutorialType.PrestigeInfo) ){
+			GameData.DisableTutorial(TutorialType.PrestigeInfo);
 		}
 
 		ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);

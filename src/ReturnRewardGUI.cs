@@ -9,7 +9,7 @@ public class ReturnRewardGUI : MonoBehaviour
     public static bool RewardGUIActive { get; private set; }
 
     double rewardPicks = 0;
-    Struts.Biomes rewardBiome;
+    Biomes rewardBiome;
     Dictionary<BlockIndex, int> rewardBlocks = null;
 
     bool drawable = false;
@@ -17,7 +17,7 @@ public class ReturnRewardGUI : MonoBehaviour
     bool skipBlockDraws = false;
     bool rewardRedeemed = false;
 
-    public static void CreateReward(int seconds, Struts.Biomes idleRewardBiome)
+    public static void CreateReward(int seconds, Biomes idleRewardBiome)
     {
         // Only one popup may exist at a time; a second call while one is active is dropped, along
         // with its seconds.
@@ -58,7 +58,7 @@ public class ReturnRewardGUI : MonoBehaviour
     }
 
 
-    void SetReward(int seconds, Struts.Biomes idleRewardBiome)
+    void SetReward(int seconds, Biomes idleRewardBiome)
     {
         rewardBiome = idleRewardBiome;
         // Picks use the raw seconds; only the block calculation below gets the doubled, capped
@@ -305,7 +305,7 @@ public class ReturnRewardGUI : MonoBehaviour
 
         // The hopper name and label use level 1 as the minimum, since the player may be at level 0
         // while this text is prepared.
-        hopperStr = "with the " + SpecialItems.GetName(Struts.SpecialItem.Hopper, GameData.HopperLevel > 1 ? GameData.HopperLevel : 1) + "\n" + SpecialItems.GetSubLabel(Struts.SpecialItem.Hopper, GameData.HopperLevel > 1 ? GameData.HopperLevel : 1, true);
+        hopperStr = "with the " + SpecialItems.GetName(SpecialItem.Hopper, GameData.HopperLevel > 1 ? GameData.HopperLevel : 1) + "\n" + SpecialItems.GetSubLabel(SpecialItem.Hopper, GameData.HopperLevel > 1 ? GameData.HopperLevel : 1, true);
         hopperStyle = new GUIStyle(GUIUtil.baseTextStyle);
         hopperStyle.alignment = TextAnchor.MiddleLeft;
         hopperStyle.fontSize = GUIUtil.FontSizeCalc(hopperStyle, hopperStr, new Vector2(rLowerHopper.width * 0.9f, rLowerHopper.height * 0.9f));
@@ -318,7 +318,7 @@ public class ReturnRewardGUI : MonoBehaviour
         banner_left = Resources.Load("Textures/GUI/banner-left") as Texture2D;
         banner_right = Resources.Load("Textures/GUI/banner-right") as Texture2D;
         banner_mid = Resources.Load("Textures/GUI/banner-middle") as Texture2D;
-        hopperImg = SpecialItems.GetImage(Struts.SpecialItem.Hopper, GameData.HopperLevel);
+        hopperImg = SpecialItems.GetImage(SpecialItem.Hopper, GameData.HopperLevel);
 
         if (rewardBlocks == null) { rewardBlocks = new Dictionary<BlockIndex, int>(); }
         int count = rewardBlocks.Count;

@@ -6,21 +6,21 @@ using UnityEngine;
 /// </summary>
 public static class SeasonalItems
 {
-    private static Dictionary<Struts.SeasonalTreasure, Inventory.ItemCost> treasureCosts;
-    private static List<Struts.SeasonalTreasure> skipList;
+    private static Dictionary<SeasonalTreasure, Inventory.ItemCost> treasureCosts;
+    private static List<SeasonalTreasure> skipList;
 
     static SeasonalItems()
     {
-        treasureCosts = new Dictionary<Struts.SeasonalTreasure, Inventory.ItemCost>() {
-            { Struts.SeasonalTreasure.PumpkinPie, new Inventory.ItemCost(BlockIndex.Pumpkin, 25) },
-            { Struts.SeasonalTreasure.SnowGolem, new Inventory.ItemCost(BlockIndex.Snow, (int)(8e3f)) },
-            { Struts.SeasonalTreasure.CandyCorn, new Inventory.ItemCost(BlockIndex.SpookyCandy, 1000) }
+        treasureCosts = new Dictionary<SeasonalTreasure, Inventory.ItemCost>() {
+            { SeasonalTreasure.PumpkinPie, new Inventory.ItemCost(BlockIndex.Pumpkin, 25) },
+            { SeasonalTreasure.SnowGolem, new Inventory.ItemCost(BlockIndex.Snow, (int)(8e3f)) },
+            { SeasonalTreasure.CandyCorn, new Inventory.ItemCost(BlockIndex.SpookyCandy, 1000) }
         };
 
         // Don't require checking these treasures
-        skipList = new List<Struts.SeasonalTreasure> {
-            Struts.SeasonalTreasure.SantaHat,
-            Struts.SeasonalTreasure.MagicCrumbs
+        skipList = new List<SeasonalTreasure> {
+            SeasonalTreasure.SantaHat,
+            SeasonalTreasure.MagicCrumbs
         };
     }
 
@@ -28,12 +28,12 @@ public static class SeasonalItems
     /// Throws KeyNotFoundException for a treasure that has no price, including those on the skip
     /// list.
     /// </summary>
-    public static Inventory.ItemCost GetTreasureCost(Struts.SeasonalTreasure item)
+    public static Inventory.ItemCost GetTreasureCost(SeasonalTreasure item)
     {
         return treasureCosts[item];
     }
 
-    public static bool AttemptTreasurePurchase( Struts.SeasonalTreasure seasonItemID )
+    public static bool AttemptTreasurePurchase( SeasonalTreasure seasonItemID )
     {
         Inventory.ItemCost current_treasure = SeasonalItems.GetTreasureCost(seasonItemID);
 
@@ -64,16 +64,16 @@ public static class SeasonalItems
     /// </summary>
     private static void DataValidation()
     {
-        int seasonalSize = System.Enum.GetNames(typeof(Struts.SeasonalTreasure)).Length;
+        int seasonalSize = System.Enum.GetNames(typeof(SeasonalTreasure)).Length;
 
         for (int i = 0; i < seasonalSize; i++)
         {
-            if (skipList.Contains((Struts.SeasonalTreasure)i))
+            if (skipList.Contains((SeasonalTreasure)i))
             {
                 continue;
             }
 
-            if (!treasureCosts.ContainsKey((Struts.SeasonalTreasure)i))
+            if (!treasureCosts.ContainsKey((SeasonalTreasure)i))
             {
                 Debug.Break();
             }

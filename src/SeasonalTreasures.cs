@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Struts;
+using static Struts;
 using Inventory;
 
 public static class SeasonalTreasures

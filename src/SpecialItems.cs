@@ -1,6 +1,6 @@
 using Newtonsoft.Json.Serialization;
 using ResourceManager;
-using Struts;
+using static Struts;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -16,7 +16,7 @@ public class Tut_ImgGUI
 	private LTRect infoTextRect;
 	private LTRect arrowTextRect;
 	
-	private Struts.TutorialType Type;
+	private TutorialType Type;
 	private bool animationsCalled;
 	
 	private GUIStyle bkng_cover;
@@ -29,7 +29,7 @@ public class Tut_ImgGUI
 	private string infoText;
 	private string arrowText;
 	
-	public Tut_ImgGUI (Rect windowRect, Struts.TutorialType Tutorial_type)
+	public Tut_ImgGUI (Rect windowRect, TutorialType Tutorial_type)
 	{
 		Type = Tutorial_type;
 		//offscreen
@@ -71,13 +71,13 @@ public class Tut_ImgGUI
 		
 		switch(Type)
 		{
-		case Struts.TutorialType.Chest:
+		case TutorialType.Chest:
 			Img = (Texture2D) Resources.Load("Textures/GUI/chest_buy_big");
 			TitleText = "You have enough Picks\n\nto purchase a Chest!";
 			infoText = "Vist the Treasure Menu \n\nwithin the Store \n\nto claim a Small Chest.";
 			arrowText = "\n\n\n\n\n\n|\nv";
 			break;
-		case Struts.TutorialType.PPS:
+		case TutorialType.PPS:
 			Img = (Texture2D) Resources.Load("Textures/GUI/gear_buy");
 			TitleText = "You have enough Blocks\n\nto purchase Gear!";
 			// Opening from settings shows different wording, and the flag is cleared so this
@@ -90,7 +90,7 @@ public class Tut_ImgGUI
 			infoText = "Vist the Store\n\nto purchase Gear.";
 			arrowText = "\n\n\n\n|\nv";
 			break;
-		case Struts.TutorialType.Biome:
+		case TutorialType.Biome:
 			Img = (Texture2D) Resources.Load("Textures/GUI/compass3d");
 			TitleText = "You can use Blocks\n\nto purchase Biomes!";
 			infoText = "Vist the Biome Menu\n\nto unlock them.";

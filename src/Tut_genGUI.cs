@@ -107,7 +107,7 @@ public class Tut_genGUI {
 
 
 	private void screenClick() {
-		ResourceManager.mainGUI.tutorialCallback(Struts.TutorialType.General);
+		ResourceManager.mainGUI.tutorialCallback(TutorialType.General);
 	} // screenClick
 
 

@@ -82,7 +82,7 @@ public class UICanvasController : MonoBehaviour
 		UnityEngine.Object.Instantiate(_instance.V222Popup, _instance.transform, false);
 	}
 
-	public static void CreateEventExpirePopup(Struts.SpecialEvent eventExpiring, int daysRemaining) {
+	public static void CreateEventExpirePopup(SpecialEvent eventExpiring, int daysRemaining) {
 		EventExpiringModal tModal = UnityEngine.Object.Instantiate(_instance.EventExpirePopup, _instance.transform, false).GetComponent<EventExpiringModal>();
 		tModal.Initalize (eventExpiring, daysRemaining);
 	}

@@ -1,5 +1,5 @@
 using I2.Loc;
-using Struts;
+using static Struts;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

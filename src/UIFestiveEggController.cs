@@ -289,7 +289,7 @@ public class UIFestiveEggController : MonoBehaviour
 		itemTweenOutDelay += 1f;
 
 		if (stackable) {
-			GameData.AwardUnlockableSeasonalItem (Struts.SeasonalItem.RabbitsFoot);
+			GameData.AwardUnlockableSeasonalItem (SeasonalItem.RabbitsFoot);
 			GameObject itemInstance = UnityEngine.Object.Instantiate (CarrotImagePrefab, CarrotParent.transform, false);
 			itemInstance.GetComponent<Image> ().sprite = StackableItem;
 			RectTransform itemRF = itemInstance.GetComponent<RectTransform> ();

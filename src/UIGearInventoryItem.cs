@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Struts;
+using static Struts;
 
 /// <summary>
 /// Inventory tile for one gear item; clicking it opens the mythical-block popup for mythical items

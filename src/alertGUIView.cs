@@ -85,7 +85,7 @@ public class alertGUIView : MonoBehaviour
        public GUIStyle backgroundStyle;
        public GUIStyle borderStyle;
 
-        public Struts.IAP iAP;
+        public IAP iAP;
         public Struts.nonIAP NiAP;
         public Inventory.ItemCost iCost;
 
@@ -535,7 +535,7 @@ public class alertGUIView : MonoBehaviour
     /// <summary>
     /// A new Inventory is created only to look up the block's display name.
     /// </summary>
-    public void showInsufficientBlocksError(Struts.BlockLevelIndex block)
+    public void showInsufficientBlocksError(BlockIndex block)
     {
         Inventory inv = new Inventory();
         string blockType = inv.getName(Inventory.static_getInventoryIndexForBlock(block));
