@@ -26,11 +26,11 @@ public class Translation
     /// </summary>
     private Dictionary<int, string> IAPTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.IAP.BloodofRunic, "Pile of Runic" },
-        {(int)Struts.IAP.BagofRunic, "Bag of Runic"},
-        {(int)Struts.IAP.StashofRunic, "Buckets of Runic"},
-        {(int)Struts.IAP.VillagerBestFriend, "Minecart of Runic"},
-        {(int)Struts.IAP.AD, "Boat of Runic"}
+        {(int)IAP.RunicSmall, "Pile of Runic" },
+        {(int)IAP.RunicMed, "Bag of Runic"},
+        {(int)IAP.RunicLarge, "Buckets of Runic"},
+        {(int)IAP.RunicXLarge, "Minecart of Runic"},
+        {(int)IAP.RunicXXLarge, "Boat of Runic"}
     };
 
     /// <summary>
@@ -67,28 +67,28 @@ public class Translation
 
     private Dictionary<int, string> StorePowerUpsTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.StorePowerups.cooldown_Refresh, "Cooldown Refresh" },
-        {(int)Struts.StorePowerups.instant_Mob, "Instant Mob"},
+        {(int)Struts.StorePowerups.CooldownRefresh, "Cooldown Refresh" },
+        {(int)Struts.StorePowerups.InstantMob, "Instant Mob"},
     };
 
     private Dictionary<int, string> SeasonalItemTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.SeasonalItem.CookedTurkeyLeg, "Cooked Turkey" },
-        {(int)Struts.SeasonalItem.Cornucopia, "Cornucopia"},
-        {(int)Struts.SeasonalItem.Ornament, "Ornament"},
-        {(int)Struts.SeasonalItem.Pumpkin, "Pumpkin"},
-        {(int)Struts.SeasonalItem.RabbitsFoot, "Rabbit's Foot"},
-        {(int)Struts.SeasonalItem.Reindeer, "Reindeer"},
-        {(int)Struts.SeasonalItem.Snowflake, "Snowflake"},
-        {(int)Struts.SeasonalItem.Turkey, "Turkey"},
+        {(int)SeasonalItem.CookedTurkey, "Cooked Turkey" },
+        {(int)SeasonalItem.Cornucopia, "Cornucopia"},
+        {(int)SeasonalItem.Ornament, "Ornament"},
+        {(int)SeasonalItem.Pumpkin, "Pumpkin"},
+        {(int)SeasonalItem.RabbitsFoot, "Rabbit's Foot"},
+        {(int)SeasonalItem.Reindeer, "Reindeer"},
+        {(int)SeasonalItem.Snowflake, "Snowflake"},
+        {(int)SeasonalItem.Turkey, "Turkey"},
     };
 
     private Dictionary<int, string> SpecialItemTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.SpecialItem.Fuel, "Fuel" },
-        {(int)Struts.SpecialItem.Lighter, "Lighter"},
-        {(int)Struts.SpecialItem.BlockDoubler, "Block Doubler"},
-        {(int)Struts.SpecialItem.Hopper, "Hopper"}
+        {(int)SpecialItem.Fuel, "Fuel" },
+        {(int)SpecialItem.Lighter, "Lighter"},
+        {(int)SpecialItem.BlockDoubler, "Block Doubler"},
+        {(int)SpecialItem.Hopper, "Hopper"}
     };
 
     /// <summary>
@@ -97,47 +97,47 @@ public class Translation
     /// </summary>
     private Dictionary<int, string> BiomeItemTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.BiomeItem.AlienEgg, "Alien Egg" },
-        {(int)Struts.BiomeItem.AncientMap, "Ancient Map"},
-        {(int)Struts.BiomeItem.AsteroidKey, "Asteroid Key"},
-        {(int)Struts.BiomeItem.Binoculars, "Binoculars"},
-        {(int)Struts.BiomeItem.BlazeRod, "Blaze Rod"},
-        {(int)Struts.BiomeItem.CactusShield, "Cactus Shield"},
-        {(int)Struts.BiomeItem.CarrotOnAStick, "Carrot on a Stick"},
-        {(int)Struts.BiomeItem.ClayPot, "Clay Pot"},
-        {(int)Struts.BiomeItem.Coffee, "Coffee"},
-        {(int)Struts.BiomeItem.DandelionFlower, "Dandelion Flower"},
-        {(int)Struts.BiomeItem.DinoEgg, "Unhatched Dino Egg"},
-        {(int)Struts.BiomeItem.Divinghelmet, "Diving Helmet"},
-        {(int)Struts.BiomeItem.EggTimer, "Clock"},
-        {(int)Struts.BiomeItem.GoldenRecord, "Golden Record"},
-        {(int)Struts.BiomeItem.HardenedClayBowl, "Hardened Clay Bowl"},
-        {(int)Struts.BiomeItem.Harpoon, "Harpoon"},
-        {(int)Struts.BiomeItem.HeadScarf, "Head Scarf"},
-        {(int)Struts.BiomeItem.IceSculpture, "Ice Sculpture"},
-        {(int)Struts.BiomeItem.IronBucket, "Iron Bucket"},
-        {(int)Struts.BiomeItem.JungleSpear, "Jungle Spear"},
-        {(int)Struts.BiomeItem.Lantern, "Lantern"},
-        {(int)Struts.BiomeItem.Lead, "Lead"},
-        {(int)Struts.BiomeItem.MagicConch, "Magic Conch"},
-        {(int)Struts.BiomeItem.MiningLamp, "Mining Lamp"},
-        {(int)Struts.BiomeItem.NetherStar, "Nether Star"},
-        {(int)Struts.BiomeItem.NetherWart, "Nether Wart"},
-        {(int)Struts.BiomeItem.NetheriteBow, "Cursed Amulet"},
-        {(int)Struts.BiomeItem.OrchidFlower, "Orchid Flower"},
-        {(int)Struts.BiomeItem.Paper, "Paper"},
-        {(int)Struts.BiomeItem.PumpkinSpice, "Pumpkin Spice"},
-        {(int)Struts.BiomeItem.Seashell, "Seashell"},
-        {(int)Struts.BiomeItem.SharpeningStone, "Sharpening Stone"},
-        {(int)Struts.BiomeItem.SiftingPan, "Sifting Pan"},
-        {(int)Struts.BiomeItem.SnowBall, "Snowball"},
-        {(int)Struts.BiomeItem.SnowCone, "Snow Cone"},
-        {(int)Struts.BiomeItem.SpaceHelmet, "Space Helmet"},
-        {(int)Struts.BiomeItem.Starfish, "Starfish"},
-        {(int)Struts.BiomeItem.TinFoilHat, "Tin Foil Hat"},
-        {(int)Struts.BiomeItem.TopazIdol, "Topaz Idol"},
-        {(int)Struts.BiomeItem.WaterCanteen, "Water Canteen"},
-        {(int)Struts.BiomeItem.WinterGloves, "Winter Gloves"},
+        {(int)BiomeItem.AlienEgg, "Alien Egg" },
+        {(int)BiomeItem.AncientMap, "Ancient Map"},
+        {(int)BiomeItem.AsteroidKey, "Asteroid Key"},
+        {(int)BiomeItem.Binoculars, "Binoculars"},
+        {(int)BiomeItem.BlazeRod, "Blaze Rod"},
+        {(int)BiomeItem.CactusShield, "Cactus Shield"},
+        {(int)BiomeItem.CarrotOnAStick, "Carrot on a Stick"},
+        {(int)BiomeItem.ClayPot, "Clay Pot"},
+        {(int)BiomeItem.Coffee, "Coffee"},
+        {(int)BiomeItem.DandelionFlower, "Dandelion Flower"},
+        {(int)BiomeItem.DinoEgg, "Unhatched Dino Egg"},
+        {(int)BiomeItem.Divinghelmet, "Diving Helmet"},
+        {(int)BiomeItem.EggTimer, "Clock"},
+        {(int)BiomeItem.GoldenRecord, "Golden Record"},
+        {(int)BiomeItem.HardenedClayBowl, "Hardened Clay Bowl"},
+        {(int)BiomeItem.Harpoon, "Harpoon"},
+        {(int)BiomeItem.HeadScarf, "Head Scarf"},
+        {(int)BiomeItem.IceSculpture, "Ice Sculpture"},
+        {(int)BiomeItem.IronBucket, "Iron Bucket"},
+        {(int)BiomeItem.JungleSpear, "Jungle Spear"},
+        {(int)BiomeItem.Lantern, "Lantern"},
+        {(int)BiomeItem.Lead, "Lead"},
+        {(int)BiomeItem.MagicConch, "Magic Conch"},
+        {(int)BiomeItem.MiningLamp, "Mining Lamp"},
+        {(int)BiomeItem.NetherStar, "Nether Star"},
+        {(int)BiomeItem.NetherWart, "Nether Wart"},
+        {(int)BiomeItem.NetheriteBow, "Cursed Amulet"},
+        {(int)BiomeItem.OrchidFlower, "Orchid Flower"},
+        {(int)BiomeItem.Paper, "Paper"},
+        {(int)BiomeItem.PumpkinSpice, "Pumpkin Spice"},
+        {(int)BiomeItem.Seashell, "Seashell"},
+        {(int)BiomeItem.SharpeningStone, "Sharpening Stone"},
+        {(int)BiomeItem.SiftingPan, "Sifting Pan"},
+        {(int)BiomeItem.SnowBall, "Snowball"},
+        {(int)BiomeItem.SnowCone, "Snow Cone"},
+        {(int)BiomeItem.SpaceHelmet, "Space Helmet"},
+        {(int)BiomeItem.Starfish, "Starfish"},
+        {(int)BiomeItem.TinFoilHat, "Tin Foil Hat"},
+        {(int)BiomeItem.TopazIdol, "Topaz Idol"},
+        {(int)BiomeItem.WaterCanteen, "Water Canteen"},
+        {(int)BiomeItem.WinterGloves, "Winter Gloves"},
     };
 
     private Dictionary<int, string> PPSCompanionTitles = new Dictionary<int, string>()
@@ -169,14 +169,14 @@ public class Translation
 
     private Dictionary<int, string> SeasonalTreasureTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.SeasonalTreasure.BUNNY_EARS, "Bunny Ears" },
-        {(int)Struts.SeasonalTreasure.CANDY_CORN, "Candy Corn"},
-        {(int)Struts.SeasonalTreasure.CARROT_CAKE, "Carrot Cake"},
-        {(int)Struts.SeasonalTreasure.CHRIST_LAURIER_AMULET, "Lucky Amulet"},
-        {(int)Struts.SeasonalTreasure.MAGIC_CRUMBS, "Magic Crumbs"},
-        {(int)Struts.SeasonalTreasure.PUMPKIN_PIE, "Pumpkin Pie"},
-        {(int)Struts.SeasonalTreasure.SANTAS_HAT, "Santa's Hat"},
-        {(int)Struts.SeasonalTreasure.SNOW_GOLEM, "Snow Golem"},
+        {(int)SeasonalTreasure.BunnyEars, "Bunny Ears" },
+        {(int)SeasonalTreasure.CandyCorn, "Candy Corn"},
+        {(int)SeasonalTreasure.CarrotCake, "Carrot Cake"},
+        {(int)SeasonalTreasure.LuckyAmulet, "Lucky Amulet"},
+        {(int)SeasonalTreasure.MagicCrumbs, "Magic Crumbs"},
+        {(int)SeasonalTreasure.PumpkinPie, "Pumpkin Pie"},
+        {(int)SeasonalTreasure.SantaHat, "Santa's Hat"},
+        {(int)SeasonalTreasure.SnowGolem, "Snow Golem"},
     };
 
     /// <summary>
@@ -189,15 +189,15 @@ public class Translation
         {(int)Pickaxe.Alien, "Alien" },
         {(int)Pickaxe.Asteroid, "Asteroid"},
         {(int)Pickaxe.Bedrock, "Bedrock"},
-        {(int)Pickaxe.BlackTopaz, "B & W"},
+        {(int)Pickaxe.BlackAndWhite, "B & W"},
         {(int)Pickaxe.Bone, "Bone"},
         {(int)Pickaxe.Bunny, "Bunny"},
         {(int)Pickaxe.Cactus, "Cactus"},
         {(int)Pickaxe.Candy, "Candy"},
         {(int)Pickaxe.Chest, "Chest"},
         {(int)Pickaxe.Clay, "Clay"},
-        {(int)Pickaxe.Cookie, "Cookie"},
-        {(int)Pickaxe.Copper, "Arctic Copper"},
+        {(int)Pickaxe.CookieStaff, "Cookie"},
+        {(int)Pickaxe.CopperShard, "Arctic Copper"},
         {(int)Pickaxe.Coral, "Coral"},
         {(int)Pickaxe.Creep, "Creep"},
         {(int)Pickaxe.Diamond, "Diamond"},
@@ -220,7 +220,7 @@ public class Translation
         {(int)Pickaxe.Obsidian, "Obsidian"},
         {(int)Pickaxe.PaintBrush, "Magic Paintbrush"},
         {(int)Pickaxe.Pearl, "Pearl"},
-        {(int)Pickaxe.PotOfGold, "Pot of Gold"},
+        {(int)Pickaxe.Potofgold, "Pot of Gold"},
         {(int)Pickaxe.Pumpkin, "Pumpkin"},
         {(int)Pickaxe.Rainbow, "Rainbow"},
         {(int)Pickaxe.RedSandstone, "Red Sandstone"},
@@ -231,8 +231,8 @@ public class Translation
         {(int)Pickaxe.Topaz, "Topaz"},
         {(int)Pickaxe.Torch, "Torch"},
         {(int)Pickaxe.Trident, "Trident"},
-        {(int)Pickaxe.Tentacle, "Yogg's Tentacle"},
-        {(int)Pickaxe.wood, "Wood"},
+        {(int)Pickaxe.Yogg, "Yogg's Tentacle"},
+        {(int)Pickaxe.Wood, "Wood"},
     };
 
     /// <summary>
@@ -241,17 +241,17 @@ public class Translation
     /// </summary>
     private Dictionary<int, string> BiomeTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.Biomes.Cave, "Cave" },
-        {(int)Struts.Biomes.Desert, "Desert"},
-        {(int)Struts.Biomes.Jungle, "Jungle"},
-        {(int)Struts.Biomes.Mesa, "Mesa"},
-        {(int)Struts.Biomes.Moon, "Moon"},
-        {(int)Struts.Biomes.Nether, "Nether"},
-        {(int)Struts.Biomes.Ocean, "Ocean"},
-        {(int)Struts.Biomes.Plains, "Plain"},
-        {(int)Struts.Biomes.Tundra, "Tundra"},
-        {(int)Struts.Biomes.Mansion, "Tundra"},
-        {(int)Struts.Biomes.Yogg, "Yogg"}
+        {(int)Biomes.Cave, "Cave" },
+        {(int)Biomes.Desert, "Desert"},
+        {(int)Biomes.Jungle, "Jungle"},
+        {(int)Biomes.Mesa, "Mesa"},
+        {(int)Biomes.Moon, "Moon"},
+        {(int)Biomes.Nether, "Nether"},
+        {(int)Biomes.Ocean, "Ocean"},
+        {(int)Biomes.Plain, "Plain"},
+        {(int)Biomes.Snow, "Tundra"},
+        {(int)Biomes.Mansion, "Tundra"},
+        {(int)Biomes.Yogg, "Yogg"}
     };
 
     /// <summary>
@@ -259,34 +259,34 @@ public class Translation
     /// </summary>
     private Dictionary<int, string> SeasonTitles = new Dictionary<int, string>()
     {
-        {(int)Struts.SpecialEvent.NONE, "None" },
-        {(int)Struts.SpecialEvent.HARVEST, "Harvest"},
-        {(int)Struts.SpecialEvent.WINTER, "Winter"},
-        {(int)Struts.SpecialEvent.SPOOKY, "Spooky"},
-        {(int)Struts.SpecialEvent.NEW_YEARS, "New Years"},
-        {(int)Struts.SpecialEvent.LUCKY, "Lucky"},
-        {(int)Struts.SpecialEvent.EGG_HUNT, "Egg Hunt"},
+        {(int)SpecialEvent.None, "None" },
+        {(int)SpecialEvent.Harvest, "Harvest"},
+        {(int)SpecialEvent.Winter, "Winter"},
+        {(int)SpecialEvent.Halloween, "Spooky"},
+        {(int)SpecialEvent.NewYear, "New Years"},
+        {(int)SpecialEvent.Lucky, "Lucky"},
+        {(int)SpecialEvent.Easter, "Egg Hunt"},
     };
 
     private Dictionary<int, string> GearGroupTitles = new Dictionary<int, string>()
     {
         {(int)GearInventoryScrollView.GearGroup.Armor, "Armor" },
         {(int)GearInventoryScrollView.GearGroup.Weapons, "Weapons"},
-        {(int)GearInventoryScrollView.GearGroup.PlainBiome, "Plain Biome"},
-        {(int)GearInventoryScrollView.GearGroup.DesertBiome, "Desert Biome"},
-        {(int)GearInventoryScrollView.GearGroup.TundraBiome, "Tundra Biome"},
-        {(int)GearInventoryScrollView.GearGroup.CaveBiome, "Cave Biome" },
-        {(int)GearInventoryScrollView.GearGroup.NetherBiome, "Nether Biome"},
-        {(int)GearInventoryScrollView.GearGroup.MesaBiome, "Mesa Biome"},
-        {(int)GearInventoryScrollView.GearGroup.JungleBiome, "Jungle Biome"},
-        {(int)GearInventoryScrollView.GearGroup.OceanBiome, "Ocean Biome"},
-        {(int)GearInventoryScrollView.GearGroup.MoonBiome, "Moon Biome"},
-        {(int)GearInventoryScrollView.GearGroup.ChestTreasures, "Chest Treasures"},
-        {(int)GearInventoryScrollView.GearGroup.EggHuntEvent, "Egg Hunt Event"},
-        {(int)GearInventoryScrollView.GearGroup.LuckyEvent, "Lucky Event"},
-        {(int)GearInventoryScrollView.GearGroup.SpookyEvent, "Spooky Event"},
-        {(int)GearInventoryScrollView.GearGroup.HarvestSeason, "Harvest Season"},
-        {(int)GearInventoryScrollView.GearGroup.WinterSeason, "Winter Season"},
+        {(int)GearInventoryScrollView.GearGroup.BiomePlain, "Plain Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeDesert, "Desert Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeTundra, "Tundra Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeCave, "Cave Biome" },
+        {(int)GearInventoryScrollView.GearGroup.BiomeNether, "Nether Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeMesa, "Mesa Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeJungle, "Jungle Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeOcean, "Ocean Biome"},
+        {(int)GearInventoryScrollView.GearGroup.BiomeMoon, "Moon Biome"},
+        {(int)GearInventoryScrollView.GearGroup.Treasures, "Chest Treasures"},
+        {(int)GearInventoryScrollView.GearGroup.SeasonEggHunt, "Egg Hunt Event"},
+        {(int)GearInventoryScrollView.GearGroup.SeasonLucky, "Lucky Event"},
+        {(int)GearInventoryScrollView.GearGroup.SeasonHalloween, "Spooky Event"},
+        {(int)GearInventoryScrollView.GearGroup.SeasonHarvest, "Harvest Season"},
+        {(int)GearInventoryScrollView.GearGroup.SeasonWinter, "Winter Season"},
         {(int)GearInventoryScrollView.GearGroup.Companions, "Companions"},
         {(int)GearInventoryScrollView.GearGroup.SpecialItems, "Special Items"},
     };
@@ -307,17 +307,17 @@ public class Translation
         // The field initializers above have already run when this body executes, so every title
         // table exists before it is stored here.
         enumTypeLookupDict = new Dictionary<System.Type, object>();
-        enumTypeLookupDict.Add(typeof(Struts.IAP), IAPTitles);
+        enumTypeLookupDict.Add(typeof(IAP), IAPTitles);
         enumTypeLookupDict.Add(typeof(Struts.StorePowerups), StorePowerUpsTitles);
-        enumTypeLookupDict.Add(typeof(Struts.SeasonalItem), SeasonalItemTitles);
-        enumTypeLookupDict.Add(typeof(Struts.SpecialItem), SpecialItemTitles);
-        enumTypeLookupDict.Add(typeof(Struts.BiomeItem), BiomeItemTitles);
+        enumTypeLookupDict.Add(typeof(SeasonalItem), SeasonalItemTitles);
+        enumTypeLookupDict.Add(typeof(SpecialItem), SpecialItemTitles);
+        enumTypeLookupDict.Add(typeof(BiomeItem), BiomeItemTitles);
         enumTypeLookupDict.Add(typeof(Struts.PPSCompanion), PPSCompanionTitles);
         enumTypeLookupDict.Add(typeof(Struts.ChestTreasure), ChestTreasureTitles);
-        enumTypeLookupDict.Add(typeof(Struts.SeasonalTreasure), SeasonalTreasureTitles);
+        enumTypeLookupDict.Add(typeof(SeasonalTreasure), SeasonalTreasureTitles);
         enumTypeLookupDict.Add(typeof(Pickaxe), PickaxeTitles);
-        enumTypeLookupDict.Add(typeof(Struts.Biomes), BiomeTitles);
-        enumTypeLookupDict.Add(typeof(Struts.SpecialEvent), SeasonTitles);
+        enumTypeLookupDict.Add(typeof(Biomes), BiomeTitles);
+        enumTypeLookupDict.Add(typeof(SpecialEvent), SeasonTitles);
         enumTypeLookupDict.Add(typeof(GearInventoryScrollView.GearGroup), GearGroupTitles);
     }
 
@@ -342,8 +342,8 @@ public class Translation
     /// <summary>
     /// Static method used to get the string representation of any enum being used in an Dropdown List, Text, or UI component of any type.
     /// 
-    /// Ex.) Get the title text for the pickaxe, Pickaxe.wood, to display on a text component.
-    /// Translation.GetLocString(Pickaxe.wood)
+    /// Ex.) Get the title text for the pickaxe, Pickaxe.Wood, to display on a text component.
+    /// Translation.GetLocString(Pickaxe.Wood)
     /// </summary>
     /// <param name="enumItem">Any enum object </param>
     public static string GetLocString(System.Enum enumItem)
