@@ -158,8 +158,8 @@ public class BossControllerNew : MonoBehaviour
     public static int BossBlockRequirement()
     {
         // The full requirement applies once the boss tutorial is off, after any prestige, or past
-        // the topmost biome; otherwise the smaller tutorial count is used.
-        bool isTut = !TutorialController.IsTutorialEnabled(TutorialType.FTE10_boss) || PrestigeController.Level > 0 || BiomeController.TopBiomeUnlocked() > Biomes.topMost;
+        // Plain; otherwise the smaller tutorial count is used.
+        bool isTut = !TutorialController.IsTutorialEnabled(TutorialType.FTE10_boss) || PrestigeController.Level > 0 || BiomeController.TopBiomeUnlocked() > Biomes.Plain;
         return isTut ? GameBalance.gameBalance.BossBlockRequirement : GameBalance.gameBalance.tutBlocksRequiredForBoss;
     }
 
@@ -168,9 +168,9 @@ public class BossControllerNew : MonoBehaviour
 
     public static bool CanSummonBoss(BossType boss)
     {
-        // The Witch can only be summoned once the gray biome is unlocked; every other boss can
+        // The Witch can only be summoned once Cave is unlocked; every other boss can
         // always be summoned.
-        bool CanSummon = (!(boss == BossType.Witch) || BiomeController.TopBiomeUnlocked() >= Biomes.gray);
+        bool CanSummon = (!(boss == BossType.Witch) || BiomeController.TopBiomeUnlocked() >= Biomes.Cave);
         return CanSummon;
     }
 

@@ -103,7 +103,7 @@ public class PickSyncController {
 	}
 
 	public static int GetPickSinkBlocksForChest() {
-		if (BiomeController.CurrentBiome.getBiomeType() == Biomes.TheBegining && PrestigeController.Level == 0 && TutorialController.IsTutorialEnabled( TutorialType.FTE6_pickstore)) {
+		if (BiomeController.CurrentBiome.getBiomeType() == Biomes.Plain && PrestigeController.Level == 0 && TutorialController.IsTutorialEnabled( TutorialType.FTE6_pickstore)) {
 			return 10;
 		}
 		return GameBalance.gameBalance.pickSyncBlocksPerChest;
@@ -207,7 +207,7 @@ public class PickSyncController {
 	private static double GetBlockCost(Biomes b, int prestigeLevel) {
 		// Fixed starting price in the first area before any prestige; this also keeps the cost
 		// from being zero when prestige adds nothing.
-		if (b == Biomes.TheBegining && prestigeLevel == 0){
+		if (b == Biomes.Plain && prestigeLevel == 0){
 			return 50;
 		}
 		double PPSForPres = TotalPPSForPrestige(prestigeLevel);

@@ -39,8 +39,8 @@ public static class PrestigeController
 
     public static bool ShowPrestige()
     {
-        // Shown below the level cap once any prestige happened or the Endstone biome is unlocked.
-        return PrestigeController.Level < PrestigeController.MaxLevel && (PrestigeController.Level > 0 || GameData.biomesUnlocked[(int)MineralBiome.Endstone]);
+        // Shown below the level cap once any prestige happened or TheEnd is unlocked.
+        return PrestigeController.Level < PrestigeController.MaxLevel && (PrestigeController.Level > 0 || GameData.biomesUnlocked[(int)Biomes.TheEnd]);
     }
 
     public static bool CanPrestige()
@@ -57,14 +57,14 @@ public static class PrestigeController
             return false;
         }
 
-        if (!GameData.biomesUnlocked[(int)MineralBiome.EndWilds])
+        if (!GameData.biomesUnlocked[(int)Biomes.TheEnd])
         {
             reasonKey = "UI_MENUS/PRESTIGE_REQUIREMENTS_REACH_THE_END";
             return false;
         }
 
-        // Prestige is refused while in the Valley or a special non-cannon biome.
-        if (BiomeController.CurrentBiome.biomeLocation == MineralBiome.Valley || BiomeController.IsBiomeSpecialNonCannon(BiomeController.CurrentBiome.biomeLocation))
+        // Prestige is refused while in Plain or a special non-cannon biome.
+        if (BiomeController.CurrentBiome.biomeLocation == Biomes.Plain || BiomeController.IsBiomeSpecialNonCannon(BiomeController.CurrentBiome.biomeLocation))
         {
             reasonKey = "UI_MENUS/PRESTIGE_REQUIREMENTS_ENTER_THE_END";
             return false;
@@ -146,7 +146,7 @@ public static class PrestigeController
 
     public static string GetLevelForAnalytics()
     {
-        MineralBiome mineralBiome = BiomeController.TopBiomeUnlocked();
+        Biomes mineralBiome = BiomeController.TopBiomeUnlocked();
         int num = (int)mineralBiome;
         // Analytics value grows by 13 per prestige level plus the top biome index; for example
         // biome 5 at level 2 gives 31.

@@ -151,10 +151,10 @@ public class UIPickaxeStoreTab : UISubcanvas
     /// </summary>
     public string GetEmptyTextTerm()
     {
-        // The biome hint applies only while VerySleepyCave is still locked and some biome pickaxe
+        // The biome hint applies only while TheEnd is still locked and some biome pickaxe
         // remains locked.
         if (!PickaxeController.AllBiomePickaxesUnlocked() &&
-            (!GameData.biomesUnlocked[(int)Biome.VerySleepyCave]))
+            (!GameData.biomesUnlocked[(int)Biomes.TheEnd]))
             return emptyNeedBiome;
 
         if (!PickaxeController.AllStorePickaxesUnlocked())

@@ -33,7 +33,7 @@ public class UIRunicMachineTab : UISubcanvas {
     private bool readyForTickle = true;
 
     public static bool CheckForRunicMachineEnabled() {
-        return BiomeController.TopBiomeUnlocked() >= BiomesEnum.desert || PrestigeController.Level > 0;
+        return BiomeController.TopBiomeUnlocked() >= Biomes.Desert || PrestigeController.Level > 0;
     }
 
     protected override void Activate() {
