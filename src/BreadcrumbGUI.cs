@@ -97,7 +97,7 @@ public class BreadcrumbGUI : MonoBehaviour
 
 					GUI.DrawTexture(crumb.indicatorLoc.rect,breadCrumbTexture);
 					// A tap completes the crumb only while the chest size is Small.
-					if(GUI.Button(crumb.clickLoc,GUIContent.none,GUIStyle.none) && GameData.currentChestSize == ChestSize.Small)
+					if(GUI.Button(crumb.clickLoc,GUIContent.none,GUIStyle.none) && GameData.currentChestSize == Struts.ChestSizes.Small)
 						crumb.FinishCrumb();
 				}
 				

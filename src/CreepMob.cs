@@ -57,8 +57,8 @@ public class CreepMob : MobGUI
         string t = string.Empty;
         // The seasonal suffix applies only to clips loaded with t before the biome switch; jungle
         // and moon replace t and most of those clips.
-        if (GameData.ACTIVE_SEASON == Struts.SpecialEvent.Winter
-            || GameData.ACTIVE_SEASON == Struts.SpecialEvent.NewYear)
+        if (GameData.ACTIVE_SEASON == SpecialEvent.Winter
+            || GameData.ACTIVE_SEASON == SpecialEvent.NewYear)
         {
             t = "_xmas";
         }
@@ -76,39 +76,39 @@ public class CreepMob : MobGUI
 
         switch (GameData.currentBiome.biomeLocation)
         {
-            case Struts.Biomes.Plain:
+            case Biomes.Plain:
                 cLevels = 2;
                 cWalls = 5;
                 break;
 
-            case Struts.Biomes.Desert:
+            case Biomes.Desert:
                 cLevels = 3;
                 cWalls = 7;
                 break;
 
-            case Struts.Biomes.Snow:
+            case Biomes.Snow:
                 cLevels = 4;
                 cWalls = 9;
                 break;
 
-            case Struts.Biomes.Cave:
+            case Biomes.Cave:
                 cLevels = 5;
                 cWalls = 11;
                 break;
 
-            case Struts.Biomes.Nether:
+            case Biomes.Nether:
                 cLevels = 5;
                 cWalls = 13;
                 break;
 
-            case Struts.Biomes.Mesa:
+            case Biomes.Mesa:
                 cLevels = 5;
                 cWalls = 15;
                 break;
 
             // The jungle variant swaps in ocelot sounds and damage textures; the suffix t also
             // changes the base textures loaded below.
-            case Struts.Biomes.Jungle:
+            case Biomes.Jungle:
                 cLevels = 5;
                 cWalls = 15;
                 t = "_ocelot";
@@ -124,7 +124,7 @@ public class CreepMob : MobGUI
                 explosion = Resources.Load("Audio/Potion/PotionActiveEffect") as AudioClip;
                 break;
 
-            case Struts.Biomes.Moon:
+            case Biomes.Moon:
                 cLevels = 5;
                 cWalls = 15;
                 t = "_moon";
@@ -225,8 +225,8 @@ public class CreepMob : MobGUI
 
         // Only jungle and moon replace the default creeper sounds, so only they need them restored
         // for the bunny look.
-        if (GameData.currentBiome.biomeLocation == Struts.Biomes.Jungle
-            || GameData.currentBiome.biomeLocation == Struts.Biomes.Moon)
+        if (GameData.currentBiome.biomeLocation == Biomes.Jungle
+            || GameData.currentBiome.biomeLocation == Biomes.Moon)
         {
             // hitaudio and fuse_short are rebuilt with their default lengths because the random
             // picks index up to Length.
@@ -458,7 +458,7 @@ public class CreepMob : MobGUI
                 ResourceManager.AudioManager.Play(explosion);
 
                 // If the current biome is jungle, play the ocelot act.
-                if (GameData.currentBiome.biomeLocation == Struts.Biomes.Jungle && !isBunny)
+                if (GameData.currentBiome.biomeLocation == Biomes.Jungle && !isBunny)
                 {
 					GameObject critP = UnityEngine.Object.Instantiate(Resources.Load ("Prefabs/Abilities/CritParticleEffect")) as GameObject;
 					critP.GetComponent<CritParticleEffectScript>().EnableOcelot();
@@ -473,8 +473,8 @@ public class CreepMob : MobGUI
 
                     switch (GameData.ACTIVE_SEASON)
                     {
-                        case Struts.SpecialEvent.NewYear:
-                        case Struts.SpecialEvent.Winter:
+                        case SpecialEvent.NewYear:
+                        case SpecialEvent.Winter:
                             if (!GameData.seasonalTreasures[3] && ResourceManager.rand.NextDouble() <= 0.2)
                             {
                                 ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.ChestItemPickaxe);
@@ -502,11 +502,11 @@ public class CreepMob : MobGUI
                 // multiple of 0 or 1 still gives max.
                 int max = UnityEngine.Random.Range(2, 5);
                 int amount = (SpecialItems.GetBlockDoublerMultiple()) * max;
-                GameData.activeBlockInventory[(int)BlockIndex.GunPowder] += amount > max ? amount : max;
-                GameData.totalBlockInventory[(int)BlockIndex.GunPowder] += amount > max ? amount : max;
+                GameData.activeBlockInventory[(int)BlockIndex.Gunpowder] += amount > max ? amount : max;
+                GameData.totalBlockInventory[(int)BlockIndex.Gunpowder] += amount > max ? amount : max;
 
                 // Animate blocks dropping from the creeper.
-                RewardBlockDrops(BlockIndex.GunPowder, max, creep.location.rect);
+                RewardBlockDrops(BlockIndex.Gunpowder, max, creep.location.rect);
 
                 if (isBunny)
                 {

@@ -1,8 +1,8 @@
 public enum EpicGear
 {
   /// <summary>
-  /// EpicPieceA is zero, so it is the default value.
+  /// Diving_Gear is zero, so it is the default value.
   /// </summary>
-  EpicPieceA,
-  EpicPieceB
+  Diving_Gear,
+  Respirator
 }

@@ -369,20 +369,20 @@ public class FlybyMob : MobGUI{
 			int doublerQty = SpecialItems.GetBlockDoublerMultiple() * qty;
 			// Inventory gets the doubled amount when a doubler multiple above 1 applies, but only
 			// qty blocks are animated; a multiple of 0 or 1 leaves qty.
-			GameData.activeBlockInventory[(int)BlockIndex.TumbleWeed] += doublerQty > qty ? doublerQty : qty;
-			GameData.totalBlockInventory[(int)BlockIndex.TumbleWeed] += doublerQty > qty ? doublerQty : qty;
+			GameData.activeBlockInventory[(int)BlockIndex.Tumbleweed] += doublerQty > qty ? doublerQty : qty;
+			GameData.totalBlockInventory[(int)BlockIndex.Tumbleweed] += doublerQty > qty ? doublerQty : qty;
 
-			RewardBlockDrops(BlockIndex.TumbleWeed, qty);
+			RewardBlockDrops(BlockIndex.Tumbleweed, qty);
 			break;
 		case FlybyType.Starfish:
 			GameData.starfishKilled++;
 
 			qty = UnityEngine.Random.Range(4, 9);
 			doublerQty = SpecialItems.GetBlockDoublerMultiple() * qty;
-			GameData.activeBlockInventory[(int)BlockIndex.StarfishShard] += doublerQty > qty ? doublerQty : qty;
-			GameData.totalBlockInventory[(int)BlockIndex.StarfishShard] += doublerQty > qty ? doublerQty : qty;
+			GameData.activeBlockInventory[(int)BlockIndex.Starfishshard] += doublerQty > qty ? doublerQty : qty;
+			GameData.totalBlockInventory[(int)BlockIndex.Starfishshard] += doublerQty > qty ? doublerQty : qty;
 
-			RewardBlockDrops(BlockIndex.StarfishShard, qty);
+			RewardBlockDrops(BlockIndex.Starfishshard, qty);
 			break;
 		case FlybyType.Guardian:
 			GameData.guardianKilled++;
@@ -409,10 +409,10 @@ public class FlybyMob : MobGUI{
 			
 			qty = UnityEngine.Random.Range(4, 9);
 			doublerQty = SpecialItems.GetBlockDoublerMultiple() * qty;
-			GameData.activeBlockInventory[(int)BlockIndex.AsteroidShard] += doublerQty > qty ? doublerQty : qty;
-			GameData.totalBlockInventory[(int)BlockIndex.AsteroidShard] += doublerQty > qty ? doublerQty : qty;
+			GameData.activeBlockInventory[(int)BlockIndex.Asteroidshard] += doublerQty > qty ? doublerQty : qty;
+			GameData.totalBlockInventory[(int)BlockIndex.Asteroidshard] += doublerQty > qty ? doublerQty : qty;
 			
-			RewardBlockDrops(BlockIndex.AsteroidShard, qty);
+			RewardBlockDrops(BlockIndex.Asteroidshard, qty);
 			break;
 		default:
 			break;

@@ -303,7 +303,7 @@ public class SnowballAbility : Ability
                 });
 
                 //check mobs animation
-                if (mobGameObject.MobDataToUse.MobAnimation != default(MobAnimation))
+                if (mobGameObject.MobDataToUse.MobAnimation != default(MobAnimationType))
                 {
                     //hit directly
 

@@ -193,7 +193,7 @@ public class UIArtifactWidget : MonoBehaviour
         }
         else
         {
-            bool equipped = m_targetArtifact.currState == ArtifactState.ACTIVE;
+            bool equipped = m_targetArtifact.currState == (int)ArtifactState.ACTIVE;
 
             activeArtifactRoot.SetActive(true);
             // activeArtifactRoot stays on for every artifact; inactiveArtifactRoot is layered on
@@ -267,7 +267,7 @@ public class UIArtifactWidget : MonoBehaviour
 
         if (null != equipText)
         {
-            bool equipped = m_targetArtifact.currState == ArtifactState.ACTIVE;
+            bool equipped = m_targetArtifact.currState == (int)ArtifactState.ACTIVE;
             equipTextLoc.SetTerm(equipped ? "ARTIFACT/ACTION_UNEQUIP" : "ARTIFACT/ACTION_EQUIP");
         }
 
@@ -447,7 +447,7 @@ public class UIArtifactWidget : MonoBehaviour
     /// </summary>
     public void OnEquipButton()
     {
-        bool isEquipped = m_targetArtifact.currState == ArtifactState.ACTIVE;
+        bool isEquipped = m_targetArtifact.currState == (int)ArtifactState.ACTIVE;
 
         if(isEquipped)
         {
@@ -527,7 +527,7 @@ public class UIArtifactWidget : MonoBehaviour
         // Only the equip label is redrawn here, not the whole view.
         if(null != equipText)
         {
-            bool equipped = m_targetArtifact.currState == ArtifactState.ACTIVE;
+            bool equipped = m_targetArtifact.currState == (int)ArtifactState.ACTIVE;
         	equipTextLoc.SetTerm(equipped ? "ARTIFACT/ACTION_UNEQUIP" : "ARTIFACT/ACTION_EQUIP");
         }
         

@@ -284,12 +284,12 @@ public class UIFurnaceBlockSelectScreen : UIScreenManager.UIScreen
         widget.UpdateView();
 
         // Hidden whenever no season is active, regardless of children.
-        biomeTrans.gameObject.SetActive(GameData.ACTIVE_SEASON != BlockSubType.None && widget.CheckPossibleChildren());
+        biomeTrans.gameObject.SetActive(GameData.ACTIVE_SEASON != SpecialEvent.None && widget.CheckPossibleChildren());
 
         this.m_widgetList.Add(widget);
 
         // An active season forces this tab open even if the player left it collapsed.
-        if (biomeTabExpanded[biomeTabExpanded.Length - 1] || GameData.ACTIVE_SEASON != BlockSubType.None)
+        if (biomeTabExpanded[biomeTabExpanded.Length - 1] || GameData.ACTIVE_SEASON != SpecialEvent.None)
         {
             widget.ToggleView(true, true);
         }

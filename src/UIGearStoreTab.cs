@@ -91,7 +91,7 @@ public class UIGearStoreTab : UISubcanvas
 
             // Only the rocket boots widget's buy button is exposed, and it stays unset when that
             // item is skipped.
-            if (gearItemWidget.targetItem.iType == ItemType.Boots && gearItemWidget.targetItem.itemIndex == (int)Boots.RocketBoots)
+            if (gearItemWidget.targetItem.iType == Struts.ItemType.Equipment && gearItemWidget.targetItem.itemIndex == (int)PPSEquipment.Boots)
             {
                 bootsBuyButton = gearItemWidget.buyButton;
             }
@@ -111,7 +111,7 @@ public class UIGearStoreTab : UISubcanvas
             gearItemUI.UpdateView();
 
             //upsell logic
-            if(gearItemUI.targetItem.iType == ItemType.Boots && !gearItemUI.targetItem.skipped)
+            if(gearItemUI.targetItem.iType == Struts.ItemType.Equipment && gearItemUI.targetItem.itemIndex == (int)PPSEquipment.Boots && !gearItemUI.targetItem.skipped)
             {
                 isAllBootsMaxed = true;
             }
