@@ -1,13 +1,18 @@
+using System;
+using System.Reflection;
 using EZCameraShake;
 using StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// The main scene: the engine-side objects (camera, event system, canvas) and one object per scene
-// MonoBehaviour in the build, with the references the scene gives them. Later issues add theirs.
-public static class MainScene
+// The main scene: the engine-side objects (camera, light, event system, canvas), one object per
+// scene MonoBehaviour with the references the scene gives them, and the prefabs (screens, models,
+// effects) that the game loads by path. Each area of the game adds its prefabs in its own part.
+public static partial class MainScene
 {
+	public static Transform Canvas { get; private set; }
+
 	public static void Build()
 	{
 		var cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -15,14 +20,151 @@ public static class MainScene
 		Camera mainCamera = cameraObject.AddComponent<Camera>();
 		cameraObject.AddComponent<AudioListener>();
 		cameraObject.AddComponent<CameraShaker>();
-
-		new GameObject("EventSystem").AddComponent<EventSystem>();
-
-		var canvas = new GameObject("Canvas");
-		canvas.AddComponent<Canvas>();
-		canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080f, 1920f);
-
+		cameraObject.AddComponent<CameraAnimation>();
+		cameraObject.AddComponent<CameraEffect>();
 		Engine.AddComponent<CameraController>(new GameObject("CameraController"), c =>
 			c.CameraDefinitions.Add(new CameraController.CameraDefinition { CameraTypeAssigned = CameraController.CameraType.Main, CameraInstance = mainCamera }));
+
+		new GameObject("EventSystem").AddComponent<EventSystem>();
+		new GameObject("Directional Light").AddComponent<MasterLightScript>();
+		new GameObject("Rain").AddComponent<Projector>();
+
+		BuildPrefabs();
+
+		// Scene singletons, in an order where each Awake finds what it reads.
+		Add<GameLogic>();
+		Add<AudioManager>();
+		Add<TutorialController>();
+		Add<ParticleSystemManager>();
+		Add<BiomeController>();
+		Add<BiomeEffectController>();
+		Add<BlockLevelManager>();
+		Add<ChestController>(c => ConfigureChests(c));
+		Add<ChestDiscoverController>();
+		Add<DiscoveryController>(d => { d.blockProgressReq = 100; d.passiveReset = 3600; });
+		Add<ArtifactController>();
+		Add<SkillController>();
+		Add<MobController>();
+		Add<MobControllerNew>();
+		Add<BossControllerNew>();
+		Add<ChatBoxController>(c => c.ChatBoxPrefabName = "UIChatBox");
+		Add<FurnaceController>();
+		Add<IronSourceObjectScript>();
+		Add<AppsFlyerTrackerCallbacks>();
+		Add<mainGUI>();
+		Add<PopupViewController>();
+		Add<FadeGUI>();
+		Add<CloudSave>();
+		Add<alertGUIView>();
+		Add<InventoryPop>();
+		Add<GUI_imagePulse>();
+		Add<GUI_pointsHUD>();
+		Add<BreadcrumbGUI>();
+		Add<GUIextensions>();
+		Add<AbilityGUIController>();
+		Add<PickaxeScript>("Pickaxe");
+		Add<TapClickArea>();
+		var debug = new GameObject("UIDebugMenu");
+		GUITest guiTest = debug.AddComponent<GUITest>();
+		Engine.AddComponent<UIDebugMenu>(debug, d => d.guiTest = guiTest);
+
+		var canvas = new GameObject("Canvas");
+		Canvas = canvas.transform;
+		canvas.AddComponent<Canvas>();
+		canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080f, 1920f);
+		canvas.AddComponent<UIScreenManager>();
+		Engine.AddComponent<UICanvasController>(canvas, ConfigureCanvas);
+		canvas.AddComponent<UGUIUtil>();
+		canvas.AddComponent<UITutorialManager>();
+		canvas.AddComponent<UIStatusEffectController>();
+		Add<BoostController>("Boost", b => { b.BoostLevelSprites = Sprites("Boost", 4); b.popAnimation = Child<UIPopColorAnimation>(b, "popAnimation"); }, Canvas);
+		var hud = new GameObject("HUD");
+		hud.transform.SetParent(Canvas, false);
+		Engine.AddComponent<UIHUDController>(hud, h =>
+		{
+			h.inventoryHighlight = Child<HUDButtonHighlight>(h, "inventoryHighlight");
+			h.storeHighlight = Child<HUDButtonHighlight>(h, "storeHighlight");
+			h.playerHighlight = Child<HUDButtonHighlight>(h, "playerHighlight");
+			h.chestHightlight = Child<HUDButtonHighlight>(h, "chestHightlight");
+			h.mapHighlight = Child<HUDButtonHighlight>(h, "mapHighlight");
+			h.settingsHighlight = Child<HUDButtonHighlight>(h, "settingsHighlight");
+		});
+		foreach (Type counter in new[] { typeof(UIPickCount), typeof(UIRunicCount), typeof(UIEnderPearl), typeof(UIArtifactDustCount), typeof(UIBossReadyIndicator), typeof(UIHUDFurnaceIndicator) })
+		{
+			var o = new GameObject(counter.Name);
+			o.transform.SetParent(hud.transform, false);
+			o.AddComponent(counter);
+		}
 	}
+
+	// A scene object named after T carrying T, its fields set before Awake as a loaded scene has them.
+	static T Add<T>(Action<T> setup = null) where T : Component => Add(typeof(T).Name, setup);
+
+	static T Add<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component
+	{
+		var o = new GameObject(name);
+		if (parent != null) o.transform.SetParent(parent, false);
+		return Engine.AddComponent(o, setup ?? (_ => { }));
+	}
+
+	// A child object of c named name, carrying T (for scene references of the game's own types).
+	static T Child<T>(Component c, string name) where T : Component
+	{
+		var o = new GameObject(name);
+		o.transform.SetParent(c.transform, false);
+		return o.AddComponent<T>();
+	}
+
+	// A prefab registered at path, carrying the given components, built by setup.
+	static GameObject Prefab(string path, params Type[] components)
+	{
+		var o = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		Engine.RegisterPrefab(path, o);
+		foreach (Type t in components) o.AddComponent(t);
+		return o;
+	}
+
+	static GameObject Screen(string name, params Type[] components) => Prefab("UI/Screens/" + name, components);
+
+	static Sprite[] Sprites(string name, int count)
+	{
+		var sprites = new Sprite[count];
+		for (int i = 0; i < count; i++) sprites[i] = Resources.Load<Sprite>("Textures/" + name + i);
+		return sprites;
+	}
+
+	// Sets a private [SerializeField] of a scene component, as the scene file does.
+	static void SetField(object target, string field, object value) =>
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
+	static void BuildPrefabs()
+	{
+		BuildScreens();
+		BuildMining();
+		BuildBiomes();
+		BuildChests();
+		BuildAbilities();
+		BuildProgress();
+		BuildStore();
+		BuildBosses();
+		BuildSettings();
+	}
+
+	static partial void BuildScreens();
+	static partial void BuildMining();
+	static partial void BuildBiomes();
+	static partial void BuildChests();
+	static partial void BuildAbilities();
+	static partial void BuildProgress();
+	static partial void BuildStore();
+	static partial void BuildBosses();
+	static partial void BuildSettings();
+
+	static void ConfigureChests(ChestController c)
+	{
+		c.chestDisplayData = new ChestDisplayData[0];
+		c.defaultDisplayData = new ChestDisplayData { sprite = Resources.Load<Sprite>("Textures/Chests/Default") };
+	}
+
+	static void ConfigureCanvas(UICanvasController c) { }
 }

@@ -142,7 +142,7 @@ public static class AppEventsLogger
 		ExecuteLogCall(() => _logPickaxeUpgrade(pick, level, source));
 	}
 
-	public static void LogRandomPPSUnlock(Struts.PPSCompanion ppsItem, int level, Inventory.ItemCost iCost){
+	public static void LogRandomPPSUnlock(Struts.PPSCompanion ppsItem, int level, ItemCost iCost){
 		ExecuteLogCall(() => _logRandomPPSUnlock(ppsItem, level, iCost));
 	}
 
@@ -405,13 +405,13 @@ public static class AppEventsLogger
 		FB.LogAppEvent(PickaxeUpgrade, 1, paramDict);
 	}
 
-	static void _logRandomPPSUnlock(Struts.PPSCompanion ppsItem, int level, Inventory.ItemCost iCost){
+	static void _logRandomPPSUnlock(Struts.PPSCompanion ppsItem, int level, ItemCost iCost){
 		var paramDict = CreateParamDict();
 		paramDict["fb_level"] = level.ToString();
 		paramDict["fb_content_id"] = ppsItem.ToString();
 		// The currency block is converted to an inventory index and then to a short name, the same
 		// lookup the chest blocks list uses.
-		paramDict["block"] = Inventory.getShortName(Inventory.GetInventoryIndexForBlock(iCost.currencyBlock));
+		paramDict["block"] = iCost.currencyBlock.ToString();
 		paramDict["cost"] = iCost.cost.ToString();
 		// The item cost becomes the event's value to sum, and is also sent as a string parameter.
 		FB.LogAppEvent(RandPPSUnlock, iCost.cost, paramDict);
@@ -493,7 +493,7 @@ public static class AppEventsLogger
 			BlockIndex block = (BlockIndex)i;
 			// Each name is followed by a comma, so the resulting string always ends with a
 			// trailing comma and is empty when no blocks dropped.
-			blocksString +=  Inventory.getShortName(Inventory.GetInventoryIndexForBlock(block)) + ","; //Need to comma delimit for Amplitude
+			blocksString +=  block.ToString() + ","; //Need to comma delimit for Amplitude
 		}
 		paramDict["blocks"] = blocksString;
 

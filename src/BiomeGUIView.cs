@@ -310,7 +310,7 @@ public class BiomeGUIView : GUITouchScrollView {
 				}
                 //watch the button
                 if((GUI.Button(locCoord, "", GUIStyle.none)) 
-					&& ResourceManager.mainGUI.IsGUIinteractable(GUI.depth)) {
+					&& mainGUI.IsGUIinteractable(GUI.depth)) {
 					if(GameData.biomesUnlocked[i] ) {
 						BiomeController.SetBiome((Biomes)i, true);	
 					}else {
@@ -370,7 +370,7 @@ public class BiomeGUIView : GUITouchScrollView {
 				{
 					LeanTween.cancel((int)eggAni);
 				}
-				UIFestiveEggPopup.CreateFestiveEggFromUI(Struts.EasterEggUILocations.BiomeMenu);
+				UICanvasController.CreateFestiveEggFromUI(Struts.EasterEggUILocations.BiomeMenu);
 				ResourceManager.mainGUI.returnToDefaultGUI();
 				GUI.EndScrollView();
 				return;
@@ -412,7 +412,7 @@ public class BiomeGUIView : GUITouchScrollView {
             }
 
             if ((GUI.Button(prestigeRect, "", GUIStyle.none)) 
-                && ResourceManager.mainGUI.IsGUIinteractable(GUI.depth)) {
+                && mainGUI.IsGUIinteractable(GUI.depth)) {
                 
                 // Prestige is refused while the pickaxe power is active.
                 if (PickaxePowerController.IsActive) {

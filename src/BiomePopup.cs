@@ -267,7 +267,7 @@ public class BiomePopup : PopupView
                     Analytics.LogBiomeUnlock(biome);
                     PFCloudSave.AttemptSave();
 
-                    BiomeController.SetBiome(biome);
+                    BiomeController.SetBiome(biome, true);
                     popUpComplete = true;
                     UIScreenManager.Instance.BackToRoot();
                     // Returns so the error sound and shake below don't run after a successful

@@ -112,7 +112,7 @@ public class BossAccoladeInfoModal : MonoBehaviour
 
         // Big pop value
         Kills.text = NewKillsBigStr;
-        ResourceManager.AudioManager.Play(LevelUpSfx);
+        AudioManager.Play(LevelUpSfx);
         yield return new WaitForSeconds(.2f);
 
         // Little down value
@@ -140,7 +140,7 @@ public class BossAccoladeInfoModal : MonoBehaviour
                     fillSfx = ProgFillHighSfx;
         }
         
-        ResourceManager.AudioManager.Play(fillSfx);
+        AudioManager.Play(fillSfx);
 
         LeanTween.value(ProgBarFill.sizeDelta.x, newWidth, .5f).setEaseOutCubic().setOnUpdate((float tweenWidth) => {
             ProgBarFill.sizeDelta = new Vector2 (tweenWidth, ProgBarFill.sizeDelta.y);
@@ -165,7 +165,7 @@ public class BossAccoladeInfoModal : MonoBehaviour
             TrophyImg.color = Color.white;
 
         TrophyImg.sprite = tData.NewTrophySprite;
-        ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.ChestItemPickaxe);
+        AudioManager.Play(ResourceManager.AudioLabel.ChestItemPickaxe);
         // Switch title
         Title.text = tData.NewTrophyType.ToString () + " Bunny Trophy";
 

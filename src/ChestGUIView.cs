@@ -129,38 +129,37 @@ public class ChestGUIView  {
 
 		buttonTex = (Texture2D)Resources.Load("Textures/GUI/empty_button");
 		
-		Inventory inventory = new Inventory();
 		genBlocks = new Texture2D[tChest.generatedBlocks.Length];
 		for(int i = 0; i < tChest.generatedBlocks.Length; i++) {
-			genBlocks[i] = (Texture2D)Resources.Load(inventory.getResPath(Inventory.static_getInventoryIndexForBlock(tChest.generatedBlocks[i])));
+			genBlocks[i] = ResourceManager.GetBlockInventoryTexture(tChest.generatedBlocks[i]);
 		}
 		// Sized 8 so label indices match slots; 5-7 stay null when that prize was not won.
 		genLabels = new string[8];
 		for(int i = 0; i < 5; i++) {
-			genLabels[i] = inventory.getShortName(Inventory.static_getInventoryIndexForBlock(tChest.generatedBlocks[i]));
+			genLabels[i] = Localizer.GetLocalString(tChest.generatedBlocks[i]);
 		}
 		
-		if(tChest.generatedPPSunlock != null) {
-			ppsItem_won = (Texture2D)Resources.Load("Textures/ppsItems/" + tChest.generatedPPSunlock.ToString());
-			genLabels[5] = Struts.GetEnumDescription(tChest.generatedPPSunlock);
+		if(tChest.genPPScompanion != null) {
+			ppsItem_won = (Texture2D)Resources.Load("Textures/ppsItems/" + tChest.genPPScompanion.ToString());
+			genLabels[5] = Struts.GetEnumDescription(tChest.genPPScompanion);
 		}
 		else {
 			ppsItem_won = null;
 			genLabels[5] = null;
 		}
 		
-		if(tChest.generatedUpgradeItem != null) {
-			upgradeItem_won = (Texture2D)Resources.Load("Textures/Upgrades/" + tChest.generatedUpgradeItem.ToString());
-			genLabels[6] = Struts.GetEnumDescription(tChest.generatedUpgradeItem);
+		if(tChest.genChestTreasure != null) {
+			upgradeItem_won = (Texture2D)Resources.Load("Textures/Upgrades/" + tChest.genChestTreasure.ToString());
+			genLabels[6] = Struts.GetEnumDescription(tChest.genChestTreasure);
 		}
 		else {
 			upgradeItem_won = null;
 			genLabels[6] = null;
 		}
 		
-		if(tChest.generatedPickAxe != null)  {
-			pickaxe_won = (Texture2D)Resources.Load("Textures/Pickaxes/pickaxe"+((int)tChest.generatedPickAxe).ToString());
-			genLabels[7] = Struts.GetEnumDescription(tChest.generatedPickAxe);
+		if(tChest.genPickaxe != null)  {
+			pickaxe_won = (Texture2D)Resources.Load("Textures/Pickaxes/pickaxe"+((int)tChest.genPickaxe).ToString());
+			genLabels[7] = Struts.GetEnumDescription(tChest.genPickaxe);
 		}
 		else {
 			pickaxe_won = null;
@@ -172,7 +171,7 @@ public class ChestGUIView  {
 		// The entry tween and sound start on the first draw, not in the constructor, so they run
 		// only once the window is actually shown.
 		if(!animationsCalled) {
-			ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestMenu);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestMenu);
 			enterAnimations();
 			animationsCalled = true;
 		}
@@ -267,7 +266,7 @@ public class ChestGUIView  {
 		               new Vector2(itemBlock_animations[0].rect.x - itemWidth/2f,
 		            itemBlock_animations[0].rect.y - itemWidth/2f), .5f)
 		               .setEase(LeanTweenType.easeOutBounce).setDelay(1f);
-		ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItem, 1);
+		AudioManager.Play (ResourceManager.AudioLabel.ChestItem, 1);
 
 
 		LeanTween.scale(itemBlock_animations[1], new Vector2(itemWidth, itemWidth), .5f).setEase(LeanTweenType.easeOutBounce).setDelay(1.5f);
@@ -275,28 +274,28 @@ public class ChestGUIView  {
 		               new Vector2(itemBlock_animations[1].rect.x - itemWidth/2f,
 		            itemBlock_animations[1].rect.y - itemWidth/2f), .5f)
 		               .setEase(LeanTweenType.easeOutBounce).setDelay(1.5f);
-		ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItem, 1.5f);
+		AudioManager.Play (ResourceManager.AudioLabel.ChestItem, 1.5f);
 
 		LeanTween.scale(itemBlock_animations[2], new Vector2(itemWidth, itemWidth), .5f).setEase(LeanTweenType.easeOutBounce).setDelay(2f);
 		LeanTween.move(itemBlock_animations[2], 
 		               new Vector2(itemBlock_animations[2].rect.x - itemWidth/2f,
 		            itemBlock_animations[2].rect.y - itemWidth/2f), .5f)
 		               .setEase(LeanTweenType.easeOutBounce).setDelay(2f);
-		ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItem, 2f);
+		AudioManager.Play (ResourceManager.AudioLabel.ChestItem, 2f);
 
 		LeanTween.scale(itemBlock_animations[3], new Vector2(itemWidth, itemWidth), .5f).setEase(LeanTweenType.easeOutBounce).setDelay(2.5f);
 		LeanTween.move(itemBlock_animations[3], 
 		               new Vector2(itemBlock_animations[3].rect.x - itemWidth/2f,
 		            itemBlock_animations[3].rect.y - itemWidth/2f), .5f)
 		               .setEase(LeanTweenType.easeOutBounce).setDelay(2.5f);
-		ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItem, 2.5f);
+		AudioManager.Play (ResourceManager.AudioLabel.ChestItem, 2.5f);
 
 		LeanTween.scale(itemBlock_animations[4], new Vector2(itemWidth, itemWidth), .5f).setEase(LeanTweenType.easeOutBounce).setDelay(3f);
 		LeanTween.move(itemBlock_animations[4], 
 		               new Vector2(itemBlock_animations[4].rect.x - itemWidth/2f,
 		            itemBlock_animations[4].rect.y - itemWidth/2f), .5f)
 		               .setEase(LeanTweenType.easeOutBounce).setDelay(3f);
-		ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItem, 3f);
+		AudioManager.Play (ResourceManager.AudioLabel.ChestItem, 3f);
 		
 		if(ppsItem_won != null) {
 			LeanTween.scale(itemBlock_animations[5], new Vector2(itemWidth, itemWidth), .5f).setEase(LeanTweenType.easeOutBounce).setDelay(specialDelay);
@@ -304,7 +303,7 @@ public class ChestGUIView  {
 			               new Vector2(itemBlock_animations[5].rect.x - itemWidth/2f,
 			            itemBlock_animations[5].rect.y - itemWidth/2f), .5f)
 			               .setEase(LeanTweenType.easeOutBounce).setDelay(specialDelay);
-			ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItemSpecial, specialDelay);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestItemSpecial, specialDelay);
 		}
 		if(upgradeItem_won != null) {
 			LeanTween.scale(itemBlock_animations[6], new Vector2(itemWidth, itemWidth), .5f).setEase(LeanTweenType.easeOutBounce).setDelay(upgradeDelay);
@@ -312,7 +311,7 @@ public class ChestGUIView  {
 			               new Vector2(itemBlock_animations[6].rect.x - itemWidth/2f,
 			            itemBlock_animations[6].rect.y - itemWidth/2f), .5f)
 			               .setEase(LeanTweenType.easeOutBounce).setDelay(upgradeDelay);
-			ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItemSpecial, upgradeDelay);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestItemSpecial, upgradeDelay);
 
 		}
 		if(pickaxe_won != null) {
@@ -321,7 +320,7 @@ public class ChestGUIView  {
 			               new Vector2(itemBlock_animations[7].rect.x - itemWidth/2f,
 			            itemBlock_animations[7].rect.y - itemWidth/2f), .5f)
 			               .setEase(LeanTweenType.easeOutBounce).setDelay(pickaxeDelay);
-			ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItemPickaxe, pickaxeDelay);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestItemPickaxe, pickaxeDelay);
 			// The pickaxe gets an extra second before the button, so e.g. special plus pickaxe
 			// shows the button at 5.5s.
 			totalDelay += 1f;

@@ -278,7 +278,7 @@ public class ChestRewardView
             GUIclosingDown = true;
 
             if (eggEnabled) {
-                UIFestiveEggPopup.CreateFestiveEgg();
+                UICanvasController.CreateFestiveEgg();
             }
         } else if( buttonEnabled && buyAnotherEnabled && GUI.Button( buyAnother.rect, GUIContent.none, GUIStyle.none ) ) {
             LeanTween.scale( windowRect_ani, new Vector2( windowRect.width, 0f ), INSTANT_MENU ? 0f : 0.3f ).setEase( LeanTweenType.easeOutCirc );

@@ -301,7 +301,7 @@ public class CloudSave : MonoBehaviour
                 Achievements.AuthenticateCallback(delegate (bool status) {
                     if (status) {
                         GameData.UserAchievementAuth = true;
-                        mIsSaving = true;
+                        mIsSaving = false;
                     }
                     // A failed authentication is passed through as false, which shows the login
                     // error popup.

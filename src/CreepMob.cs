@@ -74,7 +74,7 @@ public class CreepMob : MobGUI
         hitaudio[2] = Resources.Load("Audio/mobs/creeper/say3") as AudioClip;
         hitaudio[3] = Resources.Load("Audio/mobs/creeper/say4") as AudioClip;
 
-        switch (GameData.currentBiome.biomeLocation)
+        switch (BiomeController.CurrentBiome.biomeLocation)
         {
             case Biomes.Plain:
                 cLevels = 2;
@@ -225,8 +225,8 @@ public class CreepMob : MobGUI
 
         // Only jungle and moon replace the default creeper sounds, so only they need them restored
         // for the bunny look.
-        if (GameData.currentBiome.biomeLocation == Biomes.Jungle
-            || GameData.currentBiome.biomeLocation == Biomes.Moon)
+        if (BiomeController.CurrentBiome.biomeLocation == Biomes.Jungle
+            || BiomeController.CurrentBiome.biomeLocation == Biomes.Moon)
         {
             // hitaudio and fuse_short are rebuilt with their default lengths because the random
             // picks index up to Length.
@@ -339,7 +339,7 @@ public class CreepMob : MobGUI
         // If the creeper is not dead yet...
         if (c.health > 0)
         {
-            ResourceManager.AudioManager.Play(hitaudio[UnityEngine.Random.Range(0, hitaudio.Length)]);
+            AudioManager.Play(hitaudio[UnityEngine.Random.Range(0, hitaudio.Length)]);
 
             c.hurt = true;
 
@@ -351,7 +351,7 @@ public class CreepMob : MobGUI
         // If the creeper is dead...
         else
         {
-            ResourceManager.AudioManager.Play(death);
+            AudioManager.Play(death);
 
             // A creep can take further taps while its death tween runs, since clickable stays true
             // until finishCreep; this guard stops a second tween and a second finishCreep call for
@@ -402,11 +402,11 @@ public class CreepMob : MobGUI
 
             if (c.level == 0)
             {
-                ResourceManager.AudioManager.Play(fuse_long);
+                AudioManager.Play(fuse_long);
             }
             else
             {
-                ResourceManager.AudioManager.Play(fuse_short[UnityEngine.Random.Range(0, fuse_short.Length)]);
+                AudioManager.Play(fuse_short[UnityEngine.Random.Range(0, fuse_short.Length)]);
             }
 
             // The 0.25 s delay holds the creep off screen briefly after the fuse sound starts.
@@ -426,7 +426,7 @@ public class CreepMob : MobGUI
         if (!c.animatingOut
             && c.health > 0)
         {
-            ResourceManager.AudioManager.Play(swoosh);
+            AudioManager.Play(swoosh);
 
             c.animatingOut = true;
 
@@ -454,18 +454,18 @@ public class CreepMob : MobGUI
             if (activeLevel + 1 > cLevels - 1)
             {
                 // Play explode sound.
-                ResourceManager.AudioManager.Play(death);
-                ResourceManager.AudioManager.Play(explosion);
+                AudioManager.Play(death);
+                AudioManager.Play(explosion);
 
                 // If the current biome is jungle, play the ocelot act.
-                if (GameData.currentBiome.biomeLocation == Biomes.Jungle && !isBunny)
+                if (BiomeController.CurrentBiome.biomeLocation == Biomes.Jungle && !isBunny)
                 {
 					GameObject critP = UnityEngine.Object.Instantiate(Resources.Load ("Prefabs/Abilities/CritParticleEffect")) as GameObject;
 					critP.GetComponent<CritParticleEffectScript>().EnableOcelot();
 					UnityEngine.Object.Destroy (critP, GameData.OcelotCritDuration);
 
                     GameData.ocelotsPetted++;
-                    AppEventsLogger.LogMobKill(GameData.currentBiome.biomeLocation, "ocelot");
+                    AppEventsLogger.LogMobKill(BiomeController.CurrentBiome.biomeLocation, "ocelot");
                 }
                 else
                 {
@@ -477,7 +477,7 @@ public class CreepMob : MobGUI
                         case SpecialEvent.Winter:
                             if (!GameData.seasonalTreasures[3] && ResourceManager.rand.NextDouble() <= 0.2)
                             {
-                                ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.ChestItemPickaxe);
+                                AudioManager.Play(ResourceManager.AudioLabel.ChestItemPickaxe);
                                 ResourceManager.imagePulse.showIndicator(Resources.Load(PPSGear.seasonTexPath + "magiccrumbs") as Texture2D);
                                 GameData.seasonalTreasures[3] = true;
                             }
@@ -494,7 +494,7 @@ public class CreepMob : MobGUI
 
                     Achievements.UnlockSpecial(Achievements.SpecialEvent.Creeper, GameData.creepersExploded);
 
-                    AppEventsLogger.LogMobKill(GameData.currentBiome.biomeLocation, "creep");
+                    AppEventsLogger.LogMobKill(BiomeController.CurrentBiome.biomeLocation, "creep");
                 }
 
                 // Random.Range with ints excludes the upper bound, so max is 2, 3 or 4. With a
@@ -510,7 +510,7 @@ public class CreepMob : MobGUI
 
                 if (isBunny)
                 {
-                    ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.CheeseFinding);
+                    AudioManager.Play(ResourceManager.AudioLabel.CheeseFinding);
 
                     UICanvasController.CreateFestiveEgg();
                 }
@@ -522,7 +522,7 @@ public class CreepMob : MobGUI
         }
         else
         {
-            ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.LevelFail);
+            AudioManager.Play(ResourceManager.AudioLabel.LevelFail);
 
             mobComplete = true;
         }
@@ -578,7 +578,7 @@ public class CreepMob : MobGUI
         {
             // Each call hits one block layer, so cWalls sets how many layers the explosion breaks,
             // one every 0.1 seconds.
-            ResourceManager.BlockLevelManager.blockLevelHit(-1d, true);
+            BlockLevelManager.Instance.BlockLevelHit(-1d, true);
 
             yield return new WaitForSeconds(0.1f);
         }

@@ -76,7 +76,7 @@ public class CreeperGUI {
 		hitaudio[2] = Resources.Load("Audio/creeper/say3") as AudioClip;
 		hitaudio[3] = Resources.Load("Audio/creeper/say4") as AudioClip;
 		
-		switch(GameData.currentBiome.activeBiome) {
+		switch(BiomeController.CurrentBiome.biomeLocation) {
 		case Biomes.Plain:
 			cLevels = 3;
 			cWalls = 18;
@@ -276,7 +276,7 @@ public class CreeperGUI {
 				switch(GameData.ACTIVE_SEASON) {
 				case SpecialEvent.Winter:
 					if(!GameData.magicCrumbs && ResourceManager.rand.NextDouble() <= .2) {
-						ResourceManager.AudioManager.Play (ResourceManager.Audio.ChestItemPickaxe);
+						AudioManager.Play (ResourceManager.AudioLabel.ChestItemPickaxe);
 						ResourceManager.imagePulse.showIndicator((Texture2D)Resources.Load("Textures/Upgrades/magiccrumbs"));
 						GameData.magicCrumbs = true;}
 					break;
@@ -288,13 +288,13 @@ public class CreeperGUI {
 				
 				Achievements.UnlockSpecial(global::Achievements.SpecialEvent.Creeper, GameData.creepersExploded);
 				
-				AppEventsLogger.LogCreepKill(GameData.currentBiome.activeBiome);
+				AppEventsLogger.LogMobKill(BiomeController.CurrentBiome.biomeLocation, "creep");
 			}
 			else
 				activeLevel++;
 		}
 		else {
-			ResourceManager.AudioManager.Play (ResourceManager.Audio.LevelFail);
+			AudioManager.Play (ResourceManager.AudioLabel.LevelFail);
 			
 			ResourceManager.gameLogic.StartCoroutineProxy(cleanUp());
 		}
@@ -306,7 +306,7 @@ public class CreeperGUI {
 			// Stops hitting once the game is marked inactive, though the loop still runs out
 			// without waiting.
 			if(GameData.creeperActive) {
-				ResourceManager.BlockLevelManager.blockLevelHit(GameData.currentBiome, 15000, true);
+				BlockLevelManager.Instance.BlockLevelHit(15000, true);
 				yield return new WaitForSeconds(.1f);}
 		}
 		ResourceManager.gameLogic.StartCoroutineProxy(cleanUp());

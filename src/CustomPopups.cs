@@ -579,7 +579,7 @@ public class PickaxePreviewPopup : PopupView
     /// </summary>
     public void CustomIntroAnimation()
     {
-        ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
+        AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
 
         float ANIM_SPEED = 0.4f;
         LeanTweenType ANIM_EASE = LeanTweenType.easeOutCubic;

@@ -136,7 +136,7 @@ public class DailyRewardsGUI : MonoBehaviour {
                     if (!zeroTimeChecked)
                     {
                         zeroTimeChecked = true;
-                        PFVersionCheck.CheckPFUnixTime(false, fromUI);
+                        PFServerTime.CheckPFUnixTime(false, () => ShowDailyReward(PFServerTime.PFUnixTime, fromUI));
                         Cleanup();
                         return;
                     }
@@ -583,6 +583,6 @@ public class DailyRewardsGUI : MonoBehaviour {
 
     void EggBundleReward()
     {
-        UIFestiveEggPopup.CreateFestiveEgg();
+        UICanvasController.CreateFestiveEgg();
     }
 }

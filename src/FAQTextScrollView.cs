@@ -31,7 +31,7 @@ public class FAQTextScrollView : GUITouchScrollView {
 
 		TextStyleSm = new GUIStyle(GUIUtil.baseTextStyle);
         // Font scales against a 640-wide reference at size 19. Example: 1280 wide gives 38.
-        TextStyleSm.fontSize = (int)((ResourceManager.mainGUI.MainGUIArea.width / 640f) * 19f);
+        TextStyleSm.fontSize = (int)((mainGUI.MainGUIArea.width / 640f) * 19f);
 		TextStyleSm.alignment = TextAnchor.UpperLeft;
 		TextStyleSm.clipping = TextClipping.Clip;
 		TextStyleSm.richText = true;
@@ -87,7 +87,7 @@ public class FAQTextScrollView : GUITouchScrollView {
 
 		GUI.Label(rList, content, TextStyleSm);
 		for(int i = 0; i < ClickRows.Length; i++) {
-            if(ResourceManager.mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(ClickRows[i].location, "", GUIStyle.none)) {
+            if(mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(ClickRows[i].location, "", GUIStyle.none)) {
 				string link = ClickRows[i].link;
 				// This marker value is replaced at tap time with the feedback address from game
 				// data.
@@ -100,7 +100,7 @@ public class FAQTextScrollView : GUITouchScrollView {
 		GUI.DrawTexture(supportButton, buttonTexture);
 		GUI.Label(supportButton, contactText, TextStyleContact);
 
-		if(ResourceManager.mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(supportButton, "", GUIStyle.none)) {
+		if(mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(supportButton, "", GUIStyle.none)) {
 			URLController.OpenURL (GameData.SupportURL());
 		}
 
@@ -111,7 +111,7 @@ public class FAQTextScrollView : GUITouchScrollView {
 				eggAnimation = LeanTween.move(eggLocation, new Vector2(eggLocation.x, eggLocation.y + eggLocation.height * 0.05f), 0.5f).setEaseInOutSine().setLoopPingPong().uniqueId;
 			}
 			GUI.DrawTexture(eggLocation.rect, eggTexture);
-			if(ResourceManager.mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(eggLocation.rect, "", GUIStyle.none))
+			if(mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(eggLocation.rect, "", GUIStyle.none))
 			{
 				if(eggAnimation != null)
 				{
@@ -120,7 +120,7 @@ public class FAQTextScrollView : GUITouchScrollView {
 				// Here the GUI is reset before the popup, the reverse of the biome view. The egg
 				// is only hidden while its location is disabled.
 				ResourceManager.mainGUI.returnToDefaultGUI();
-				UIFestiveEggPopup.CreateFestiveEggFromUI(Struts.EasterEggUILocations.FAQ);
+				UICanvasController.CreateFestiveEggFromUI(Struts.EasterEggUILocations.FAQ);
 			}
 		}
 		

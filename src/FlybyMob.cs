@@ -93,12 +93,12 @@ public class FlybyMob : MobGUI{
 			// the number of frames on disk.
 			mobImg = SpinImgs[0];
 
-			mobRect = new LTRect(0f, 0f, (ResourceManager.mainGUI.MainGUIArea.width*0.3f), (ResourceManager.mainGUI.MainGUIArea.width*0.3f));
+			mobRect = new LTRect(0f, 0f, (mainGUI.MainGUIArea.width*0.3f), (mainGUI.MainGUIArea.width*0.3f));
 
 			mobPartcileSize = new Vector2(mobRect.width*0.3f, mobRect.width*0.3f);
 			mobParticles = new List<LTRect>();
 
-			dropBlockSize = new Vector2(ResourceManager.mainGUI.MainGUIArea.width*0.1f, ResourceManager.mainGUI.MainGUIArea.width*0.1f);
+			dropBlockSize = new Vector2(mainGUI.MainGUIArea.width*0.1f, mainGUI.MainGUIArea.width*0.1f);
 			dropBlockList = new List<KeyValuePair<BlockIndex, LTRect>>();
 
 
@@ -136,12 +136,12 @@ public class FlybyMob : MobGUI{
 
 			mobImg = SpinImgs[0];
 
-			mobRect = new LTRect(0f, 0f, (ResourceManager.mainGUI.MainGUIArea.width*0.15f), (ResourceManager.mainGUI.MainGUIArea.width*0.15f));
+			mobRect = new LTRect(0f, 0f, (mainGUI.MainGUIArea.width*0.15f), (mainGUI.MainGUIArea.width*0.15f));
 
 			mobPartcileSize = new Vector2(mobRect.width*0.3f, mobRect.width*0.3f);
 			mobParticles = new List<LTRect>();
 
-			dropBlockSize = new Vector2(ResourceManager.mainGUI.MainGUIArea.width*0.1f, ResourceManager.mainGUI.MainGUIArea.width*0.1f);
+			dropBlockSize = new Vector2(mainGUI.MainGUIArea.width*0.1f, mainGUI.MainGUIArea.width*0.1f);
 			dropBlockList = new List<KeyValuePair<BlockIndex, LTRect>>();
 
 			break;
@@ -178,12 +178,12 @@ public class FlybyMob : MobGUI{
 				SpriteImgs[i] = Resources.Load("Textures/Mobs/guardian_ani" + i) as Texture2D;
 			}
 
-			mobRect = new LTRect(0f, 0f, (ResourceManager.mainGUI.MainGUIArea.width*0.35f), (ResourceManager.mainGUI.MainGUIArea.width*0.35f));
+			mobRect = new LTRect(0f, 0f, (mainGUI.MainGUIArea.width*0.35f), (mainGUI.MainGUIArea.width*0.35f));
 
 			mobPartcileSize = new Vector2(mobRect.width*0.15f, mobRect.width*0.15f);
 			mobParticles = new List<LTRect>();
 
-			dropBlockSize = new Vector2(ResourceManager.mainGUI.MainGUIArea.width*0.1f, ResourceManager.mainGUI.MainGUIArea.width*0.1f);
+			dropBlockSize = new Vector2(mainGUI.MainGUIArea.width*0.1f, mainGUI.MainGUIArea.width*0.1f);
 			dropBlockList = new List<KeyValuePair<BlockIndex, LTRect>>();
 
 			break;
@@ -222,12 +222,12 @@ public class FlybyMob : MobGUI{
 			
 			mobImg = SpinImgs[0];
 			
-			mobRect = new LTRect(0f, 0f, (ResourceManager.mainGUI.MainGUIArea.width*0.15f), (ResourceManager.mainGUI.MainGUIArea.width*0.15f));
+			mobRect = new LTRect(0f, 0f, (mainGUI.MainGUIArea.width*0.15f), (mainGUI.MainGUIArea.width*0.15f));
 			
 			mobPartcileSize = new Vector2(mobRect.width*0.6f, mobRect.width*0.6f);
 			mobParticles = new List<LTRect>();
 			
-			dropBlockSize = new Vector2(ResourceManager.mainGUI.MainGUIArea.width*0.1f, ResourceManager.mainGUI.MainGUIArea.width*0.1f);
+			dropBlockSize = new Vector2(mainGUI.MainGUIArea.width*0.1f, mainGUI.MainGUIArea.width*0.1f);
 			dropBlockList = new List<KeyValuePair<BlockIndex, LTRect>>();
 			
 			break;
@@ -333,7 +333,7 @@ public class FlybyMob : MobGUI{
 		health--;
 		if(health > 0){
 			//Hit Sound
-			ResourceManager.AudioManager.Play(hitAudio[UnityEngine.Random.Range(0, hitAudio.Length)], 0f);
+			AudioManager.Play(hitAudio[UnityEngine.Random.Range(0, hitAudio.Length)], 0f);
 			ResourceManager.gameLogic.StartCoroutine(HitAnimation());
 			ResourceManager.gameLogic.StartCoroutine(NewParticleAnimation());
 		}else{
@@ -349,7 +349,7 @@ public class FlybyMob : MobGUI{
 			// out over 0.6 s.
 			LeanTween.move(mobRect, mobDestination, speed*2).setEase(LeanTweenType.easeOutQuad);
 			if(deathSFX != null)
-				ResourceManager.AudioManager.Play(deathSFX, 0f);
+				AudioManager.Play(deathSFX, 0f);
 			ResourceManager.gameLogic.StartCoroutine(NewParticleAnimation(true));
 			LeanTween.alpha(mobRect, 0f, 0.6f).setDelay(0.05f);
 			// Rewards are granted once, because mobClickable is cleared above and DrawView checks
@@ -417,7 +417,7 @@ public class FlybyMob : MobGUI{
 			break;
 		}
 
-		AppEventsLogger.LogMobKill(GameData.currentBiome.biomeLocation, MobType.ToString());
+		AppEventsLogger.LogMobKill(BiomeController.CurrentBiome.biomeLocation, MobType.ToString());
 	}
 	
 	public override void IntroAnimations(){
@@ -444,7 +444,7 @@ public class FlybyMob : MobGUI{
 		}
 		mobClickable = true;
 		if(introSFX != null)
-			ResourceManager.AudioManager.Play(introSFX, 0f);
+			AudioManager.Play(introSFX, 0f);
 	}
 
 	/// <summary>
@@ -494,7 +494,7 @@ public class FlybyMob : MobGUI{
 	/// </summary>
 	private void FinishMob(){
 		if(playFailSound){
-			ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.LevelFail, 0f);
+			AudioManager.Play(ResourceManager.AudioLabel.LevelFail, 0f);
 		}
 		mobComplete = true;
 	}

@@ -168,7 +168,7 @@ public class FlybyPopup : PopupView
 				//Check easter egg enabled
 				if(GameData.IsEasterEggLocationEnabled(Struts.EasterEggUILocations.Flyby) == true)
 				{
-					UIFestiveEggPopup.CreateFestiveEggFromUI(Struts.EasterEggUILocations.Flyby);
+					UICanvasController.CreateFestiveEggFromUI(Struts.EasterEggUILocations.Flyby);
 					ResourceManager.mainGUI.returnToDefaultGUI();
 					// Set before popUpComplete so that FinishPopup, still run later by the tween
 					// callback, skips the store, chest and biome redirects.

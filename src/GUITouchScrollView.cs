@@ -25,6 +25,7 @@ public class GUITouchScrollView {
     //list thumb
     public bool scrollThumbEnabled;
     public Rect scrollThumb;
+    public Vector2 scrollThumbSize;
 	public Rect desktopScrollBarRect;
 	public float scrollThumbPos;
     public Texture2D scrollThumbTexture;
@@ -50,6 +51,7 @@ public class GUITouchScrollView {
 		scrollThumbEnabled = false;
         scrollThumbTexture = ResourceManager.scrollThumb;
         scrollThumb = new Rect(windowRect.x + windowRect.width * 0.97f, 0, (windowRect.width * 0.015f), windowRect.height * 0.05f);
+        scrollThumbSize = scrollThumb.size;
     }
 
     public virtual void updateData() {

@@ -1744,6 +1744,25 @@ public class GameBalance
     // General Skill Tuning
     [JsonProperty("autoPkTime")] public float AutoPickTime = 0.25f;
 
+    // Ad boost, runic machine, bosses and festive eggs
+    [JsonProperty("adBMax")] public int AdBoostMaxLevel = 3;
+    [JsonProperty("adBSec")] public int AdBoostRewardSeconds = 1800;
+    [JsonProperty("rmLim")] public int RunicMachineWatchLimit = 5;
+    [JsonProperty("rmRew")] public int RunicMachineReward = 5;
+    [JsonProperty("rmRewE")] public int RunicMachineRewardElite = 10;
+    [JsonProperty("bsTime")] public int BossTimerBase = 3600;
+    [JsonProperty("bsBlk")] public int BossBlockRequirement = 100;
+    [JsonProperty("bsTutBlk")] public int tutBlocksRequiredForBoss = 10;
+    [JsonProperty("eMob")] public double eggMobChance = 0.1;
+    [JsonProperty("eStk")] public double eggStackableChance = 0.1;
+    [JsonProperty("eGold")] public double goldEggChance = 0.2;
+    [JsonProperty("eGold2")] public double doubleGoldEggChance = 0.05;
+    [JsonProperty("eRare")] public double eggRareItemChance = 0.01;
+    [JsonProperty("eCarL")] public int eggCarrotLow = 5;
+    [JsonProperty("eCarH")] public int eggCarrotHigh = 16;
+    [JsonProperty("eCarGL")] public int eggCarrotGoldLow = 20;
+    [JsonProperty("eCarGH")] public int eggCarrotGoldHigh = 51;
+
     // Mythiccese
     public Dictionary<MythicalPPSItemType, MythicalBalanceStruct> mythicItemBalance =
         new Dictionary<MythicalPPSItemType, MythicalBalanceStruct>

@@ -188,16 +188,16 @@ public class GearInfoPopup : PopupView
 		//Sizing
 		List<LTRect> ltrect = new List<LTRect>();
 		//Boxes
-		float imgHeight = this.mainGUI.MainGUIArea.height * 0.14f;
+		float imgHeight = mainGUI.MainGUIArea.height * 0.14f;
 		float padding = imgHeight * 0.8f;
 
 		//Cache this for clickblock
 		screenRect = new Rect(0, 0, Screen.width, Screen.height);
 
 		//Same info, but it's off screen
-		Vector2 bRectSize = new Vector2(this.mainGUI.MainGUIArea.width * .8f, imgHeight);
+		Vector2 bRectSize = new Vector2(mainGUI.MainGUIArea.width * .8f, imgHeight);
 		// The box is 80% of the GUI area's width and centred. Its height equals the image height.
-		backgroundRect = new LTRect((this.mainGUI.MainGUIArea.width - bRectSize.x) / 2, (this.mainGUI.MainGUIArea.height - bRectSize.y) / 2, bRectSize.x, bRectSize.y, 0);
+		backgroundRect = new LTRect((mainGUI.MainGUIArea.width - bRectSize.x) / 2, (mainGUI.MainGUIArea.height - bRectSize.y) / 2, bRectSize.x, bRectSize.y, 0);
 
 		float padX = backgroundRect.width * 0.1f / 3;
 		// The image square is 0.8 of the box height, centred on it vertically. For a box 100 high
@@ -379,7 +379,7 @@ public class GearInfoPopup : PopupView
 						LeanTween.cancel((int)this.eggAni);
 					}
 
-					UIFestiveEggPopup.CreateFestiveEggFromUI(this.eggLocEnum);
+					UICanvasController.CreateFestiveEggFromUI(this.eggLocEnum);
 					ResourceManager.mainGUI.returnToDefaultGUI();
 					this.popUpComplete = true;
 					// Returning skips the full-screen close button below, so the same click does

@@ -55,7 +55,7 @@ public class MobController : MonoBehaviour {
 			&& !PickaxePowerController.IsActive 
 			&& !GameData.IsTutorialEnabled(TutorialType.General) 
 			&& !ResourceManager.PopupViewController.PopupActive() 
-			&& !BossController.IsActive 
+			&& !BossControllerNew.BossActive 
 			&& !UIFestiveEggController.EggsShown
 			|| force) {
 			// During Easter, once more than two creepers have exploded, the bunny chance is
@@ -69,7 +69,7 @@ public class MobController : MonoBehaviour {
 					return;
 				}
 			}
-			switch (GameData.currentBiome.biomeLocation) {
+			switch (BiomeController.CurrentBiome.biomeLocation) {
 			case Biomes.Mesa:
 				// Mesa and Moon show their flyby 75% of the time and otherwise fall through to a
 				// creeper; Ocean always shows one of its two flybys.

@@ -24,7 +24,6 @@ public class PickaxeInvScrollView : GUITouchScrollView
 	private Texture2D dividerTexture;
 	private Texture2D infoTexture;
 
-	private Inventory InvResources;
 	class PickRow
 	{
 		public Pickaxe pick;
@@ -38,7 +37,6 @@ public class PickaxeInvScrollView : GUITouchScrollView
 
 	public PickaxeInvScrollView(Rect windowRect, int rowHeight):base(windowRect,rowHeight)
 	{
-		InvResources = new Inventory ();
 
 		// Row layout is in row-local coordinates. DoWindow copies these rects and shifts the
 		// copies down by rowSize.y for each row.
@@ -85,7 +83,7 @@ public class PickaxeInvScrollView : GUITouchScrollView
 		initPickRows ();
 	}
 
-	public override void DoWindow (int windowID)
+	public override void DrawWindow ()
 	{
 		GUI.depth = 1;
 		
@@ -170,7 +168,7 @@ public class PickaxeInvScrollView : GUITouchScrollView
 				if(GUI.Button(rInfoBtn,GUIContent.none,GUIStyle.none))
 				{
 					alertGUIView.uAlert thisAlert = new alertGUIView.uAlert(alertGUIView.uAlertType.DetailPopup,
-					                                    PickRows[i].Label,InvResources.getPickaxeInfo(PickRows[i].pick));
+					                                    PickRows[i].Label,PickaxeController.GetFlavorText(PickRows[i].pick));
 					LTRect temp = thisAlert.containerLoc;
 					Vector2 tempV2 = rInfo.center;
 					// Converts the icon centre from scroll-view coordinates to screen coordinates,

@@ -128,7 +128,7 @@ public class PieSliceAwardCategory : ScriptableObject
         UnityEngine.UI.Image img = popWheelElem.img;
 
         img.color = new Color(255, 255, 255, 255);
-        TextMMText text = popWheelElem.text;
+        TMPro.TextMeshProUGUI text = popWheelElem.text;
 
         switch (LastRolledReward.awardType)
         {

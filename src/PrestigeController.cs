@@ -143,6 +143,32 @@ public static class PrestigeController
         }
     }
 
+    /// <summary>
+    /// The old prestige popup turns the blocks held into runic: one runic per
+    /// RUNIC_CONVERSION_BLOCKS blocks (runic and ender pearls not counted), at most the limit.
+    /// </summary>
+    public const int RUNIC_CONVERSION_LIMIT = 500;
+
+    public const int RUNIC_CONVERSION_BLOCKS = 1000;
+
+    public static double GetTotalBlockInventory()
+    {
+        double num = 0.0;
+        for (int i = 0; i < GameData.activeBlockInventory.Length; i++)
+        {
+            if (i != (int)BlockIndex.Runic && i != (int)BlockIndex.EnderPearl)
+            {
+                num += GameData.activeBlockInventory[i];
+            }
+        }
+        return num;
+    }
+
+    public static int GetRunicTotalOfInventory()
+    {
+        return (int)Math.Min(PrestigeController.RUNIC_CONVERSION_LIMIT, Math.Floor(PrestigeController.GetTotalBlockInventory() / PrestigeController.RUNIC_CONVERSION_BLOCKS));
+    }
+
     public static string GetLevelForAnalytics()
     {
         Biomes mineralBiome = BiomeController.TopBiomeUnlocked();

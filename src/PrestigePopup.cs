@@ -129,9 +129,9 @@ public class PrestigePopup : PopupView
 		particleDest2 = runicRect.rect.center;
 
 		List<BlockIndex> availableBlocksList = new List<BlockIndex>();
-		for(int i = 0; i < Inventory.static_BlockIDs.Length; i++){
-			if(GameData.activeBlockInventory[Inventory.static_BlockIDs[i]] > 0){
-				availableBlocksList.Add( (BlockIndex)Inventory.static_BlockIDs[i] );
+		for(int i = 0; i < GameData.activeBlockInventory.Length; i++){
+			if(GameData.activeBlockInventory[i] > 0){
+				availableBlocksList.Add( (BlockIndex)i );
 			}
 		}
 		availableBlockIndexList = availableBlocksList.ToArray();
@@ -332,7 +332,7 @@ public class PrestigePopup : PopupView
 				potionClicks++;
 				if(potionClicks >= 15){
 					potionClicks = 0;
-					ResourceManager.AudioManager.Play( Resources.Load("Audio/gui/PotionSeller") as AudioClip );
+					AudioManager.Play( Resources.Load("Audio/gui/PotionSeller") as AudioClip );
 				}
 			}
 			// The info box is excluded here so the button does not reopen it and restart its
@@ -442,7 +442,7 @@ public class PrestigePopup : PopupView
 			GameData.DisableTutorial(TutorialType.PrestigeInfo);
 		}
 
-		ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
+		AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
 		LTRect[] rects = new LTRect[5] { infoRect, infoTitleRect, infoMessageRect, infoOkayButton, infoOkayButton_s };
 		foreach(LTRect rect in rects){
 			rect.alpha = 0f;
@@ -457,7 +457,7 @@ public class PrestigePopup : PopupView
 		showInfoPopup = true;
 	}
 	void PrestigeButtonClick(){
-		ResourceManager.AudioManager.Play( ResourceManager.AudioLabel.TabClick );
+		AudioManager.Play( ResourceManager.AudioLabel.TabClick );
 		LTRect[] rects = new LTRect[7] {popupBox, popupTitle, popupMessage, popupYesBtn, popupHoldBtn, popupYesBtn_s, popupHoldBtn_s };
 		foreach(LTRect rect in rects){
 			rect.alpha = 0f;
@@ -482,7 +482,7 @@ public class PrestigePopup : PopupView
 			return;
 		}
 
-		ResourceManager.AudioManager.Play( ResourceManager.AudioLabel.BiomeUnlock );
+		AudioManager.Play( ResourceManager.AudioLabel.BiomeUnlock );
 		// Set before the coroutines start so every button and outside-tap check sees the sequence
 		// as running from this frame on.
 		prestigeAnimationsBegun = true;
@@ -555,7 +555,7 @@ public class PrestigePopup : PopupView
 			runicQuantityStyle.fontSize += 4;
 			runicQuantityRect_hl.alpha = 0.5f;
 			showRunicHighlight = true;
-			ResourceManager.AudioManager.Play( ResourceManager.AudioLabel.PrestigeRunicMax );
+			AudioManager.Play( ResourceManager.AudioLabel.PrestigeRunicMax );
 			LeanTween.alpha(runicQuantityRect_hl, 1f, 0.2f);
 			maxPingPongAniID = LeanTween.alpha(runicQuantityRect_hl, 0f, 0.5f).setLoopPingPong().setDelay( 0.3f).uniqueId;
 			LeanTween.alpha(runicMaxTxtRect, 1f, 0.5f).setDelay(0.5f);
@@ -627,7 +627,7 @@ public class PrestigePopup : PopupView
 		LeanTween.alpha(arrowRectAni, 0f, 0.5f);
 		yield return new WaitForSeconds(0.4f);
 
-		ResourceManager.AudioManager.Play( ResourceManager.AudioLabel.RunicSFX, 0.25f );
+		AudioManager.Play( ResourceManager.AudioLabel.RunicSFX, 0.25f );
 		LeanTween.scale(runicRect, new Vector2(runicRect.width * 1.2f, runicRect.height * 1.2f), 1.2f).setEase(LeanTweenType.easeInOutSine);
 		LeanTween.move(runicRect, new Vector2(backgroundRect.x + (( backgroundRect.width - (runicRect.width * 1.2f) ) / 2f), runicRect.y - ( runicRect.height * 0.1f) ), 1.2f).setEase(LeanTweenType.easeInOutSine);
 		LeanTween.move(runicQuantityRect, new Vector2(backgroundRect.x + (( backgroundRect.width - runicQuantityRect.width ) / 2f), runicQuantityRect.y + (runicRect.width * 0.15f)), 1.2f).setEase(LeanTweenType.easeInOutSine);

@@ -70,7 +70,7 @@ public class ReturnRewardGUI : MonoBehaviour
 
         // Blocks are computed by the current biome and handed back through BlockCalcResponse;
         // nothing is drawn until that callback runs.
-        GameData.currentBiome.BackgroundBlocks(seconds, BlockCalcResponse);
+        BiomeController.CurrentBiome.BackgroundBlocks(seconds, BlockCalcResponse);
     }
 
     void BlockCalcResponse(Dictionary<BlockIndex, int> blockDict)
@@ -447,7 +447,7 @@ public class ReturnRewardGUI : MonoBehaviour
         {
             blockImgs[eachBlock] = ResourceManager.GetBlockInventoryTexture(each);
             blockCountStrs[eachBlock] = string.Format("{0:n0}", rewardBlocks[each]);
-            blockLabels[eachBlock] = Inventory.getShortName(Inventory.GetInventoryIndexForBlock(each));
+            blockLabels[eachBlock] = Localizer.GetLocalString(each);
             if (blockCountStrs[eachBlock].Length > longestNumStr) { longestNumStr = blockCountStrs[eachBlock].Length; }
             if (blockLabels[eachBlock].Length > longestShortName.Length) { longestShortName = blockLabels[eachBlock]; }
             eachBlock++;
@@ -497,7 +497,7 @@ public class ReturnRewardGUI : MonoBehaviour
                     });
             }
         }
-        ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.GUISlam, 0.25f);
+        AudioManager.Play(ResourceManager.AudioLabel.GUISlam, 0.25f);
 
 
 
@@ -557,7 +557,7 @@ public class ReturnRewardGUI : MonoBehaviour
     {
         if (!rewardRedeemed)
         {
-            ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.IdlePPSMerge, 0.4f);
+            AudioManager.Play(ResourceManager.AudioLabel.IdlePPSMerge, 0.4f);
             // Picks are credited when the move finishes, in DelayedEarn; if the app is
             // backgrounded first, rewardRedeemed is already set and this branch is skipped.
             LeanTween.move(rPicks, new Vector2(GUIextensions.IsLandscape ? 0 : rPicks.x, Screen.height * 0.01f), 0.7f).setEase(LeanTweenType.easeOutCubic).setOnComplete(DelayedEarn);

@@ -225,7 +225,7 @@ public class RunicStoreView {
 					eggEnabled = false;
 					if (eggAni.HasValue)
 						LeanTween.cancel(eggAni.Value);
-					UIFestiveEggPopup.CreateFestiveEggFromUI(Struts.EasterEggUILocations.RunicStore);
+					UICanvasController.CreateFestiveEggFromUI(Struts.EasterEggUILocations.RunicStore);
 					ResourceManager.mainGUI.returnToDefaultGUI();
 					return;
 				}

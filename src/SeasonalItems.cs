@@ -6,15 +6,15 @@ using UnityEngine;
 /// </summary>
 public static class SeasonalItems
 {
-    private static Dictionary<SeasonalTreasure, Inventory.ItemCost> treasureCosts;
+    private static Dictionary<SeasonalTreasure, ItemCost> treasureCosts;
     private static List<SeasonalTreasure> skipList;
 
     static SeasonalItems()
     {
-        treasureCosts = new Dictionary<SeasonalTreasure, Inventory.ItemCost>() {
-            { SeasonalTreasure.PumpkinPie, new Inventory.ItemCost(BlockIndex.Pumpkin, 25) },
-            { SeasonalTreasure.SnowGolem, new Inventory.ItemCost(BlockIndex.Snow, (int)(8e3f)) },
-            { SeasonalTreasure.CandyCorn, new Inventory.ItemCost(BlockIndex.SpookyCandy, 1000) }
+        treasureCosts = new Dictionary<SeasonalTreasure, ItemCost>() {
+            { SeasonalTreasure.PumpkinPie, new ItemCost(BlockIndex.Pumpkin, 25) },
+            { SeasonalTreasure.SnowGolem, new ItemCost(BlockIndex.Snow, (int)(8e3f)) },
+            { SeasonalTreasure.CandyCorn, new ItemCost(BlockIndex.SpookyCandy, 1000) }
         };
 
         // Don't require checking these treasures
@@ -28,14 +28,14 @@ public static class SeasonalItems
     /// Throws KeyNotFoundException for a treasure that has no price, including those on the skip
     /// list.
     /// </summary>
-    public static Inventory.ItemCost GetTreasureCost(SeasonalTreasure item)
+    public static ItemCost GetTreasureCost(SeasonalTreasure item)
     {
         return treasureCosts[item];
     }
 
     public static bool AttemptTreasurePurchase( SeasonalTreasure seasonItemID )
     {
-        Inventory.ItemCost current_treasure = SeasonalItems.GetTreasureCost(seasonItemID);
+        ItemCost current_treasure = SeasonalItems.GetTreasureCost(seasonItemID);
 
         if (GameData.AttemptToSpendCurrency(current_treasure, Struts.ItemType.SeasonalTreasure.ToString()))
         {
@@ -43,7 +43,7 @@ public static class SeasonalItems
             // values therefore have to stay contiguous from 0.
             GameData.seasonalTreasures[(int)seasonItemID] = true;
 
-            ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.ChestItemSpecial, 0f);
+            AudioManager.Play(ResourceManager.AudioLabel.ChestItemSpecial, 0f);
             // Production is recalculated because an owned treasure can change it.
             GameData.updatePPS();
 
@@ -52,7 +52,7 @@ public static class SeasonalItems
         else
         {
             // play insufficient funds sound effect
-            ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.InsufficientFunds, 0f);
+            AudioManager.Play(ResourceManager.AudioLabel.InsufficientFunds, 0f);
         }
 
         return false;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using static Struts;
-using Inventory;
 
 public static class SeasonalTreasures
 {
@@ -36,11 +35,11 @@ public static class SeasonalTreasures
 			// Marks ownership by enum value, so the flag array must have at least as many entries
 			// as the enum.
 			GameData.seasonalTreasures [(int)seasonItemID] = true;
-			ResourceManager.AudioManager.Play (ResourceManager.AudioLabel.ChestItemSpecial);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestItemSpecial);
 			GameData.updatePPS ();
 			return true;
 		} else {
-			ResourceManager.AudioManager.Play (ResourceManager.AudioLabel.InsufficientFunds);
+			AudioManager.Play (ResourceManager.AudioLabel.InsufficientFunds);
 			return false;
 		}
 	}

@@ -1,5 +1,5 @@
 using Newtonsoft.Json.Serialization;
-using ResourceManager;
+using static ResourceManager;
 using static Struts;
 using System;
 using System.Collections.Generic;
@@ -35,11 +35,11 @@ public static class SpecialItems
     /// Hopper has no entry here because its price depends on the current level and is worked out in
     /// GetCost.
     /// </summary>
-    static Dictionary<SpecialItem, Inventory.ItemCost> itemCosts = new Dictionary<SpecialItem, Inventory.ItemCost>
+    static Dictionary<SpecialItem, ItemCost> itemCosts = new Dictionary<SpecialItem, ItemCost>
     {
-        {SpecialItem.Fuel,new Inventory.ItemCost(BlockIndex.Runic,25)},
-        {SpecialItem.Lighter,new Inventory.ItemCost(BlockIndex.Runic,25)},
-        {SpecialItem.BlockDoubler,new Inventory.ItemCost(BlockIndex.Runic,300) }
+        {SpecialItem.Fuel,new ItemCost(BlockIndex.Runic,25)},
+        {SpecialItem.Lighter,new ItemCost(BlockIndex.Runic,25)},
+        {SpecialItem.BlockDoubler,new ItemCost(BlockIndex.Runic,300) }
     };
 
     static Dictionary<SpecialItem, string> subLabels = new Dictionary<SpecialItem, string>
@@ -177,7 +177,7 @@ public static class SpecialItems
         return Resources.Load(PPSGear.treasureTexPath + item.ToString()+imageAddition) as Texture2D;
     }
 
-    public static Inventory.ItemCost GetCost(SpecialItem item)
+    public static ItemCost GetCost(SpecialItem item)
     {
         //if its a hopper need to account for the difference in prices because the hopper increases depending on what level currently at
         if (item == SpecialItem.Hopper)
@@ -185,7 +185,7 @@ public static class SpecialItems
             // The price is for the next level, so it is looked up at HopperLevel + 1.
             var hopperlevel = (GameData.HopperLevel + 1);
 
-            return new Inventory.ItemCost(BlockIndex.Runic, HopperCosts[(hopperlevel < MAXHOPPER ? hopperlevel : MAXHOPPER)]);
+            return new ItemCost(BlockIndex.Runic, HopperCosts[(hopperlevel < MAXHOPPER ? hopperlevel : MAXHOPPER)]);
         }
         else
         {
@@ -209,11 +209,11 @@ public static class SpecialItems
         {
             // Runs only after the currency has been spent, so a failed spend never raises a level.
             AwardItem(item);
-            ResourceManager.AudioManager.Play(AudioLabel.ChestItemSpecial, 0.0f);
+            AudioManager.Play(AudioLabel.ChestItemSpecial, 0.0f);
             return true;
         }
 
-        ResourceManager.AudioManager.Play(AudioLabel.InsufficientFunds, 0.0f);
+        AudioManager.Play(AudioLabel.InsufficientFunds, 0.0f);
         return false;
     }
 

@@ -139,9 +139,9 @@ public class StatisticsScrollView : GUITouchScrollView
 		Stats.Add(new StatLine("Starfish Harvested:"));
 		Stats.Add(new StatLine("Guardians Destroyed:"));
 		Stats.Add(new StatLine("Asteroids Harvested:"));
-		Stats.Add(new StatLine(ScriptLocalization.Get(AbilityController.AbilityCollection[AbilityType.CritChancePotion].AbilityShortNameKey) + " Uses:"));
+		Stats.Add(new StatLine(ScriptLocalization.Get(AbilityController.AbilityCollection[AbilityType.PotionOfStrength].AbilityShortNameKey) + " Uses:"));
 		Stats.Add(new StatLine(ScriptLocalization.Get(AbilityController.AbilityCollection[AbilityType.EnchantSpell].AbilityShortNameKey) + " Uses:"));
-		Stats.Add(new StatLine(ScriptLocalization.Get(AbilityController.AbilityCollection[AbilityType.TNT].AbilityShortNameKey) + " Uses:"));
+		Stats.Add(new StatLine(ScriptLocalization.Get(AbilityController.AbilityCollection[AbilityType.Potato].AbilityShortNameKey) + " Uses:"));
 		Stats.Add(new StatLine(ScriptLocalization.Get(AbilityController.AbilityCollection[AbilityType.Drill].AbilityShortNameKey) + " Uses:"));
 		Stats.Add(new StatLine("Lifetime Blocks Broken:", true));
 		Stats.Add(new StatLine("Lifetime Total Blocks:", true));
@@ -329,9 +329,9 @@ public class StatisticsScrollView : GUITouchScrollView
 		Stats[indx++].update(RecordsController.GetIntRecord(Record.MobStarfishWins));
 		Stats[indx++].update(RecordsController.GetIntRecord(Record.MobGuardianWins));
 		Stats[indx++].update(RecordsController.GetIntRecord(Record.MobAsteroidWins));
-		Stats[indx++].update(AbilityController.AbilityCollection[AbilityType.CritChancePotion].Usages);
+		Stats[indx++].update(AbilityController.AbilityCollection[AbilityType.PotionOfStrength].Usages);
 		Stats[indx++].update(AbilityController.AbilityCollection[AbilityType.EnchantSpell].Usages);
-		Stats[indx++].update(AbilityController.AbilityCollection[AbilityType.TNT].Usages);
+		Stats[indx++].update(AbilityController.AbilityCollection[AbilityType.Potato].Usages);
 		Stats[indx++].update(AbilityController.AbilityCollection[AbilityType.Drill].Usages);
 		Stats[indx++].update(RecordsController.GetDoubleRecord(Record.LifetimeBlocksBroken));
 		Stats[indx++].update(RecordsController.GetDoubleRecord(Record.LifetimeBlocks));

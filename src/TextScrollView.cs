@@ -49,11 +49,11 @@ public class TextScrollView : GUITouchScrollView
 	}
 	
 	
-	public override void DoWindow (int windowID)
+	public override void DrawWindow ()
 	{
 		GUI.depth = 1;
 		
-		Rect rScroll = new Rect(listMargin.x,listMargin.y,listSize.x,listSize.y);
+		Rect rScroll = new Rect(windowRect.x+listMargin.x,windowRect.y+listMargin.y,listSize.x,listSize.y);
 		
 		//surface area of scroll scope, which we can view
 		Rect  rCrop = new Rect(0,0,rowSize.x,numRows * rowSize.y);
@@ -84,7 +84,7 @@ public class TextScrollView : GUITouchScrollView
 		if(scrollThumbEnabled)
 		{
 			scrollThumbPos = ((scrollPosition.y+scrollMax*0.05f)/scrollMax) * (listSize.y*0.9f);
-			GUI.DrawTexture(new Rect(windowRect.width*0.98f, scrollThumbPos, scrollThumbSize.x,scrollThumbSize.y), scrollThumbTexture);
+			GUI.DrawTexture(new Rect(windowRect.x+windowRect.width*0.98f, windowRect.y+scrollThumbPos, scrollThumbSize.x,scrollThumbSize.y), scrollThumbTexture);
 		}
 		
 		if(savedScroll)

@@ -74,7 +74,6 @@ public class Translation
     private Dictionary<int, string> SeasonalItemTitles = new Dictionary<int, string>()
     {
         {(int)SeasonalItem.CookedTurkey, "Cooked Turkey" },
-        {(int)SeasonalItem.Cornucopia, "Cornucopia"},
         {(int)SeasonalItem.Ornament, "Ornament"},
         {(int)SeasonalItem.Pumpkin, "Pumpkin"},
         {(int)SeasonalItem.RabbitsFoot, "Rabbit's Foot"},
@@ -250,8 +249,6 @@ public class Translation
         {(int)Biomes.Ocean, "Ocean"},
         {(int)Biomes.Plain, "Plain"},
         {(int)Biomes.Snow, "Tundra"},
-        {(int)Biomes.Mansion, "Tundra"},
-        {(int)Biomes.Yogg, "Yogg"}
     };
 
     /// <summary>
@@ -288,7 +285,6 @@ public class Translation
         {(int)GearInventoryScrollView.GearGroup.SeasonHarvest, "Harvest Season"},
         {(int)GearInventoryScrollView.GearGroup.SeasonWinter, "Winter Season"},
         {(int)GearInventoryScrollView.GearGroup.Companions, "Companions"},
-        {(int)GearInventoryScrollView.GearGroup.SpecialItems, "Special Items"},
     };
 
     /// <summary>

@@ -134,7 +134,7 @@ public class Tut_ImgGUI
 
 	private void enterAnimations()
 	{	
-		ResourceManager.AudioManager.Play(ResourceManager.Audio.CheerfulPopup);
+		AudioManager.Play(ResourceManager.AudioLabel.CheerfulPopup);
 		// The 3-second delay blocks accidental dismissal while the content is still animating in.
 		LeanTween.move(screenClickRect,new Vector2(0,0),0.1f).setDelay(3);
 		LeanTween.move(TutContentRect,

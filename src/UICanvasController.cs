@@ -44,7 +44,7 @@ public class UICanvasController : MonoBehaviour
 		GameData.easterUIEggsCollected [(int)uiLoc] = true;
 
 		// Create Audio Flair
-    	ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.CheeseFinding, 0f);
+    	AudioManager.Play(ResourceManager.AudioLabel.CheeseFinding, 0f);
 
 		// Spawn the egg - it'll handle opening transactions
 		CreateFestiveEgg ();

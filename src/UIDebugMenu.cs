@@ -63,7 +63,7 @@ public class UIDebugMenu : MonoBehaviour
 
 	public void TestInventoryPopCanvas()
 	{
-		ResourceManager.inventoryPop.TweenIntoPopCanvas(testPopSprite, new Rect(0f, 120f, 50f, 50f), 0.8f, 0f, LeanTweenType.easeInSine, red_I_am_not_understanding_why_this_isnt_showing_path: false);
+		ResourceManager.inventoryPop.TweenIntoPopCanvas(testPopSprite, new Rect(0f, 120f, 50f, 50f), 0.8f, 0f, LeanTweenType.easeInSine, useWorld: false);
 	}
 
 	public void TestKillFeed()
@@ -86,7 +86,7 @@ public class UIDebugMenu : MonoBehaviour
 
 	public void OpenPumpkinChest()
 	{
-		ChestController.instance.StartChestOpen(ChestSize.pumpkin, isReward: false, isRushed: false);
+		ChestController.instance.StartChestOpen(ChestSize.pumpkin, repeatChest: false, force: false);
 	}
 
 	/// <summary>

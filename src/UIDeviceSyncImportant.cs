@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Facebook.Unity;
 using I2.Loc;
-using ResourceManager;
+using static ResourceManager;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Purchasing;

@@ -132,11 +132,11 @@ public class UIFestiveEggController : MonoBehaviour
 
 	public void PlayGoldEffect() {
 		if (goldPositions.Count > 0)
-			ResourceManager.AudioManager.Play (FindingGoldSFX);
+			AudioManager.Play (FindingGoldSFX);
 	}
 
 	public void PlayAudioClip(AudioClip aClip) {
-		ResourceManager.AudioManager.Play (aClip);
+		AudioManager.Play (aClip);
 	}
 
 	#region Ad Logic
@@ -144,7 +144,7 @@ public class UIFestiveEggController : MonoBehaviour
 	public void AdOptionClicked() {
 		if (AdEnabled) {
 			AdButton.interactable = false;
-			ResourceManager.AudioManager.Play (ResourceManager.AudioLabel.TabClick);
+			AudioManager.Play (ResourceManager.AudioLabel.TabClick);
 			EggAnimator.SetBool ("AdClicked", true);
 			// Subscribed only when the player opts in; OnDestroy removes these handlers.
 			AdsController.AdCompletedEvent += OnAdSuccess;
@@ -170,7 +170,7 @@ public class UIFestiveEggController : MonoBehaviour
 
 			if (!AdOpened) {
 				// Still not - problems loading the ad
-				ResourceManager.AudioManager.Play(ResourceManager.AudioLabel.GenericError);
+				AudioManager.Play(ResourceManager.AudioLabel.GenericError);
 				UGUIUtil.FadeCanvasGroup (AdArea1, 0f, 0.5f);
 				UGUIUtil.FadeCanvasGroup (AdAreaInteractable, 0f, 0.5f);
 				EggAnimator.SetBool ("AdClicked", false);
@@ -296,7 +296,7 @@ public class UIFestiveEggController : MonoBehaviour
 			itemRF.sizeDelta = new Vector2 (itemRF.sizeDelta.x * 1.5f, itemRF.sizeDelta.y * 1.5f);
 			TweenOutItem (itemRF, itemTweenOutDelay);
 
-			ResourceManager.AudioManager.Play (ResourceManager.AudioLabel.ChestItem, itemTweenOutDelay);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestItem, itemTweenOutDelay);
 		}
 
 		// Mini items spawn same tween curve as carrots, which means they might take out spawn spots on the inner circle of carrots being spawned - this is fine, but there's potential for gaps in the circle
@@ -311,7 +311,7 @@ public class UIFestiveEggController : MonoBehaviour
 
 			// Set after spawning so the rare item is awarded only once across eggs.
 			GameData.seasonalTreasures[7] = true;
-			ResourceManager.AudioManager.Play (ResourceManager.AudioLabel.ChestItemSpecial, itemTweenOutDelay);
+			AudioManager.Play (ResourceManager.AudioLabel.ChestItemSpecial, itemTweenOutDelay);
 		}
 
 		// Manual Cleanup - shave some time off the delay for performance
@@ -340,7 +340,7 @@ public class UIFestiveEggController : MonoBehaviour
 		LeanTween.alpha (itemPosition, 0, tweenTime).setDelay (tweenOutDelay);
 
 		// Sound plays 0.2s before the fade ends.
-		ResourceManager.AudioManager.Play (ResourceManager.AudioLabel.ItemToInventory, tweenOutDelay + tweenTime - .2f);
+		AudioManager.Play (ResourceManager.AudioLabel.ItemToInventory, tweenOutDelay + tweenTime - .2f);
 	}
 
 	private IEnumerator Cleanup(float delay) {

@@ -105,7 +105,7 @@ public class UIPickaxeInventoryItem : MonoBehaviour
 			UISimplePopup.CreatePopup( "UI_POPUP/PICKAXE_POWER_ACTIVE_TITLE", "UI_POPUP/PICKAXE_POWER_ACTIVE_BODY" );
 		}else if( PickaxeController.IsUnlocked( pickaxe ) )
 		{
-			PickaxeGO_Controller.setActivePickaxe( pickaxe );
+			PickaxeGO_Controller.setActivePickaxe( pickaxe, true );
 
 		}else{
 			var lockedPopup = new PickaxeLockedPopup( pickaxe, PickaxeController.GetPickaxeTexture( pickaxe, false ) );

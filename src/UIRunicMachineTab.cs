@@ -178,6 +178,7 @@ public class UIRunicMachineTab : UISubcanvas {
 
         // The count goes up only after the reward is given, then the view refreshes so the
         // remaining count and TV material match the new count.
+        if (GameData.runicMachineWatchCount == 0) GameData.runicMachineLastDay = UnbiasedTime.Instance.UtcNow().DayOfYear;
         GameData.runicMachineWatchCount++;
         RefreshView();
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Soomla.Store;
 
 public class alertGUIView : MonoBehaviour
 {
@@ -87,7 +86,7 @@ public class alertGUIView : MonoBehaviour
 
         public IAP iAP;
         public Struts.nonIAP NiAP;
-        public Inventory.ItemCost iCost;
+        public ItemCost iCost;
 
         public EncryptPrefs recoveryEncPrefs;
         public int cloudSaveRecoveryState;
@@ -469,7 +468,7 @@ public class alertGUIView : MonoBehaviour
             if((float)Screen.width / (float)Screen.height > 0.69f)
                 fntSizeTemp = 20;
             messageStyle.fontSize = (int)(((float)Screen.width / 640) * fntSizeTemp);
-            messageStyle.fontSize = GUIUtil.FontSizeCalc(messageStyle,Message,containerLocDestScale.x);
+            messageStyle.fontSize = GUIUtil.FontSizeCalc(messageStyle,Message,containerLocDestScale);
             
             // whiteStyle and redStyle are copied after the final font size is set, so they match
             // the message text.
@@ -533,12 +532,11 @@ public class alertGUIView : MonoBehaviour
 	}
 
     /// <summary>
-    /// A new Inventory is created only to look up the block's display name.
+    /// The block's display name comes from the localizer.
     /// </summary>
     public void showInsufficientBlocksError(BlockIndex block)
     {
-        Inventory inv = new Inventory();
-        string blockType = inv.getName(Inventory.static_getInventoryIndexForBlock(block));
+        string blockType = Localizer.GetLocalString(block);
         ResourceManager.alertViewGUI.showAlertHelper(uAlertType.Flyby, "Oh noes!", "You do not have enough\n\n" + blockType + " for this!\n\n\nTry buying a Chest!");
     }
 
@@ -676,7 +674,7 @@ public class alertGUIView : MonoBehaviour
                                 if(GameData.IAP_purchasable(currentAlert.iAP))
                                 {
                                     if(Application.internetReachability != NetworkReachability.NotReachable)
-                                        StoreInventory.BuyItem(Struts.SoomlaIDforIAP(currentAlert.iAP));
+                                        IAPController.Purchase(currentAlert.iAP);
                                     else
                                         ResourceManager.alertViewGUI.showAlertHelper(uAlertType.OkError, "Error","No Network Detected");
                                 }
@@ -713,11 +711,11 @@ public class alertGUIView : MonoBehaviour
                                     if(GameData.blockIAP_Purchase(currentAlert.iAP, currentAlert.iCost))
                                     {
                                         ResourceManager.mainGUI.IAP_Purchased_RowUpdate(currentAlert.iAP);
-                                        ResourceManager.AudioManager.Play(ResourceManager.Audio.IAPBuy);
+                                        AudioManager.Play(ResourceManager.AudioLabel.IAPBuy);
                                     }
                                     else
                                     {
-                                        ResourceManager.AudioManager.Play(ResourceManager.Audio.InsufficientFunds);
+                                        AudioManager.Play(ResourceManager.AudioLabel.InsufficientFunds);
                                     }
                                 }
                                 else
@@ -909,7 +907,7 @@ public class alertGUIView : MonoBehaviour
                         // popup.
                         if(currentAlert.cloudSaveRecoveryState == 0)
                         {
-                            ResourceManager.cloudSave.RecoverPopupConfirm(currentAlert.recoveryEncPrefs);
+                            GameData.CloudLoadEncryptPrefs(currentAlert.recoveryEncPrefs);
                             cleanUp();
                         }
                         else
@@ -924,7 +922,7 @@ public class alertGUIView : MonoBehaviour
                         {
                             // The alert itself is passed on, not just its prefs, before it is
                             // cleared.
-                            ResourceManager.cloudSave.RecoverPopupDeny(currentAlert);
+                            ResourceManager.cloudSave.UploadPopup();
                             cleanUp();    
                         }
                         else
@@ -1004,7 +1002,7 @@ public class alertGUIView : MonoBehaviour
                             // Picks are credited only when "Okay" is pressed after the button
                             // fades in. Closing the alert any other way, such as
                             // dismissCurrentAlert, grants nothing.
-                            GameData.earnPicks(currentAlert.picksReward);
+                            GameData.EarnPicks(currentAlert.picksReward);
                             cleanUp();
                         }
                     }
@@ -1040,7 +1038,7 @@ public class alertGUIView : MonoBehaviour
         {
             case uAlertType.Flyby:
             
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.FlyBy);
+                AudioManager.Play(ResourceManager.AudioLabel.FlyBy);
 
                 // The Flyby container is full-screen and only fades in. It has no border or scale
                 // tween.
@@ -1069,7 +1067,7 @@ public class alertGUIView : MonoBehaviour
 
             case uAlertType.DetailPopup :
 
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.DetailPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
 
                 LeanTween.move(alert.imgLoc, alert.imgLocXY, 0.2f).setEase(LeanTweenType.easeInCubic).setDelay(0.1f);
                 LeanTween.alpha(alert.imgLoc, 1, 0.2f).setEase(LeanTweenType.easeInCubic).setDelay(0.1f);
@@ -1084,7 +1082,7 @@ public class alertGUIView : MonoBehaviour
                 goto case uAlertType.nIAP;
             
             case uAlertType.nIAP :
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.DetailPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
                 
                 LeanTween.alpha(alert.imgLoc, 1, 0.2f).setEase(LeanTweenType.easeInCubic).setDelay(0.2f);
 
@@ -1094,7 +1092,7 @@ public class alertGUIView : MonoBehaviour
             break;
 
             case uAlertType.Rate:
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.CheerfulPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.CheerfulPopup);
                 
                 LeanTween.alpha(alert.yesButtonLoc, 1, 0.4f).setEase(LeanTweenType.easeInCubic).setDelay(0.4f);
                 LeanTween.alpha(alert.exitButtonLoc, 1, 0.4f).setEase(LeanTweenType.easeInCubic).setDelay(0.6f);
@@ -1102,7 +1100,7 @@ public class alertGUIView : MonoBehaviour
             break;
 
             case uAlertType.AchieveCheck:
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.CheerfulPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.CheerfulPopup);
                 
                 LeanTween.alpha(alert.yesButtonLoc, 1, 0.4f).setEase(LeanTweenType.easeInCubic).setDelay(1.4f);
                 LeanTween.alpha(alert.exitButtonLoc, 1, 0.4f).setEase(LeanTweenType.easeInCubic).setDelay(1.6f);
@@ -1110,14 +1108,14 @@ public class alertGUIView : MonoBehaviour
             break;
 
             case uAlertType.SharePopup:
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.CheerfulPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.CheerfulPopup);
                 
                 LeanTween.alpha(alert.yesButtonLoc, 1, 0.4f).setEase(LeanTweenType.easeInCubic).setDelay(0.2f);
                 LeanTween.alpha(alert.noButtonLoc, 1, 0.4f).setEase(LeanTweenType.easeInCubic).setDelay(0.2f);
             break;
 
             case uAlertType.Cloud :
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.TabClick);
+                AudioManager.Play(ResourceManager.AudioLabel.TabClick);
                 LeanTween.alpha(alert.containerLoc, 1, 0.3f);
                 LeanTween.alpha(alert.containerBorderLoc, 1, 0.3f);
                 LeanTween.alpha(alert.titleLoc, 1, 0.3f);
@@ -1129,7 +1127,7 @@ public class alertGUIView : MonoBehaviour
             case uAlertType.LoadRecov :
             case uAlertType.CloudSaveRecov :
             case uAlertType.CloudEnable :
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.GenericError);
+                AudioManager.Play(ResourceManager.AudioLabel.GenericError);
                 LeanTween.alpha(alert.containerLoc, 1, 0.3f);
                 LeanTween.alpha(alert.containerBorderLoc, 1, 0.3f);
                 LeanTween.alpha(alert.titleLoc, 1, 0.3f);
@@ -1139,7 +1137,7 @@ public class alertGUIView : MonoBehaviour
                 yield break;
             
             case uAlertType.ShareConfirm :
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.CheerfulPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.CheerfulPopup);
                 LeanTween.alpha(alert.containerLoc, 1, 0.3f);
                 LeanTween.alpha(alert.containerBorderLoc, 1, 0.3f);
                 LeanTween.alpha(alert.titleLoc, 1, 0.3f);
@@ -1149,7 +1147,7 @@ public class alertGUIView : MonoBehaviour
                 yield break;
 
             case uAlertType.AdReward:
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.CheerfulPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.CheerfulPopup);
 
                 // The bonus layout is added here rather than in the constructor, because
                 // dailyBonus is set on the alert after it is built. The container and border are
@@ -1181,11 +1179,11 @@ public class alertGUIView : MonoBehaviour
                 
             break;
             case uAlertType.OkError :
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.GenericError);
+                AudioManager.Play(ResourceManager.AudioLabel.GenericError);
                 LeanTween.alpha(alert.exitButtonLoc,1,0.5f).setDelay(0.2f);
                 break;
             case uAlertType.Ok :
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.DetailPopup);
+                AudioManager.Play(ResourceManager.AudioLabel.DetailPopup);
                 LeanTween.alpha(alert.exitButtonLoc,1,0.5f).setDelay(1f);
                 break;
             default:
@@ -1242,7 +1240,7 @@ public class alertGUIView : MonoBehaviour
         if(timeSinceLastChange.TotalSeconds >= alert.delayDuration)
         {
             AdvancePicksText(alert);
-            ResourceManager.AudioManager.Play(ResourceManager.Audio.ChestItem);
+            AudioManager.Play(ResourceManager.AudioLabel.ChestItem);
             alert.AdTime = System.DateTime.Now;
         }
         else
@@ -1272,7 +1270,7 @@ public class alertGUIView : MonoBehaviour
                 // handleDailyBonusRoulette measures from this moment.
                 alert.dailyBonusAnimating = true;
                 alert.AdTime = System.DateTime.Now;
-                ResourceManager.AudioManager.Play(ResourceManager.Audio.GUISnap, 0.1f);
+                AudioManager.Play(ResourceManager.AudioLabel.GUISnap, 0.1f);
             }
         }
     }
@@ -1292,7 +1290,7 @@ public class alertGUIView : MonoBehaviour
             alert.noButtonText = alert.picksReward.ToString();
             alert.yesButtonText = alert.noButtonText;
 
-            ResourceManager.AudioManager.Play(ResourceManager.Audio.ChestItemPickaxe);
+            AudioManager.Play(ResourceManager.AudioLabel.ChestItemPickaxe);
             alert.dailyBonusAnimating = false;
         }
         else if(timeSinceLastChange.TotalSeconds >= 1.5f)

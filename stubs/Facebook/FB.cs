@@ -15,6 +15,13 @@ namespace Facebook.Unity
         string Error { get; }
     }
 
+    public interface IShareResult
+    {
+        string Error { get; }
+        bool Cancelled { get; }
+        string PostId { get; }
+    }
+
     public class AccessToken
     {
         public static AccessToken CurrentAccessToken { get; internal set; }
@@ -76,6 +83,40 @@ namespace Facebook.Unity
                 if (callback != null)
                     callback(result);
             });
+        }
+
+        // Links the local player shared, in order; a share needs a signed-in player.
+        public static readonly List<Uri> SharedLinks = new List<Uri>();
+
+        class ShareResult : IShareResult
+        {
+            public string Error { get; set; }
+            public bool Cancelled { get; set; }
+            public string PostId { get; set; }
+        }
+
+        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+        {
+            NextFrame(() =>
+            {
+                var result = new ShareResult();
+                if (!IsInitialized)
+                    result.Error = "The SDK is not initialized";
+                else if (!IsLoggedIn)
+                    AccessToken.CurrentAccessToken = new AccessToken { TokenString = LocalPlayerToken };
+                if (result.Error == null)
+                {
+                    SharedLinks.Add(contentURL);
+                    result.PostId = "post-" + SharedLinks.Count;
+                }
+                if (callback != null)
+                    callback(result);
+            });
+        }
+
+        public static void LogOut()
+        {
+            AccessToken.CurrentAccessToken = null;
         }
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)

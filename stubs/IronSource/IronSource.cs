@@ -24,6 +24,11 @@ public class IronSource
         }
     }
 
+    internal static void ResetAgent()
+    {
+        s_Agent = null;
+    }
+
     public void init(string appKey, params string[] adUnits)
     {
         NextFrame(() =>
@@ -150,6 +155,21 @@ public static class IronSourceEvents
     public static event Action<IronSourceError> onOfferwallShowFailedEvent;
     public static event Action<IronSourceError> onGetOfferwallCreditsFailedEvent;
     public static event Action<Dictionary<string, object>> onOfferwallAdCreditedEvent;
+
+    // A fresh world starts with a new SDK: the old scene's listeners and ad state are dropped.
+    static IronSourceEvents()
+    {
+        Engine.AfterReset += () =>
+        {
+            IronSource.ResetAgent();
+            onRewardedVideoAdOpenedEvent = onRewardedVideoAdClosedEvent = onRewardedVideoAdStartedEvent = onRewardedVideoAdEndedEvent = null;
+            onOfferwallOpenedEvent = onOfferwallClosedEvent = null;
+            onRewardedVideoAvailabilityChangedEvent = onOfferwallAvailableEvent = null;
+            onRewardedVideoAdRewardedEvent = null;
+            onRewardedVideoAdShowFailedEvent = onOfferwallShowFailedEvent = onGetOfferwallCreditsFailedEvent = null;
+            onOfferwallAdCreditedEvent = null;
+        };
+    }
 
     internal static void RewardedVideoAvailabilityChanged(bool available)
     {

@@ -1,6 +1,7 @@
 // Stand-in for the PlayFab title's backend: an in-process server that keeps its players (linked
 // identities and user data) in playfab_server.json in the data folder, runs the title's
 // CloudScript functions and serves the title news from PlayFab/TitleNews.json beside the program.
+// The title's game balance, when it has one, is playfab_title_balance.json in the data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -105,7 +106,10 @@ namespace PlayFab
                     result.FunctionResult = new JsonObject { { "unixtime", (long)(Engine.UtcNow - DateTime.UnixEpoch).TotalSeconds } };
                     break;
                 case "RetrieveGameBalance":
-                    // The server holds no balance of its own, so it never has a newer one to send.
+                    // The title's balance (playfab_title_balance.json in the data folder, none by
+                    // default) is sent when its version differs from the client's (another major,
+                    // or a newer minor); otherwise there is nothing newer to send.
+                    result.FunctionResult = NewerGameBalance((string)args["GBVer"], (int?)args["GBMinorVer"] ?? 0);
                     break;
                 case "CheckAndSave":
                     var players = Load();
@@ -123,6 +127,19 @@ namespace PlayFab
                     break;
             }
             return result;
+        }
+
+        static JsonObject NewerGameBalance(string clientVersion, int clientMinor)
+        {
+            string path = Path.Combine(Application.persistentDataPath, "playfab_title_balance.json");
+            if (!File.Exists(path))
+                return null;
+            var balance = JsonConvert.DeserializeObject<JsonObject>(File.ReadAllText(path));
+            object version, minor;
+            balance.TryGetValue("GameBalanceVersionString", out version);
+            balance.TryGetValue("GameBalanceMinorVersionNumber", out minor);
+            bool newer = Convert.ToString(version) != clientVersion || Convert.ToInt32(minor ?? 0) > clientMinor;
+            return newer ? balance : null;
         }
 
         public static List<TitleNewsItem> TitleNews()

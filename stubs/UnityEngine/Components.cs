@@ -161,7 +161,10 @@ namespace UnityEngine
 	public sealed class Light : Behaviour
 	{
 		public float intensity { get; set; } = 1f;
+		public LightShadows shadows { get; set; } = LightShadows.Soft;
 	}
+
+	public enum LightShadows { None, Hard, Soft }
 
 	public sealed class Projector : Behaviour
 	{
@@ -211,7 +214,7 @@ namespace UnityEngine
 			foreach (Rigidbody rb in World.s_Components.OfType<Rigidbody>().ToList())
 			{
 				if (rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
-				if (rb.useGravity) rb.velocity += new Vector3(0f, -9.81f, 0f) * dt;
+				if (rb.useGravity) rb.velocity += Physics.gravity * dt;
 				rb.transform.position += rb.velocity * dt;
 				if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (dt * 180f / (float)Math.PI)) * rb.transform.rotation;
 			}
@@ -221,6 +224,8 @@ namespace UnityEngine
 	public static class Physics
 	{
 		const int IgnoreRaycastLayer = 2;
+
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
 

@@ -12,7 +12,7 @@ namespace UnityEngine.EventSystems
 
 		public GameObject currentSelectedGameObject { get; private set; }
 
-		internal void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
 
 		void OnEnable()
 		{

@@ -71,6 +71,7 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style) => Record("Label", position, text, style?.normal.background);
+		public static void Label(Rect position, GUIContent content, GUIStyle style) => Record("Label", position, content?.text, content?.image ?? style?.normal.background);
 
 		public static bool Button(Rect position, string text, GUIStyle style) => Hit(Record("Button", position, text, style?.normal.background));
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) =>
@@ -127,6 +128,9 @@ namespace UnityEngine
 
 		internal string text = "";
 		internal Texture image;
+
+		public GUIContent() { }
+		public GUIContent(string text) { this.text = text ?? ""; }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -152,6 +156,17 @@ namespace UnityEngine
 		public bool richText;
 
 		public GUIStyle() { }
+
+		// Text is measured with fixed font metrics: a glyph is 0.55 em wide, a line 1.2 em high
+		// (fontSize 0 is the default 14).
+		public Vector2 CalcSize(GUIContent content)
+		{
+			float em = fontSize > 0 ? fontSize : 14;
+			string[] lines = (content.text ?? "").Split('\n');
+			int longest = 0;
+			foreach (string line in lines) longest = Math.Max(longest, line.Length);
+			return new Vector2(longest * 0.55f * em, lines.Length * 1.2f * em);
+		}
 		public GUIStyle(GUIStyle other)
 		{
 			normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };

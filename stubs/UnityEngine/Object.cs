@@ -59,6 +59,14 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			var found = new List<T>();
+			foreach (Component c in World.s_Components)
+				if (c is T t && World.InScene(c.gameObject) && c.gameObject.activeInHierarchy)
+					found.Add(t);
+			return found.ToArray();
+		}
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (Component c in World.s_Components)

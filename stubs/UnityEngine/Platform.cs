@@ -12,7 +12,7 @@ namespace UnityEngine
 		internal const float FrameTime = 1f / 30f;
 
 		public static float deltaTime { get; private set; }
-		internal static float unscaledDeltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup => (float)s_Realtime;
@@ -133,6 +133,12 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isEditor => false;
+		// Kept as set; the host runs its frames at its own fixed rate.
+		public static int targetFrameRate { get; set; } = -1;
+		// The stand-in build's version (the bundle version the player settings would give).
+		public static string version => "1.0.0";
+		// The stand-in build's package name.
+		public static string identifier => "com.studio.example";
 		// The servers are in-process stand-ins, so they are always reachable.
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
@@ -173,6 +179,9 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel => "Headless host";
+		// One id per machine and user, as a device keeps its id across runs.
+		public static string deviceUniqueIdentifier =>
+			Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant();
 		public static string operatingSystem => "Android OS (stand-in on " + Environment.OSVersion + ")";
 	}
 
@@ -200,6 +209,9 @@ namespace UnityEngine
 	{
 		// There is no motor to run.
 		public static void Vibrate() { }
+		// There is no native spinner to show.
+		public static void StartActivityIndicator() { }
+		public static void StopActivityIndicator() { }
 	}
 
 	// There is no Java VM here: a Java class's static "setX(v)" keeps v and "getX()" gives it back,

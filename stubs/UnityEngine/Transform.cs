@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Transform parent { get => m_Parent; set => SetParent(value, true); }
-		internal Transform root => m_Parent is null ? this : m_Parent.root;
+		public Transform root => m_Parent is null ? this : m_Parent.root;
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
@@ -77,6 +77,7 @@ namespace UnityEngine
 
 		List<Transform> Siblings => m_Parent?.m_Children;
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+		public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? 0;
 		public void SetSiblingIndex(int index)
 		{
 			List<Transform> s = Siblings;

@@ -69,6 +69,10 @@ namespace UnityEngine.UI
 		public float spacing { get; set; }
 	}
 
+	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
+	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
 	public class LayoutElement : UIBehaviour
 	{
 		public float preferredWidth { get; set; } = -1f;

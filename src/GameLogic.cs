@@ -1,0 +1,230 @@
+using System;
+using System.Collections;
+using System.IO;
+using CodeStage.AntiCheat.Detectors;
+using UnityEngine;
+
+/// <summary>
+/// The main scene's root: at start it loads the save and the game balance, arms the cheat
+/// detector, signs in to PlayFab and from there takes the cloud balance, the server time (the daily
+/// reward) and the cloud save; it credits the time the player was away; it saves when the app goes
+/// to the background or quits. It also hosts coroutines for objects that cannot run their own.
+/// </summary>
+public class GameLogic : MonoBehaviour
+{
+    private static GameLogic _instance;
+
+    public static GameLogic Instance
+    {
+        get { return _instance; }
+    }
+
+    private const string CheatDetectedScreenName = "CheatDetectedScreen";
+
+    /// <summary>
+    /// When the app went to the background; the time away is worked out from it on return.
+    /// </summary>
+    private DateTime backgroundTime;
+    private bool inBackground;
+
+    private void Awake()
+    {
+        _instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (_instance == this)
+        {
+            _instance = null;
+        }
+    }
+
+    private void Start()
+    {
+        // Read before the load replaces the state: when this save was written.
+        DateTime? lastSaveTime = ReadLastSaveTime();
+
+        // The game starts on the built-in balance; a stored or cloud one replaces it once checked.
+        GameBalance.gameBalance = new GameBalance();
+        SaveSystem.Load();
+        AudioListener.volume = GameData.audioEnabled ? 1f : 0f;
+
+        GameBalance.CheckLocalBalance();
+        Analytics.Init();
+        ObscuredCheatingDetector.StartDetection(OnCheatingDetected);
+
+        if (GameData.UserAchievementAuth)
+        {
+            Achievements.AuthenticateCallback(null);
+        }
+
+        PFAuthController.PlayFabAuth(false, OnPlayFabLogin);
+
+        // A frame later, once every scene object has started and the biome is set.
+        if (lastSaveTime.HasValue)
+        {
+            StartCoroutine(CoroutineUtility.SimpleWaitFrame(() => CreditTimeAway(lastSaveTime.Value)));
+        }
+    }
+
+    private static DateTime? ReadLastSaveTime()
+    {
+        if (!File.Exists(SaveSystem.SaveFilePath))
+        {
+            return null;
+        }
+        EncryptPrefs prefs = EncryptPrefs.CreateFromBytes(File.ReadAllBytes(SaveSystem.SaveFilePath));
+        return prefs != null ? prefs.saveTime : (DateTime?)null;
+    }
+
+    private void OnPlayFabLogin()
+    {
+        GameBalance.CheckCloudBalance();
+        PFServerTime.CheckPFUnixTime(false, OnServerTimeUpdated);
+        AutoCloudCheckAndSave();
+    }
+
+    /// <summary>
+    /// With the server's day known, the daily reward can be offered.
+    /// </summary>
+    private void OnServerTimeUpdated()
+    {
+        DailyRewardsGUI.ShowDailyReward(PFServerTime.PFUnixTime);
+    }
+
+    /// <summary>
+    /// The anti-cheat detector found edited values: the cheat screen shows and closes the game.
+    /// </summary>
+    private void OnCheatingDetected()
+    {
+        Analytics.LogError("CheatDetected");
+        UIScreenManager.Instance.Show(CheatDetectedScreenName);
+    }
+
+    /// <summary>
+    /// Runs down the timers by the time away and, after a long enough absence, offers the idle
+    /// reward for it (capped at the balance's longest background production).
+    /// </summary>
+    private void CreditTimeAway(DateTime since)
+    {
+        BoostController.UpdateTimerFromResume(since);
+        BossControllerNew.UpdateTimerFromResume(since);
+        if (ChestController.instance != null)
+        {
+            ChestController.instance.UpdateTimersFromResume(since);
+        }
+
+        double secondsAway = (UnbiasedTime.Instance.UtcNow() - since).TotalSeconds;
+        int seconds = (int)Math.Min(Math.Max(secondsAway, 0d), GameBalance.gameBalance.MaxBackgroundProductionSeconds);
+        if (ReturnRewardGUI.EnoughSecondsToShow(seconds) && BiomeController.CurrentBiome != null)
+        {
+            ReturnRewardGUI.CreateReward(seconds, BiomeController.CurrentBiome.biomeLocation);
+        }
+    }
+
+    private void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+        {
+            if (inBackground)
+            {
+                return;
+            }
+            inBackground = true;
+            backgroundTime = UnbiasedTime.Instance.UtcNow();
+            // An idle reward still on screen is credited before the app leaves.
+            if (ReturnRewardGUI.RewardGUIActive)
+            {
+                ReturnRewardGUI.EnteringBackgroundRedeem();
+            }
+            SaveSystem.Save();
+            PFCloudSave.AttemptSaveWithoutDelay(false);
+        }
+        else if (inBackground)
+        {
+            inBackground = false;
+            CreditTimeAway(backgroundTime);
+            PFServerTime.CheckPFUnixTime(false, OnServerTimeUpdated);
+        }
+    }
+
+    private void OnApplicationQuit()
+    {
+        SaveSystem.Save();
+    }
+
+    #region coroutine host
+
+    public Coroutine StartCoroutineProxy(IEnumerator routine)
+    {
+        return StartCoroutine(routine);
+    }
+
+    public Coroutine StartCoroutineWithDelay(Action action, float delaySeconds)
+    {
+        return StartCoroutine(CoroutineUtility.SimpleTimer(delaySeconds, action));
+    }
+
+    #endregion
+
+    #region saves
+
+    /// <summary>
+    /// Checks the cloud copies: the Google Play saved game when signed in there (offering a
+    /// recovery of one with more progress), else the PlayFab copy.
+    /// </summary>
+    public void AutoCloudCheckAndSave()
+    {
+        if (ResourceManager.cloudSave != null)
+        {
+            ResourceManager.cloudSave.RecoveryCheckAndAutoSave();
+        }
+        else
+        {
+            PFCloudSave.Load(false);
+        }
+    }
+
+    /// <summary>
+    /// The player kept this device's save over a recovery offer: it is written here and to the
+    /// cloud.
+    /// </summary>
+    public void FinishLocalLoadRecovery()
+    {
+        SaveSystem.Save();
+        PFCloudSave.ForceSave(false);
+        if (ResourceManager.cloudSave != null)
+        {
+            ResourceManager.cloudSave.AutoSaveToCloud();
+        }
+    }
+
+    #endregion
+
+    #region activity indicator
+
+    public void startActivityIndicatorWithTimeout(int seconds)
+    {
+        InputController.StartActivityIndicatorWithTimeout(seconds);
+    }
+
+    public void stopActivityIndicator()
+    {
+        InputController.StopActivityIndicator();
+    }
+
+    #endregion
+
+    /// <summary>
+    /// After a biome change, once the travel effect is over: a player whose progress is not yet
+    /// synced across devices is reminded to sync (at most weekly, see UIDeviceSyncImportant).
+    /// </summary>
+    public IEnumerator BiomeSwitchPopupChecks()
+    {
+        yield return new WaitForSeconds(BiomeSwitchPopupDelay);
+        UIDeviceSyncImportant.AttemptToShow();
+    }
+
+    private const float BiomeSwitchPopupDelay = 2f;
+}
