@@ -262,6 +262,8 @@ public static class GameData
         abilityQuantities = abilityUsages = abilitiesEquipped = mythicalItemLevels = null;
         abilitySlotsUnlocked = 0;
         skillTree = -1;
+        furnaceBlock = 0;
+        furnaceEndTime = DateTime.MinValue;
 
         InitStructData();
         biomesUnlocked[(int)Biomes.Plain] = true;
