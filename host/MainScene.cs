@@ -137,8 +137,42 @@ public static partial class MainScene
 	static void SetField(object target, string field, object value) =>
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 
+	// The primary screens the HUD opens, as the scene has them: tabbed windows whose tab objects
+	// each area fills with its components (Tab), and plain screens that an area fills (ScreenRoot).
+	static readonly System.Collections.Generic.Dictionary<string, GameObject> screens = new System.Collections.Generic.Dictionary<string, GameObject>();
+
+	static void BuildScreenShells()
+	{
+		screens.Clear();
+		screens["Main"] = Screen("Main");
+		screens["ChestScreen"] = Screen("ChestScreen");
+		screens["SocialScreen"] = Screen("SocialScreen");
+		Tabbed("StoreScreen", "PickaxeStoreTab", "GearStoreTab", "RunicTab");
+		Tabbed("InventoryMenu", "PickaxeInventoryTab", "GearInventoryTab");
+		Tabbed("PlayerEquipMenu", "AbilityTab", "SkillTreeTab", "ArtifactTab");
+		Tabbed("BiomeScreen", "BiomeSelectTab", "PrestigeTab");
+	}
+
+	static void Tabbed(string name, params string[] tabNames)
+	{
+		GameObject screen = Screen(name);
+		var tabs = new GameObject[tabNames.Length];
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i] = new GameObject(tabNames[i]);
+			tabs[i].transform.SetParent(screen.transform, false);
+		}
+		screen.AddComponent<UITabbedWindow>().tabs = tabs;
+		screens[name] = screen;
+	}
+
+	public static GameObject ScreenRoot(string name) => screens[name];
+
+	public static GameObject Tab(string screen, int index) => screens[screen].GetComponent<UITabbedWindow>().tabs[index];
+
 	static void BuildPrefabs()
 	{
+		BuildScreenShells();
 		BuildScreens();
 		BuildMining();
 		BuildBiomes();
