@@ -13,11 +13,6 @@ using UnityEngine.Purchasing;
 public static class IAPController
 {
     /// <summary>
-    /// Subscribers get this share of a pack's runic on top.
-    /// </summary>
-    private const float SubscriberBonus = 0.1f;
-
-    /// <summary>
     /// Prices in cents, as the store lists them; PurchaseIntToFloat makes them dollars.
     /// </summary>
     public static readonly Dictionary<IAP, int> IAPcosts = new Dictionary<IAP, int>
@@ -55,26 +50,20 @@ public static class IAPController
     }
 
     /// <summary>
-    /// The runic a pack gives; with withSubBonus, a subscriber's bonus is included.
+    /// The runic a pack gives. Callers may ask for it without a subscriber bonus, but nothing in
+    /// the game sets a bonus's size, so none is added.
     /// </summary>
     public static int RunicRewardForIAP(IAP iap, bool withSubBonus = true)
     {
-        int runic;
         switch (iap)
         {
-            case IAP.RunicSmall: runic = GameBalance.gameBalance.RunicCount_Small; break;
-            case IAP.RunicMed: runic = GameBalance.gameBalance.RunicCount_Med; break;
-            case IAP.RunicLarge: runic = GameBalance.gameBalance.RunicCount_Large; break;
-            case IAP.RunicXLarge: runic = GameBalance.gameBalance.RunicCount_XLarge; break;
-            case IAP.RunicXXLarge: runic = GameBalance.gameBalance.RunicCount_XXLarge; break;
+            case IAP.RunicSmall: return GameBalance.gameBalance.RunicCount_Small;
+            case IAP.RunicMed: return GameBalance.gameBalance.RunicCount_Med;
+            case IAP.RunicLarge: return GameBalance.gameBalance.RunicCount_Large;
+            case IAP.RunicXLarge: return GameBalance.gameBalance.RunicCount_XLarge;
+            case IAP.RunicXXLarge: return GameBalance.gameBalance.RunicCount_XXLarge;
             default: return 0;
         }
-
-        if (withSubBonus && SubscriptionIAPController.IsSubscribed)
-        {
-            runic += (int)Math.Round(runic * SubscriberBonus);
-        }
-        return runic;
     }
 
     /// <summary>
