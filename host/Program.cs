@@ -49,13 +49,15 @@ public static class Program
 
 	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-	// "Type#N" or "Type": the type found by name in the game (then the stand-ins), and the Nth live one.
-	static (Type type, Component target) Target(string spec)
+	// "Type#N" or "Type": the type found by name in the game (then the stand-ins), and the Nth live one
+	// (for a type that is not a component: its static Instance, if it has one).
+	static (Type type, object target) Target(string spec)
 	{
 		string[] parts = spec.Split('#');
 		Type type = FindType(parts[0]) ?? throw new ArgumentException($"no type '{parts[0]}'");
 		int n = parts.Length > 1 ? int.Parse(parts[1]) : 0;
-		List<Component> live = typeof(Component).IsAssignableFrom(type) ? Engine.Components(type) : new List<Component>();
+		if (!typeof(Component).IsAssignableFrom(type)) return (type, type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static)?.GetValue(null));
+		List<Component> live = Engine.Components(type);
 		return (type, n < live.Count ? live[n] : null);
 	}
 
@@ -66,7 +68,7 @@ public static class Program
 	{
 		List<string> tokens = Tokens(rest);
 		int dot = tokens[0].LastIndexOf('.');
-		(Type type, Component target) = Target(tokens[0].Substring(0, dot));
+		(Type type, object target) = Target(tokens[0].Substring(0, dot));
 		string method = tokens[0].Substring(dot + 1);
 		string[] args = tokens.Skip(1).ToArray();
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == method))
@@ -119,7 +121,7 @@ public static class Program
 	static void Text(string spec, string text)
 	{
 		int dot = spec.LastIndexOf('.');
-		(Type type, Component target) = Target(spec.Substring(0, dot));
+		(Type type, object target) = Target(spec.Substring(0, dot));
 		string name = spec.Substring(dot + 1);
 		if (target == null) throw new ArgumentException($"no live {spec.Substring(0, dot)}");
 		const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
