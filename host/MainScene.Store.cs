@@ -1,0 +1,40 @@
+using StandIn;
+using UnityEngine;
+
+// The store's part of the scene: the runic tab of the store screen (the runic machine, the five
+// runic packs, the tutorial gift, the runic counter) and the popups of the boost, the runic reward
+// and the plain message popup.
+public static partial class MainScene
+{
+	static partial void BuildStore()
+	{
+		Screen(UIBoostPopup.PrefabName, typeof(UIBoostPopup));
+		Screen(UIRunicRewardAnimation.PrefabScreenName, typeof(UIRunicRewardAnimation));
+		Screen(UISimplePopup.PrefabScreenName, typeof(UISimplePopup));
+
+		GameObject runicTab = Tab("StoreScreen", 2);
+		Engine.AddComponent<UIRunicMachineTab>(runicTab, t =>
+		{
+			t.parentTabbedWindow = ScreenRoot("StoreScreen").GetComponent<UITabbedWindow>();
+			t.runicFairyAnimHelper = Child<AnimationHelper>(t, "runicFairyAnimHelper");
+			t.tvEyesPlayAni = Child<UIPopColorAnimation>(t, "tvEyesPlayAni");
+			t.tvEyesDeadAni = Child<UIPopColorAnimation>(t, "tvEyesDeadAni");
+			t.tvEyesNetworkAni = Child<UIPopColorAnimation>(t, "tvEyesNetworkAni");
+			t.ViewsRemainingAni = Child<UIPopColorAnimation>(t, "ViewsRemainingAni");
+		});
+		for (IAP iap = IAP.RunicSmall; iap <= IAP.RunicXXLarge; iap++)
+		{
+			IAP pack = iap;
+			Engine.AddComponent<UIRunicStoreButton>(StoreRow(runicTab, iap.ToString()), b => b.iapType = pack);
+		}
+		StoreRow(runicTab, "UIRunicStoreGift").AddComponent<UIRunicStoreGift>();
+		StoreRow(runicTab, "UIRunicCount").AddComponent<UIRunicCount>();
+	}
+
+	static GameObject StoreRow(GameObject parent, string name)
+	{
+		var o = new GameObject(name);
+		o.transform.SetParent(parent.transform, false);
+		return o;
+	}
+}
