@@ -167,8 +167,14 @@ namespace UnityEngine
 			foreach (string line in lines) longest = Math.Max(longest, line.Length);
 			return new Vector2(longest * 0.55f * em, lines.Length * 1.2f * em);
 		}
+		// A copy of a null style, as the engine has it: an error is logged and the copy is a plain style.
 		public GUIStyle(GUIStyle other)
 		{
+			if (other == null)
+			{
+				Debug.LogError("GUIStyle: the style to copy is null; a plain style is used.");
+				return;
+			}
 			normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
 			fontSize = other.fontSize;
 			alignment = other.alignment;
