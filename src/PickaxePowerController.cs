@@ -108,7 +108,8 @@ public static class PickaxePowerController
 		if (CurrentPowerState != PowerState.LevelOne && CurrentPowerState != PowerState.LevelTwo)
 			return;
 
-		PowerProgress = Math.Min(1f, PowerProgress + 1f / HITS_TO_FILL);
+		// Counted in whole hits, so the bar is full at exactly HITS_TO_FILL hits.
+		PowerProgress = Math.Min(1f, ((float)Math.Round(PowerProgress * HITS_TO_FILL) + 1f) / HITS_TO_FILL);
 		if (PowerProgress >= 1f)
 		{
 			SetState(PowerState.Active);
