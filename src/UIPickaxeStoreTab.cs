@@ -110,7 +110,7 @@ public class UIPickaxeStoreTab : UISubcanvas
 			bool yPerfAffordable = y.IsAffordable();
 
 			if (xPerfAffordable == yPerfAffordable)
-				return x.originalListIndex < y.originalListIndex ? -1 : 1;
+				return x.originalListIndex.CompareTo(y.originalListIndex);
 			if (xPerfAffordable && !yPerfAffordable)
 				return -1;
 			if (!xPerfAffordable && yPerfAffordable)
