@@ -451,6 +451,14 @@ public class GearInventoryScrollView : GUITouchScrollView
         }
         GearGroupList.Add(GearGroup.Companions, tempList);
 
+        // Groups this version fills with no items stay empty, which the draw skips.
+        foreach (GearGroup group in System.Enum.GetValues(typeof(GearGroup)))
+        {
+            if (!GearGroupList.ContainsKey(group))
+            {
+                GearGroupList.Add(group, new List<GearItem>());
+            }
+        }
 
         updateSkipCalc();
         updateViewCalc();
