@@ -112,11 +112,23 @@ namespace PlayFab
                     result.FunctionResult = NewerGameBalance((string)args["GBVer"], (int?)args["GBMinorVer"] ?? 0);
                     break;
                 case "CheckAndSave":
+                    // The save is kept unless the server holds one with more progress (more total
+                    // picks) and the client does not force it; that one is sent back instead.
                     var players = Load();
                     var player = Find(players, playFabId);
-                    player.Data[SaveDataKey] = (string)args["mSaveData"];
-                    Save(players);
-                    var answer = new JsonObject { { "resultMessage", "saved" } };
+                    string incoming = (string)args["mSaveData"], held;
+                    var answer = new JsonObject();
+                    if (!((bool?)args["mForceSave"] ?? false) && player.Data.TryGetValue(SaveDataKey, out held) && TotalPicks(held) > TotalPicks(incoming))
+                    {
+                        answer["resultMessage"] = "not_saved";
+                        answer["conflictSave"] = held;
+                    }
+                    else
+                    {
+                        player.Data[SaveDataKey] = incoming;
+                        Save(players);
+                        answer["resultMessage"] = "saved";
+                    }
                     string customId;
                     if (player.Linked.TryGetValue(CustomId, out customId))
                         answer["custom_id"] = customId;
@@ -127,6 +139,11 @@ namespace PlayFab
                     break;
             }
             return result;
+        }
+
+        static double TotalPicks(string saveJson)
+        {
+            return (double?)JObject.Parse(saveJson)["totalPicks"] ?? 0d;
         }
 
         static JsonObject NewerGameBalance(string clientVersion, int clientMinor)
