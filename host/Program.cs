@@ -37,7 +37,7 @@ public static class Program
 		switch (words[0])
 		{
 			case "tap": Engine.Click(Screen.width / 2f, Screen.height / 2f); break;
-			case "click": Engine.Click(Number(words[1]), Number(words[2])); break;
+			case "click": Engine.Click(Number(words[1]), Number(words[2])); Engine.RunFrame(); break;
 			case "wait": Engine.Run(Number(words[1])); break;
 			case "pause": Engine.Pause(Number(words[1])); Engine.RunFrame(); break;
 			case "call": Call(line.Substring(4).Trim()); Engine.RunFrame(); break;
