@@ -39,7 +39,7 @@ public static partial class MainScene
 		Add<BiomeController>();
 		Add<BiomeEffectController>();
 		Add<BlockLevelManager>();
-		Add<ChestController>(c => ConfigureChests(c));
+		Add<ChestController>(c => { ConfigureChests(c); c.chestOpenScenePrefab = ChestOpenPrefab; });
 		Add<ChestDiscoverController>();
 		Add<DiscoveryController>(d => { d.blockProgressReq = 100; d.passiveReset = 3600; });
 		Add<ArtifactController>();
@@ -56,7 +56,7 @@ public static partial class MainScene
 		Add<FadeGUI>();
 		Add<CloudSave>();
 		Add<alertGUIView>();
-		Add<InventoryPop>();
+		Add<InventoryPop>(p => { p.tweenPopTemplate.AddComponent<Image>(); p.tweenPopLocations = Array.ConvertAll(new int[6], i => Child<RectTransform>(p, "tweenPopLocation")); });
 		Add<GUI_imagePulse>();
 		Add<GUI_pointsHUD>();
 		Add<BreadcrumbGUI>();
