@@ -14,6 +14,9 @@ class DiscoveryController : SingletonBehaviour<DiscoveryController>
 	protected override void OnInstanceInit()
 	{
 	    base.OnInstanceInit();
+	    // A new game session starts with no discovery progress (the counters are not saved).
+	    discoveryBlockProgress = 0;
+	    discoveryLastProcTime = DateTime.MinValue;
 	    
 		BlockLevelManager.Instance.OnBlockBreak += DiscoveryController_instance_OnBlockBreak;
 	}

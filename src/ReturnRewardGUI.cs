@@ -625,6 +625,12 @@ public class ReturnRewardGUI : MonoBehaviour
         RewardGUIActive = false;
     }
 
+    void OnDestroy()
+    {
+        // A popup taken down with its scene is no longer shown.
+        RewardGUIActive = false;
+    }
+
     void Cleanup()
     {
         if (!rewardRedeemed)
