@@ -133,6 +133,16 @@ public class BiomeChestTests : GameTest
 		TapMob(t => t.StartsWith("starfish_ani") || t.StartsWith("guardian") && !t.EndsWith("particle"), () => GameData.starfishKilled + GameData.guardianKilled > 0);
 		Assert.Equal(1, GameData.starfishKilled + GameData.guardianKilled);
 		Assert.True(Blocks(GameData.starfishKilled > 0 ? BlockIndex.Starfishshard : BlockIndex.Prismarine) > 0);
+
+		// The jungle's creeper is an ocelot: petted, it gives crits for a while, and its gunpowder.
+		BiomeController.SetBiome(Biomes.Jungle, false, true);
+		ResourceManager.MobController.ShowAnyMob();
+		TapMob(t => t.StartsWith("creep_angle"), () => GameData.ocelotsPetted > 0);
+		Assert.True(CritParticleEffectScript.IsOcelotCritActive);
+		Assert.Equal(0, GameData.creepersExploded);
+		Assert.InRange(Blocks(BlockIndex.Gunpowder), 2, 4);
+		Engine.Run(OcelotActivated.OcelotCritDuration);
+		Assert.False(CritParticleEffectScript.IsOcelotCritActive);
 	}
 
 	// Breaks blocks, as a creeper explosion does, until check holds.
