@@ -263,8 +263,13 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void DailyRewardGivesOncePerDayAndResetsAfterAGap()
 	{
-		CompleteTutorials();
+		// Not before the first-time tutorial is done.
 		Engine.Run(1f);
+		Assert.Equal(0, GameData.daysRewardedStreak);
+		CompleteTutorials();
+		Engine.Pause(60);
+		Engine.Run(1f);
+		Assert.Equal(1, GameData.daysRewardedStreak);
 		Engine.Pause(86400);
 		Engine.Run(1f);
 		UIDailyRewards reward = Engine.Components<UIDailyRewards>()[0];
