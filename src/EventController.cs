@@ -1,5 +1,8 @@
+using System;
 using UnityEngine;
 using System.Collections.Generic;
+using PlayFab;
+using PlayFab.ClientModels;
 
 public static class EventController
 {
@@ -15,6 +18,55 @@ public static class EventController
 	public const string SEASON_NEWYEAR = "newyear";
 	public const string SEASON_LUCKY = "lucky";
 	public const string SEASON_EASTER = "easter";
+
+	public const string TITLE_SEASON_KEY = "season";
+	public const string TITLE_BOSS_QUEUE_KEY = "bossQueueList";
+
+	/// <summary>
+	/// Once signed in: the title data names the live season (one of SEASON_LIST) and the boss
+	/// rotation; the season starts and its announcement shows until seen.
+	/// </summary>
+	public static void LoadTitleData()
+	{
+		GetTitleDataRequest request = new GetTitleDataRequest { Keys = new List<string> { TITLE_SEASON_KEY, TITLE_BOSS_QUEUE_KEY } };
+		PlayFabClientAPI.GetTitleData(request, result =>
+		{
+			string value;
+			if (result.Data.TryGetValue(TITLE_BOSS_QUEUE_KEY, out value))
+			{
+				GameData.bossQueueList = value;
+				BossControllerNew.UpdateBossList();
+			}
+			if (result.Data.TryGetValue(TITLE_SEASON_KEY, out value) && SEASON_LIST.Contains(value))
+			{
+				GameData.SetActiveSeason((SpecialEvent)Enum.Parse(typeof(SpecialEvent), value, true));
+				ShowUnseenSeasonalPopup();
+			}
+		}, null);
+	}
+
+	/// <summary>
+	/// The season's announcement, until the player has seen it through (its *seen flag).
+	/// </summary>
+	static void ShowUnseenSeasonalPopup()
+	{
+		switch (GameData.ACTIVE_SEASON)
+		{
+			case SpecialEvent.Harvest:
+				if (!GameData.harvest2017seen) UIScreenManager.Instance.Show(UIVersion35Harvest2017.PrefabScreenName);
+				break;
+			case SpecialEvent.Winter:
+			case SpecialEvent.NewYear:
+				if (!GameData.winter2017seen) UIScreenManager.Instance.Show("Version37Winter2017");
+				break;
+			case SpecialEvent.Lucky:
+				if (!GameData.lucky2017seen) ResourceManager.PopupViewController.ShowPopup(new WelcomeV221Popup(), false);
+				break;
+			case SpecialEvent.Easter:
+				if (!GameData.easter2017seen) UICanvasController.CreateV222Popup();
+				break;
+		}
+	}
 
 	public static void Init(SpecialEvent eventToProcess)
 	{

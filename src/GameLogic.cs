@@ -82,6 +82,7 @@ public class GameLogic : MonoBehaviour
     {
         GameBalance.CheckCloudBalance();
         PFServerTime.CheckPFUnixTime(false, OnServerTimeUpdated);
+        EventController.LoadTitleData();
         AutoCloudCheckAndSave();
     }
 

@@ -55,6 +55,16 @@ namespace PlayFab.ClientModels
         public List<TitleNewsItem> News;
     }
 
+    public class GetTitleDataRequest
+    {
+        public List<string> Keys;
+    }
+
+    public class GetTitleDataResult
+    {
+        public Dictionary<string, string> Data;
+    }
+
     public class TitleNewsItem
     {
         public string Title;

@@ -66,6 +66,15 @@ namespace PlayFab
             }, resultCallback, errorCallback);
         }
 
+        public static void GetTitleData(GetTitleDataRequest request, Action<GetTitleDataResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            Send(() =>
+            {
+                SessionPlayer();
+                return new GetTitleDataResult { Data = TitleServer.TitleData(request.Keys) };
+            }, resultCallback, errorCallback);
+        }
+
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
         {
             Send(() => TitleServer.RunCloudScript(SessionPlayer(), request.FunctionName, request.FunctionParameter), resultCallback, errorCallback);

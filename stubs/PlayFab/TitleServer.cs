@@ -1,7 +1,8 @@
 // Stand-in for the PlayFab title's backend: an in-process server that keeps its players (linked
 // identities and user data) in playfab_server.json in the data folder, runs the title's
 // CloudScript functions and serves the title news from PlayFab/TitleNews.json beside the program.
-// The title's game balance, when it has one, is playfab_title_balance.json in the data folder.
+// The title's game balance, when it has one, is playfab_title_balance.json in the data folder, and its
+// title data (key to string value, none by default) playfab_title_data.json.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -140,6 +141,25 @@ namespace PlayFab
             balance.TryGetValue("GameBalanceMinorVersionNumber", out minor);
             bool newer = Convert.ToString(version) != clientVersion || Convert.ToInt32(minor ?? 0) > clientMinor;
             return newer ? balance : null;
+        }
+
+        /// <summary>
+        /// The title data's values for the keys asked (all of them when none are named).
+        /// </summary>
+        public static Dictionary<string, string> TitleData(List<string> keys)
+        {
+            string path = Path.Combine(Application.persistentDataPath, "playfab_title_data.json");
+            var data = File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+            if (keys == null || keys.Count == 0)
+                return data;
+            var asked = new Dictionary<string, string>();
+            foreach (string key in keys)
+            {
+                string value;
+                if (data.TryGetValue(key, out value))
+                    asked[key] = value;
+            }
+            return asked;
         }
 
         public static List<TitleNewsItem> TitleNews()
