@@ -69,13 +69,13 @@ public static partial class MainScene
 		Engine.AddComponent<UIDebugMenu>(debug, d => d.guiTest = guiTest);
 
 		var canvas = new GameObject("Canvas");
-		Canvas = canvas.transform;
 		canvas.AddComponent<Canvas>();
+		Canvas = canvas.transform;
 		canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080f, 1920f);
 		canvas.AddComponent<UIScreenManager>();
 		Engine.AddComponent<UICanvasController>(canvas, ConfigureCanvas);
 		canvas.AddComponent<UGUIUtil>();
-		canvas.AddComponent<UITutorialManager>();
+		Engine.AddComponent<UITutorialManager>(canvas, t => { UnityEngine.Object.Destroy(t.currentTutorial); t.currentTutorial = null; });
 		canvas.AddComponent<UIStatusEffectController>();
 		Add<BoostController>("Boost", b => { b.BoostLevelSprites = Sprites("Boost", 4); b.popAnimation = Child<UIPopColorAnimation>(b, "popAnimation"); }, Canvas);
 		var hud = new GameObject("HUD");
@@ -88,6 +88,7 @@ public static partial class MainScene
 			h.chestHightlight = Child<HUDButtonHighlight>(h, "chestHightlight");
 			h.mapHighlight = Child<HUDButtonHighlight>(h, "mapHighlight");
 			h.settingsHighlight = Child<HUDButtonHighlight>(h, "settingsHighlight");
+			foreach (GameObject pip in new[] { h.inventoryPipRoot, h.storePipRoot, h.biomePipRoot, h.chestPipRoot }) pip.SetActive(false);
 		});
 		foreach (Type counter in new[] { typeof(UIPickCount), typeof(UIRunicCount), typeof(UIEnderPearl), typeof(UIArtifactDustCount), typeof(UIBossReadyIndicator), typeof(UIHUDFurnaceIndicator) })
 		{
@@ -199,6 +200,4 @@ public static partial class MainScene
 		c.chestDisplayData = new ChestDisplayData[0];
 		c.defaultDisplayData = new ChestDisplayData { sprite = Resources.Load<Sprite>("Textures/Chests/Default") };
 	}
-
-	static void ConfigureCanvas(UICanvasController c) { }
 }

@@ -42,6 +42,7 @@ public static class Program
 			case "pause": Engine.Pause(Number(words[1])); Engine.RunFrame(); break;
 			case "call": Call(line.Substring(4).Trim()); Engine.RunFrame(); break;
 			case "text": Text(words[1], words.Length > 2 ? words[2] : ""); Engine.RunFrame(); break;
+			case "event": Event(words[1], words.Length > 2 ? words[2] : null); Engine.RunFrame(); break;
 			case "screen": PrintScreen(); break;
 			default: Console.WriteLine($"error: unknown command '{words[0]}'"); break;
 		}
@@ -72,6 +73,8 @@ public static class Program
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == method))
 		{
 			if (!m.IsStatic && target == null) throw new ArgumentException($"no live {tokens[0].Substring(0, dot)}");
+			// While a click block is up (a boss fight, a chest opening), the screens' canvas takes no clicks.
+			if (!m.IsStatic && UIScreenManager.ClickBlocked && target.transform.IsChildOf(UIScreenManager.Instance.transform)) { Console.WriteLine("blocked"); return; }
 			object[] values = Convert(m.GetParameters(), args);
 			if (values == null) continue;
 			object result = m.Invoke(m.IsStatic ? null : target, values);
@@ -113,6 +116,16 @@ public static class Program
 			i = end;
 		}
 		return tokens;
+	}
+
+	// An animation event: the playing clip sends that message (with a number or word) to the component's object.
+	static void Event(string spec, string arg)
+	{
+		int dot = spec.LastIndexOf('.');
+		Component target = Target(spec.Substring(0, dot)).target ?? throw new ArgumentException($"no live {spec.Substring(0, dot)}");
+		object value = arg == null ? null : int.TryParse(arg, out int i) ? i : float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)arg;
+		target.SendMessage(spec.Substring(dot + 1), value);
+		Console.WriteLine("ok");
 	}
 
 	// Types TEXT into the input field held by that component's field.

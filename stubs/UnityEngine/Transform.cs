@@ -18,6 +18,7 @@ namespace UnityEngine
 
 		public Transform parent { get => m_Parent; set => SetParent(value, true); }
 		public Transform root => m_Parent is null ? this : m_Parent.root;
+		public bool IsChildOf(Transform parent) => this == parent || (!(m_Parent is null) && m_Parent.IsChildOf(parent));
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }

@@ -1,0 +1,60 @@
+using System;
+using Story;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Bosses, seasonal events, festive eggs and tutorials: their prefabs and screens, and the generic
+// modals the uGUI screens share.
+public static partial class MainScene
+{
+	static partial void BuildBosses()
+	{
+		foreach (BossType boss in Enum.GetValues(typeof(BossType)))
+		{
+			Prefab("Prefabs/Bosses/" + boss, typeof(BossScript));
+		}
+		Screen("UIBossWinModal", typeof(UIBossWinModal));
+		Screen("UIChatBox", typeof(RectTransform), typeof(UIChatBoxInstance));
+		Screen("WelcomeToV33Modal", typeof(UIWelcomeToV33Modal));
+		Screen("Version35Harvest2017", typeof(UIVersion35Harvest2017));
+		Screen("Version37Winter2017", typeof(UIVersion37Winter2017));
+		Prefab("UI/Tutorials/" + FTETutorial_1.PrefabName, typeof(FTETutorial_1));
+		Prefab("UI/Tutorials/FTETutorial_9", typeof(FTETutorial_9));
+		Prefab("UI/Tutorials/FTETutorial_8", typeof(FTETutorial_8));
+	}
+
+	static partial void BuildScreens()
+	{
+		Screen(UISimplePopup.PrefabScreenName, typeof(UISimplePopup));
+		Screen("UISpendRunicPopup", typeof(UISpendRunicPopup));
+		Screen("UITextInfoModal", typeof(UITextInfoModal));
+		Screen("UIEventExpiringModal", typeof(UIEventExpiringModal));
+	}
+
+	// UICanvasController's popups: prefabs it instantiates under the canvas.
+	static void ConfigureCanvas(UICanvasController c)
+	{
+		SetField(c, "TextInfoModalPrefab", Prefab("UI/Popups/TextInfoModal", typeof(TextInfoModal)));
+		SetField(c, "TrophyModalPrefab", Prefab("UI/Popups/BossAccoladeInfoModal", typeof(BossAccoladeInfoModal)));
+		SetField(c, "EventExpirePopup", Prefab("UI/Popups/EventExpiringModal", typeof(EventExpiringModal)));
+		SetField(c, "V222Popup", Prefab("UI/Popups/V222Popup", typeof(V222Popup)));
+
+		GameObject egg = Prefab("UI/Popups/FestiveEgg", typeof(UIFestiveEggController));
+		var eggController = egg.GetComponent<UIFestiveEggController>();
+		var images = new Image[3];
+		var effects = new _2dxFX_GoldFX[3];
+		for (int i = 0; i < 3; i++)
+		{
+			images[i] = Child<Image>(eggController, "Egg" + i);
+			effects[i] = images[i].gameObject.AddComponent<_2dxFX_GoldFX>();
+			effects[i].enabled = false;
+		}
+		SetField(eggController, "EggImages", images);
+		SetField(eggController, "GoldEggEffects", effects);
+		SetField(eggController, "EggTextures", Sprites("Eggs/Egg", 4));
+		SetField(eggController, "EggCrackSFX", new[] { Resources.Load<AudioClip>("Audio/EggCrack") });
+		GameObject carrot = Prefab("UI/Popups/FestiveEggCarrot", typeof(Image));
+		SetField(eggController, "CarrotImagePrefab", carrot);
+		SetField(c, "FestiveEggPrefab", egg);
+	}
+}
