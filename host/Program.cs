@@ -76,7 +76,7 @@ public static class Program
 		{
 			if (!m.IsStatic && target == null) throw new ArgumentException($"no live {tokens[0].Substring(0, dot)}");
 			// While a click block is up (a boss fight, a chest opening), the screens' canvas takes no clicks.
-			if (!m.IsStatic && UIScreenManager.ClickBlocked && target.transform.IsChildOf(UIScreenManager.Instance.transform)) { Console.WriteLine("blocked"); return; }
+			if (!m.IsStatic && UIScreenManager.ClickBlocked && target is Component c && c.transform.IsChildOf(UIScreenManager.Instance.transform)) { Console.WriteLine("blocked"); return; }
 			object[] values = Convert(m.GetParameters(), args);
 			if (values == null) continue;
 			object result = m.Invoke(m.IsStatic ? null : target, values);
@@ -124,7 +124,7 @@ public static class Program
 	static void Event(string spec, string arg)
 	{
 		int dot = spec.LastIndexOf('.');
-		Component target = Target(spec.Substring(0, dot)).target ?? throw new ArgumentException($"no live {spec.Substring(0, dot)}");
+		Component target = Target(spec.Substring(0, dot)).target as Component ?? throw new ArgumentException($"no live {spec.Substring(0, dot)}");
 		object value = arg == null ? null : int.TryParse(arg, out int i) ? i : float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)arg;
 		target.SendMessage(spec.Substring(dot + 1), value);
 		Console.WriteLine("ok");

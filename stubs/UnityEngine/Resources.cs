@@ -20,7 +20,8 @@ namespace UnityEngine
 
 		static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
-		public static Object Load(string path) => Load(path, typeof(Object));
+		// An untyped load of art gives the main asset (a texture, not a sprite loaded from the same path).
+		public static Object Load(string path) => Load(path, GuessType(path) == typeof(GameObject) ? typeof(Object) : GuessType(path));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
 		public static Object Load(string path, Type systemTypeInstance)

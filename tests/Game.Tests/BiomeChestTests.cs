@@ -8,9 +8,10 @@ using Xunit;
 // reward (J7, J21, J22).
 public class BiomeChestTests : GameTest
 {
-	// The first-time tutorials done, as the game marks them when each step is finished.
-	static void CompleteTutorials()
+	// Every tutorial done, as the game marks them when each step is finished.
+	static void CompleteAllTutorials()
 	{
+		CompleteTutorials();
 		foreach (TutorialType t in Enum.GetValues(typeof(TutorialType))) TutorialController.DisableTutorial(t);
 	}
 
@@ -34,6 +35,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void BiomeIsUnlockedWithBlocksAndTravelledTo()
 	{
+		CompleteTutorials();
 		GameData.AddBlockToInventory(BlockIndex.Dirt, 300);
 		TapBiome(Biomes.Desert);
 		Assert.NotNull(LastDraw(d => d.Text == "250"));
@@ -55,6 +57,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void BiomeUnlockIsRefusedWhenShortOrOutOfOrder()
 	{
+		CompleteTutorials();
 		GameData.AddBlockToInventory(BlockIndex.Dirt, 100);
 		TapBiome(Biomes.Desert);
 		Assert.NotNull(LastDraw(d => d.Text == "100/250"));
@@ -107,7 +110,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void RolledCreeperIsTappedForGunpowder()
 	{
-		CompleteTutorials();
+		CompleteAllTutorials();
 		GameBalance.gameBalance.mobRollChance = 1d;
 		Engine.Run(GameBalance.gameBalance.mobRollInterval + 1f);
 		Assert.True(ResourceManager.MobController.MobIsActive());
@@ -125,7 +128,7 @@ public class BiomeChestTests : GameTest
 		Assert.False(ResourceManager.MobController.MobIsActive());
 
 		// The ocean only has its flybys: a starfish (shards) or a guardian (prismarine).
-		CompleteTutorials();
+		CompleteAllTutorials();
 		BiomeController.SetBiome(Biomes.Ocean, false, true);
 		ResourceManager.MobController.ShowAnyMob();
 		Engine.Run(1f);
@@ -157,7 +160,7 @@ public class BiomeChestTests : GameTest
 		BreakBlocksUntil(() => false, 200);
 		Assert.Empty(Engine.Components<MobGameObject>());
 
-		CompleteTutorials();
+		CompleteAllTutorials();
 		BreakBlocksUntil(() => Engine.Components<MobGameObject>().Count > 0, 3000);
 		Engine.RunFrame();
 		int blocks = GameData.activeBlockInventory.Sum();
@@ -175,7 +178,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void DiscoveredChestIsTimedAndOpened()
 	{
-		CompleteTutorials();
+		CompleteAllTutorials();
 		BreakBlocksUntil(() => ChestController.instance.GetNumActiveChests() > 0, 1001);
 		Assert.Equal(ChestData.ChestState.Active, ChestController.instance.chests[0].chestState);
 		int blocks = GameData.activeBlockInventory.Sum();
@@ -198,6 +201,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void ChestSlotsTimeOneAtATimeAndTheFreeChestRestarts()
 	{
+		CompleteTutorials();
 		ChestController chests = ChestController.instance;
 		Assert.True(chests.TryAddChest(ChestSize.iron));
 		Assert.True(chests.TryAddChest(ChestSize.silver));
@@ -228,7 +232,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void ChestDiscoveryCountsOnlyInTheTopBiome()
 	{
-		CompleteTutorials();
+		CompleteAllTutorials();
 		GameData.biomesUnlocked[(int)Biomes.Desert] = true;
 		BreakBlocksUntil(() => false, 1000);
 		Assert.Equal(0, ChestDiscoverController.instance.wallBrokenProgress);
@@ -245,7 +249,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void DailyRewardIsClaimedOnANewServerDay()
 	{
-		CompleteTutorials();
+		CompleteAllTutorials();
 		Engine.Run(1f);
 		Assert.Equal(1, GameData.daysRewardedStreak);
 
@@ -266,7 +270,7 @@ public class BiomeChestTests : GameTest
 		// Not before the first-time tutorial is done.
 		Engine.Run(1f);
 		Assert.Equal(0, GameData.daysRewardedStreak);
-		CompleteTutorials();
+		CompleteAllTutorials();
 		Engine.Pause(60);
 		Engine.Run(1f);
 		Assert.Equal(1, GameData.daysRewardedStreak);

@@ -10,14 +10,6 @@ public class EventTests : GameTest
 {
 	static void Tap() => Engine.Click(Screen.width / 2f, Screen.height / 2f);
 
-	// The first-time steps done, as the last step leaves them (their HUD buttons on again).
-	static void CompleteFirstTimeTutorials()
-	{
-		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
-			TutorialController.DisableTutorial(step);
-		UITutorialManager.Instance.DestroyTutorials();
-	}
-
 	// The title's data on the PlayFab stand-in, read once the game has signed in.
 	void SetTitleData(string json) => File.WriteAllText(Path.Combine(DataDir, "playfab_title_data.json"), json);
 
@@ -55,7 +47,7 @@ public class EventTests : GameTest
 	[Fact]
 	public void ReadyBossSummonedAndBeatenGivesBoostChestTrophyAndRestartsTimer()
 	{
-		CompleteFirstTimeTutorials();
+		CompleteTutorials();
 		EnsureChestOpening(BossControllerNew.GetBossData(BossType.BoleMole).ChestToAward);
 		MakeBossReady();
 
@@ -88,7 +80,7 @@ public class EventTests : GameTest
 	[Fact]
 	public void BossNeedsItsBlocksAndALostFightKeepsTheSameBoss()
 	{
-		CompleteFirstTimeTutorials();
+		CompleteTutorials();
 		Assert.Equal(0, BossControllerNew.bossSummonTimerRemaining);
 		BossControllerNew.SummonBoss();
 		Engine.RunFrame();
@@ -207,7 +199,7 @@ public class EventTests : GameTest
 	[Fact]
 	public void HudButtonsOpenTheirScreensAndBackReturnsToMain()
 	{
-		CompleteFirstTimeTutorials();
+		CompleteTutorials();
 		UIHUDController hud = UIHUDController.Instance;
 		var buttons = new (Action toggle, string screen, HUDButtonHighlight highlight)[]
 		{

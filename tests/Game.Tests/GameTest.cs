@@ -18,6 +18,14 @@ public abstract class GameTest : IDisposable
 		Engine.RunFrame();
 	}
 
+	// The first-time tutorial steps done, as the last step leaves them (their HUD buttons on again).
+	protected static void CompleteTutorials()
+	{
+		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
+			TutorialController.DisableTutorial(step);
+		UITutorialManager.Instance.DestroyTutorials();
+	}
+
 	public virtual void Dispose()
 	{
 		Engine.Reset(DataDir);

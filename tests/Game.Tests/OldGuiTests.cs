@@ -9,6 +9,8 @@ using Xunit;
 // The old IMGUI main screen, its menus and popups, and the settings area (J30-J38).
 public class OldGuiTests : GameTest
 {
+	public OldGuiTests() => CompleteTutorials();
+
 	// The menu window's backdrop, (0, 576, 1080x1035).
 	static bool MenuShown() => Engine.LastFrameDraws.Any(d => d.Kind == "Texture" && d.Rect.width == 1080f && Math.Round(d.Rect.y) == 576);
 

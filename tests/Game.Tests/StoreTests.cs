@@ -164,8 +164,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void BoostAdDoublesPpsStacksToTheMaxAndRunsDown()
 	{
-		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
-			TutorialController.DisableTutorial(step);
+		CompleteTutorials();
 		BoostController.RefreshBoostController();
 		Engine.Run(6f);
 		BoostController boost = Engine.Components<BoostController>()[0];
