@@ -552,7 +552,7 @@ public class ChestController : SingletonBehaviour<ChestController>
 		m_shuffledChestRolls = new List<ChestSize>(m_baseChestRolls);
 		System.Random random = new System.Random(seed);
 		// Seeding from chestShuffleSeed lets a saved seed rebuild the same order on load.
-		m_shuffledChestRolls.Sort((x, y) => random.Next(0, 2) > 0 ? 1 : -1);
+		m_shuffledChestRolls = m_shuffledChestRolls.OrderBy(x => random.Next()).ToList();
 
 		int swapIndex = 0;
 		int swapCount = 2;
