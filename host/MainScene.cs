@@ -182,6 +182,7 @@ public static partial class MainScene
 		BuildStore();
 		BuildBosses();
 		BuildSettings();
+		BuildStart();
 	}
 
 	static partial void BuildScreens();
@@ -193,6 +194,7 @@ public static partial class MainScene
 	static partial void BuildStore();
 	static partial void BuildBosses();
 	static partial void BuildSettings();
+	static partial void BuildStart();
 
 	static void ConfigureChests(ChestController c)
 	{

@@ -20,6 +20,7 @@ public class GameLogic : MonoBehaviour
     }
 
     private const string CheatDetectedScreenName = "CheatDetectedScreen";
+    private const string SecondTimer = "GameLogicSecond";
 
     /// <summary>
     /// When the app went to the background; the time away is worked out from it on return.
@@ -60,6 +61,7 @@ public class GameLogic : MonoBehaviour
         }
 
         PFAuthController.PlayFabAuth(false, OnPlayFabLogin);
+        TimerController.AddStartTimer(SecondTimer, 1f, 1f, true, OnSecondTick);
 
         // A frame later, once every scene object has started and the biome is set.
         if (lastSaveTime.HasValue)
@@ -76,6 +78,16 @@ public class GameLogic : MonoBehaviour
         }
         EncryptPrefs prefs = EncryptPrefs.CreateFromBytes(File.ReadAllBytes(SaveSystem.SaveFilePath));
         return prefs != null ? prefs.saveTime : (DateTime?)null;
+    }
+
+    /// <summary>
+    /// Each second of play: the picks per second are earned, and the closed pick store checks
+    /// whether its refill time has come.
+    /// </summary>
+    private void OnSecondTick()
+    {
+        GameData.EarnPicks(GameData.picksPS);
+        PickSyncController.UpdateController();
     }
 
     private void OnPlayFabLogin()
