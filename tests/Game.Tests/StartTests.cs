@@ -1,47 +1,317 @@
-using System.Collections;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CodeStage.AntiCheat.Detectors;
+using Facebook.Unity;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
+// The player's state and its save [D], the start [E], and localization, analytics, the balance,
+// server time, cheat detection and the debug menu [P].
 public class StartTests : GameTest
 {
-	[Fact]
-	public void OpenUrlReachesTheDevice()
+	// "quit", then a new start on the same data folder, as a second run of the host.
+	void Restart()
 	{
-		URLController.OpenURL("https://docs.google.com/forms/d/e/FORM_ID_PLACEHOLDER/viewform");
+		Engine.Quit();
+		Engine.Reset(DataDir);
+		MainScene.Build();
+		Engine.RunFrame();
+	}
 
-		Assert.Equal(new[] { "https://docs.google.com/forms/d/e/FORM_ID_PLACEHOLDER/viewform" }, Engine.OpenedUrls);
+	// Runs frames until the condition holds; the balance is read on its own thread.
+	static bool RunUntil(Func<bool> condition, double seconds = 2)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed.TotalSeconds < seconds)
+		{
+			Thread.Sleep(5);
+			Engine.RunFrame();
+		}
+		return condition();
+	}
+
+	// The first-time steps done, as the tutorial finishes them.
+	static void FinishFirstTimeTutorials()
+	{
+		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
+			TutorialController.DisableTutorial(step);
+	}
+
+	static GameBalance ReadBalance(string path)
+	{
+		try { return JsonConvert.DeserializeObject<GameBalance>(File.ReadAllText(path)); }
+		catch (Exception) { return null; }
+	}
+
+	static void Tap() => Engine.Click(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+
+	static GameBalance SignedBalance(Action<GameBalance> change)
+	{
+		var balance = new GameBalance();
+		change(balance);
+		balance.SetHashAndVersion();
+		return balance;
 	}
 
 	[Fact]
-	public void SceneCameraIsFoundByRoleAndSwitched()
+	public void TapEarnsPicksAndSpendingMoreThanHeldIsRefused()
 	{
-		Camera main = CameraController.GetCameraOfType(CameraController.CameraType.Main);
+		Tap();
+		double earned = GameData.currentPicks;
+		Assert.True(earned > 0);
+		Assert.Equal(earned, GameData.totalPicks);
 
-		Assert.Same(Camera.main, main);
-		Assert.Null(CameraController.GetCameraOfType(CameraController.CameraType.Mob));
-		CameraController.SetCameraState(CameraController.CameraType.Main, false);
-		Assert.False(main.enabled);
+		Assert.False(GameData.SpendPicks(earned + 1));
+		Assert.Equal(earned, GameData.currentPicks);
+		Assert.True(GameData.SpendPicks(earned));
+		Assert.Equal(0, GameData.currentPicks);
+		Assert.Equal(earned, GameData.totalPicks);
 	}
 
 	[Fact]
-	public void CoroutinerRemovesItsHostWhenTheRoutineEnds()
+	public void BlocksAddedAndSpentRaiseTheirEventsAndAShortSpendIsRefused()
 	{
-		bool done = false;
-		Coroutiner.StartCoroutine(Wait(1f, () => done = true));
-		GameObject host = GameObject.Find("Coroutiner");
+		var added = new System.Collections.Generic.List<(BlockIndex, int)>();
+		int spent = 0;
+		GameData.BlockAddedEvent += (b, n) => added.Add((b, n));
+		GameData.OnBlockSpentEvent += () => spent++;
 
-		Engine.Run(0.5f);
-		Assert.False(done);
-		Assert.True(host != null);
-		Engine.Run(0.6f);
-		Assert.True(done);
-		Assert.True(host == null);
+		GameData.AddBlockToInventory(BlockIndex.Dirt, 5, false);
+		Assert.True(GameData.AttemptToSpendCurrency(new ItemCost(BlockIndex.Dirt, 3), "test"));
+		Assert.False(GameData.AttemptToSpendCurrency(new ItemCost(BlockIndex.Dirt, 3), "test"));
+
+		Assert.Equal(new[] { (BlockIndex.Dirt, 5) }, added);
+		Assert.Equal(1, spent);
+		Assert.Equal(2, GameData.activeBlockInventory[(int)BlockIndex.Dirt]);
+		Assert.Equal(5, GameData.totalBlockInventory[(int)BlockIndex.Dirt]);
+
+		RunicDust.Award(4, RunicDust.RunicRewardOrigins.Other);
+		Assert.False(GameData.AttemptToSpendCurrency(new ItemCost(BlockIndex.Runic, 5), "test"));
+		Assert.Equal(4, RunicDust.GetCount());
+		ArtifactDust.Award(10);
+		Assert.False(ArtifactDust.Spend(11));
+		Assert.True(ArtifactDust.Spend(10));
+		Assert.Equal(0, GameData.artifactDust);
 	}
 
-	static IEnumerator Wait(float seconds, System.Action then)
+	[Fact]
+	public void SaveIsWrittenAndReadBackWithTheSameState()
 	{
-		yield return new WaitForSeconds(seconds);
-		then();
+		Tap();
+		GameData.AddBlockToInventory(BlockIndex.Stone, 7, false);
+		RunicDust.Award(3, RunicDust.RunicRewardOrigins.Chest);
+		GameData.biomesUnlocked[(int)Biomes.Desert] = true;
+		GameData.ppsEquipmentLevels[0] = 2;
+		GameData.audioEnabled = false;
+		SaveSystem.Save();
+		JObject written = EncryptPrefs.CreateFromBytes(File.ReadAllBytes(SaveSystem.SaveFilePath)).gameData;
+
+		SaveSystem.Load();
+
+		Assert.True(JToken.DeepEquals(written, EncryptPrefs.CreateFromGameData().gameData));
+		Assert.Equal(7, GameData.activeBlockInventory[(int)BlockIndex.Stone]);
+		Assert.False(GameData.audioEnabled);
+	}
+
+	[Fact]
+	public void CloudLoadWithLessProgressIsRefused()
+	{
+		GameData.EarnPicks(100);
+		EncryptPrefs less = EncryptPrefs.CreateFromJson(EncryptPrefs.PrepareSaveDataForPF());
+		GameData.EarnPicks(50);
+		EncryptPrefs more = EncryptPrefs.CreateFromJson(EncryptPrefs.PrepareSaveDataForPF());
+		SaveSystem.Load();
+
+		GameData.EarnPicks(120);
+		GameData.CloudLoadEncryptPrefs(less);
+		Assert.Equal(120, GameData.currentPicks);
+		GameData.CloudLoadEncryptPrefs(more);
+		Assert.Equal(150, GameData.currentPicks);
+	}
+
+	[Fact]
+	public void QuitSavesAndTheNextStartLoadsIt()
+	{
+		Engine.Run(3);
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(0, GameData.totalPicks);
+		Tap();
+		Tap();
+		double picks = GameData.currentPicks;
+		Assert.True(picks > 0);
+
+		Restart();
+
+		Assert.True(File.Exists(SaveSystem.SaveFilePath));
+		Assert.Equal(picks, GameData.currentPicks);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void EachSecondEarnsThePicksPerSecondAndRefillsAClosedPickStoreInTime()
+	{
+		GameData.ppsEquipmentLevels[0] = 1;
+		GameData.updatePPS();
+		Assert.True(GameData.picksPS > 0);
+		Engine.Run(3.5f);
+		Assert.Equal(3 * GameData.picksPS, GameData.currentPicks, 6);
+
+		PickSyncController.m_blocksLeft = 0;
+		PickSyncController.ClosePickStore();
+		Engine.Run(1);
+		Assert.True(PickSyncController.IsPickStoreClosed());
+		PickSyncController.m_LastBlockEmpty = PickSyncController.m_LastBlockEmpty.AddSeconds(-GameBalance.gameBalance.pickSinkRefillTime);
+		Engine.Run(1);
+		Assert.False(PickSyncController.IsPickStoreClosed());
+	}
+
+	[Fact]
+	public void TimeAwayIsOfferedAsTheIdleRewardAndATapCreditsIt()
+	{
+		GameData.ppsEquipmentLevels[0] = 1;
+		GameData.updatePPS();
+		Engine.Pause(3600);
+		Engine.Run(3);
+		Assert.NotNull(GameObject.Find("rewardGUI"));
+
+		// The first idle reward opens with the hopper's introduction and its Continue button.
+		Engine.Click(540, 1159);
+		Engine.Run(3);
+		Tap();
+		Engine.Run(5);
+		Assert.Null(GameObject.Find("rewardGUI"));
+		Assert.InRange(GameData.currentPicks, 3600 * GameData.picksPS, 3620 * GameData.picksPS);
+	}
+
+	[Fact]
+	public void LocalBalanceIsTakenOnlyWhenSignedForThisMajorVersion()
+	{
+		string path = Path.Combine(DataDir, "gb.json");
+		double defaultTime = GameBalance.gameBalance.pickSinkRefillTime;
+		string signed = JsonConvert.SerializeObject(SignedBalance(b => b.pickSinkRefillTime = 60));
+		string changed = signed.Replace("\"pSinkRflTm\":60.0", "\"pSinkRflTm\":30.0");
+		string otherMajor = JsonConvert.SerializeObject(SignedBalance(b => { b.pickSinkRefillTime = 60; b.GameBalanceVersionString = "14"; }));
+		string unsigned = JsonConvert.SerializeObject(new GameBalance { pickSinkRefillTime = 60 });
+
+		foreach (string refused in new[] { changed, otherMajor, unsigned })
+		{
+			File.WriteAllText(path, refused);
+			Restart();
+			Assert.False(RunUntil(() => GameBalance.gameBalance.pickSinkRefillTime != defaultTime, 0.3));
+		}
+
+		File.WriteAllText(path, signed);
+		Restart();
+		Assert.True(RunUntil(() => GameBalance.gameBalance.pickSinkRefillTime == 60));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CloudBalanceIsCheckedThenStoredSignedOnTheDevice()
+	{
+		string title = Path.Combine(DataDir, "playfab_title_balance.json"), local = Path.Combine(DataDir, "gb.json");
+		GameBalance newer = SignedBalance(b => { b.pickSinkRefillTime = 90; b.GameBalanceMinorVersionNumber++; });
+
+		File.WriteAllText(title, JsonConvert.SerializeObject(newer).Replace("\"pSinkRflTm\":90.0", "\"pSinkRflTm\":1.0"));
+		Restart();
+		Assert.False(RunUntil(() => File.Exists(local), 0.5));
+
+		File.WriteAllText(title, JsonConvert.SerializeObject(newer));
+		Restart();
+		Assert.True(RunUntil(() => GameBalance.gameBalance.pickSinkRefillTime == 90 && ReadBalance(local)?.IsValid() == true));
+		File.Delete(title);
+		Restart();
+		Assert.True(RunUntil(() => GameBalance.gameBalance.pickSinkRefillTime == 90));
+	}
+
+	[Fact]
+	public void ScreenTextsComeFromTheLocalizationTable()
+	{
+		Engine.Click(77, 1688);
+		Engine.Run(1);
+
+		Assert.Contains(Engine.LastFrameDraws, d => d.ToString().Contains("\"Tundra\""));
+	}
+
+	[Fact]
+	public void PrestigePurchaseAndBiomeUnlockAreLoggedToTheEnabledPlatformsOnly()
+	{
+		FB.LoggedEvents.Clear();
+		AppsFlyer.TrackedEvents.Clear();
+		GameData.AddBlockToInventory(BlockIndex.Dirt, 300, false);
+		Engine.Click(77, 1688);
+		Engine.Run(1);
+		Engine.Click(790, 940);
+		Engine.Run(1);
+		Engine.Click(540, 910);
+		IAPController.Purchase(IAP.RunicSmall);
+		PrestigeController.ExecutePrestige();
+		Engine.Run(1);
+
+		// The store answers unpaid, so the attempt also logs its failure.
+		Assert.Equal(new[] { "fb_mobile_level_achieved", "fb_mobile_initiated_checkout", "prestige", "failed_purchase" }, FB.LoggedEvents.Select(e => e.Name).Where(n => !n.StartsWith("fb_mobile_activate")));
+		Assert.Equal(new[] { "af_level_achieved", "af_initiated_checkout", "af_prestige" }, AppsFlyer.TrackedEvents.Select(e => e.Key));
+
+		FB.LoggedEvents.Clear();
+		AppsFlyer.TrackedEvents.Clear();
+		GameBalance.gameBalance.AnalyticsPlatforms.facebookEnabled = false;
+		PrestigeController.ExecutePrestige();
+		Engine.Run(1);
+		Assert.Empty(FB.LoggedEvents);
+		Assert.Empty(AppsFlyer.TrackedEvents);
+	}
+
+	[Fact]
+	public void ServerTimeComesFromPlayFabAndGatesTheDailyReward()
+	{
+		FinishFirstTimeTutorials();
+		GameData.lastDailyDayRewarded = Engine.UtcNow.AddDays(-1).DayOfYear;
+		GameData.daysRewardedStreak = 1;
+		Restart();
+		Engine.Run(1);
+
+		Assert.True(PFServerTime.TimeInitalized);
+		Assert.InRange((PFServerTime.CurrentEstimatedServerDateTime - Engine.UtcNow).TotalSeconds, -2, 2);
+		Assert.NotNull(GameObject.Find("DailyReward"));
+
+		GameData.lastDailyDayRewarded = PFServerTime.CurrentEstimatedServerDateTime.DayOfYear;
+		Restart();
+		Engine.Run(1);
+		Assert.Null(GameObject.Find("DailyReward"));
+	}
+
+	[Fact]
+	public void DetectedCheatingShowsTheCheatScreenAndQuits()
+	{
+		Engine.Run(1);
+		Assert.Null(GameObject.Find("CheatDetectedScreen"));
+
+		ObscuredCheatingDetector.TripForTest();
+		Engine.RunFrame();
+		Assert.NotNull(GameObject.Find("CheatDetectedScreen"));
+		Engine.Run(2.5f);
+		Assert.False(Engine.QuitRequested);
+		Engine.Run(1);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void DebugMenuIsHiddenAtStartAndActsOnTheRealControllers()
+	{
+		UIDebugMenu menu = Engine.Components<UIDebugMenu>().Single();
+		Assert.False(menu.gameObject.activeSelf);
+		FinishFirstTimeTutorials();
+		var found = new System.Collections.Generic.List<ChestSize>();
+		ChestDiscoverController.instance.OnChestDiscovered += found.Add;
+
+		menu.DiscoverChest();
+
+		Assert.Single(found);
 	}
 }
