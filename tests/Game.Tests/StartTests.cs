@@ -278,12 +278,12 @@ public class StartTests : GameTest
 
 		Assert.True(PFServerTime.TimeInitalized);
 		Assert.InRange((PFServerTime.CurrentEstimatedServerDateTime - Engine.UtcNow).TotalSeconds, -2, 2);
-		Assert.NotNull(GameObject.Find("DailyReward"));
+		Assert.Equal("DailyReward", UIScreenManager.Instance.GetActiveScreenName());
 
 		GameData.lastDailyDayRewarded = PFServerTime.CurrentEstimatedServerDateTime.DayOfYear;
 		Restart();
 		Engine.Run(1);
-		Assert.Null(GameObject.Find("DailyReward"));
+		Assert.Equal("Main", UIScreenManager.Instance.GetActiveScreenName());
 	}
 
 	[Fact]
