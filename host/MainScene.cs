@@ -183,6 +183,7 @@ public static partial class MainScene
 		BuildStore();
 		BuildBosses();
 		BuildSettings();
+		BuildStart();
 	}
 
 	static partial void BuildScreens();
@@ -194,6 +195,7 @@ public static partial class MainScene
 	static partial void BuildStore();
 	static partial void BuildBosses();
 	static partial void BuildSettings();
+	static partial void BuildStart();
 
 	static void ConfigureChests(ChestController c)
 	{
