@@ -36,13 +36,6 @@ public class StartTests : GameTest
 		return condition();
 	}
 
-	// The first-time steps done, as the tutorial finishes them.
-	static void FinishFirstTimeTutorials()
-	{
-		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
-			TutorialController.DisableTutorial(step);
-	}
-
 	static GameBalance ReadBalance(string path)
 	{
 		try { return JsonConvert.DeserializeObject<GameBalance>(File.ReadAllText(path)); }
@@ -270,7 +263,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void ServerTimeComesFromPlayFabAndGatesTheDailyReward()
 	{
-		FinishFirstTimeTutorials();
+		CompleteTutorials();
 		GameData.lastDailyDayRewarded = Engine.UtcNow.AddDays(-1).DayOfYear;
 		GameData.daysRewardedStreak = 1;
 		Restart();
@@ -306,7 +299,7 @@ public class StartTests : GameTest
 	{
 		UIDebugMenu menu = Engine.Components<UIDebugMenu>().Single();
 		Assert.False(menu.gameObject.activeSelf);
-		FinishFirstTimeTutorials();
+		CompleteTutorials();
 		var found = new System.Collections.Generic.List<ChestSize>();
 		ChestDiscoverController.instance.OnChestDiscovered += found.Add;
 
