@@ -23,9 +23,5 @@ public static partial class MainScene
 		Screen("NewsScreen", typeof(UINewsScreen));
 		Screen("UIAchievePopup", typeof(UIAchievePopup));
 		Screen("UIDeviceSyncImportant", typeof(UIDeviceSyncImportant));
-
-		// The shared message popup that device sync and the cloud answers show (other parts may
-		// register it too: the same prefab).
-		Screen(UISimplePopup.PrefabScreenName, typeof(UISimplePopup));
 	}
 }

@@ -2,15 +2,13 @@ using StandIn;
 using UnityEngine;
 
 // The store's part of the scene: the runic tab of the store screen (the runic machine, the five
-// runic packs, the tutorial gift, the runic counter) and the popups of the boost, the runic reward
-// and the plain message popup.
+// runic packs, the tutorial gift, the runic counter) and the popups of the boost and the runic reward.
 public static partial class MainScene
 {
 	static partial void BuildStore()
 	{
 		Screen(UIBoostPopup.PrefabName, typeof(UIBoostPopup));
 		Screen(UIRunicRewardAnimation.PrefabScreenName, typeof(UIRunicRewardAnimation));
-		Screen(UISimplePopup.PrefabScreenName, typeof(UISimplePopup));
 
 		GameObject runicTab = Tab("StoreScreen", 2);
 		Engine.AddComponent<UIRunicMachineTab>(runicTab, t =>

@@ -20,14 +20,6 @@ public class MiningTests : GameTest
 
 	static UIPickaxeInventoryItem InventoryItem(Pickaxe pick) => Item<UIPickaxeInventoryItem>(i => i.pickaxe == pick);
 
-	// The uGUI message popup that refusals show, registered as the scene's screens have it.
-	static void RegisterSimplePopup()
-	{
-		var popup = new GameObject(UISimplePopup.PrefabScreenName);
-		Engine.RegisterPrefab(UIScreenManager.ScreenPrefabPath + UISimplePopup.PrefabScreenName, popup);
-		popup.AddComponent<UISimplePopup>();
-	}
-
 	[Fact]
 	public void TapsEarnThePickaxeDamageAndBreakBlocksIntoTheInventory()
 	{
@@ -197,7 +189,6 @@ public class MiningTests : GameTest
 	[Fact]
 	public void TheFullPowerRunsItsDurationThenCoolsDownAndBlocksSwitching()
 	{
-		RegisterSimplePopup();
 		PickaxeController.UpgradePickaxe(Pickaxe.Clay);
 		Tap(PickaxePowerController.HITS_TO_FILL - 1);
 		Assert.Equal(PickaxePowerController.PowerState.LevelTwo, PickaxePowerController.CurrentPowerState);
