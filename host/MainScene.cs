@@ -42,7 +42,7 @@ public static partial class MainScene
 		Add<ChestController>(c => ConfigureChests(c));
 		Add<ChestDiscoverController>();
 		Add<DiscoveryController>(d => { d.blockProgressReq = 100; d.passiveReset = 3600; });
-		Add<ArtifactController>();
+		Add<ArtifactController>(a => ConfigureArtifacts(a));
 		Add<SkillController>();
 		Add<MobController>();
 		Add<MobControllerNew>();
@@ -77,6 +77,7 @@ public static partial class MainScene
 		canvas.AddComponent<UGUIUtil>();
 		canvas.AddComponent<UITutorialManager>();
 		canvas.AddComponent<UIStatusEffectController>();
+		BuildAbilityBar();
 		Add<BoostController>("Boost", b => { b.BoostLevelSprites = Sprites("Boost", 4); b.popAnimation = Child<UIPopColorAnimation>(b, "popAnimation"); }, Canvas);
 		var hud = new GameObject("HUD");
 		hud.transform.SetParent(Canvas, false);

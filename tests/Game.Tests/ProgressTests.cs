@@ -1,0 +1,197 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+// Abilities, skill trees and artifacts (J8-J10); prestige, mythical items, gear, special items, the
+// pick store, the furnace and the snowmon (J11-J15, J28, J29).
+public class ProgressTests : GameTest
+{
+	static T Live<T>(int n = 0) where T : class => Engine.Components<T>()[n];
+
+	// The popup on show, after a frame (as the host runs one after each command).
+	static T Popup<T>() where T : class
+	{
+		Engine.RunFrame();
+		return Live<T>();
+	}
+
+	static Ability Get(AbilityType type) => AbilityController.AbilityCollection[type];
+
+	static int Blocks(BlockIndex block) => GameData.activeBlockInventory[(int)block];
+
+	// J8: the HUD button of the slot holding the drill: the drill mines blocks while in use, then the
+	// ability cools down and the button does nothing until it is ready again.
+	[Fact]
+	public void TheDrillMinesBlocksThenCoolsDown()
+	{
+		AbilityController.EquipAbility(Get(AbilityType.Drill), 0);
+		UIAbilityButton button = Live<UIAbilityButton>(0);
+
+		button.OnButtonClick();
+		Assert.Equal(Ability.AbilityState.InUse, Get(AbilityType.Drill).CurrentAbilityState);
+		Engine.Run(16f);
+		Assert.True(GameData.totalBlockInventory.Sum() > 0);
+		Assert.Empty(Engine.Components<DrillObject>());
+		Assert.Equal(Ability.AbilityState.OnCoolDown, Get(AbilityType.Drill).CurrentAbilityState);
+
+		button.OnButtonClick();
+		Assert.Equal(1, Get(AbilityType.Drill).Usages);
+		Engine.Pause(600f);
+		Engine.RunFrame();
+		Assert.Equal(Ability.AbilityState.Ready, Get(AbilityType.Drill).CurrentAbilityState);
+		button.OnButtonClick();
+		Assert.Equal(2, Get(AbilityType.Drill).Usages);
+	}
+
+	// The potion's damage boost lasts its duration and is gone once it cools down; the cooldown runs
+	// on the wall clock, so time in the background counts; a locked ability is refused.
+	[Fact]
+	public void ThePotionBoostsDamageOnlyWhileInUse()
+	{
+		Ability potion = Get(AbilityType.PotionOfStrength);
+		Assert.False(potion.ActivateAbility());
+		AbilityController.AwardAbility(AbilityType.PotionOfStrength, 1);
+		double baseDamage = Damage.CurrentDamage;
+
+		Assert.True(potion.ActivateAbility());
+		Assert.Equal(baseDamage * 1.05, Damage.CurrentDamage, 6);
+		Engine.Run(29f);
+		Assert.Equal(Ability.AbilityState.InUse, potion.CurrentAbilityState);
+		Engine.Run(2f);
+		Assert.Equal(baseDamage, Damage.CurrentDamage, 6);
+		Assert.False(potion.ActivateAbility());
+		Engine.Pause(599f);
+		Engine.RunFrame();
+		Assert.True(potion.ActivateAbility());
+	}
+
+	// Only an unlocked ability goes in a slot, only in an unlocked slot; one already equipped moves.
+	[Fact]
+	public void AbilitySlotRules()
+	{
+		Ability drill = Get(AbilityType.Drill), potion = Get(AbilityType.PotionOfStrength);
+		Assert.False(AbilityController.EquipAbility(potion, 0));
+		Assert.False(AbilityController.EquipAbility(drill, AbilityController.DEFAULT_ABILITY_SLOTS));
+		Assert.True(AbilityController.EquipAbility(drill, 0));
+		Assert.True(AbilityController.EquipAbility(drill, 1));
+
+		Assert.Null(AbilityController.AbilitiesEquipped[0]);
+		Assert.Equal(new[] { -1, (int)AbilityType.Drill, -1, -1 }, GameData.abilitiesEquipped);
+		Assert.False(AbilityController.ActivateAbility(0));
+	}
+
+	// J9: a card of the ability tab placed in a free slot shows on the HUD; the skill tree popup sets
+	// the tree.
+	[Fact]
+	public void AnAbilityEquippedInTheTabShowsOnTheHudAndATreeIsChosen()
+	{
+		AbilityController.AwardAbility(AbilityType.PotionOfStrength, 1);
+		Live<UIHUDController>().ToggleEquip();
+		Engine.RunFrame();
+		UIAbilityTab tab = Live<UIAbilityTab>();
+		UIAbilityButtonv3[] cards = Engine.Components<UIAbilityButtonv3>().Where(b => b.parentTab == tab).ToArray();
+		cards.First(b => b.targetAbility == Get(AbilityType.PotionOfStrength)).OnButtonClick();
+		cards.First(b => b.transform.parent == tab.equippedAbilityLayout.transform && b.transform.GetSiblingIndex() == 1).OnButtonClick();
+		Engine.RunFrame();
+
+		UIAbilityButton hud = Live<UIAbilityButton>(1);
+		Assert.True(hud.icon.enabled);
+		Assert.Same(Get(AbilityType.PotionOfStrength).AbilityIcon, hud.icon.sprite);
+		SkillController.Instance.ShowSkillTreeChoice();
+		Popup<UISkillTreeChoicePopup>().OnChestButtonClick();
+		Assert.Equal(SkillTree.Chest, SkillController.CurrentSkillTree);
+	}
+
+	// Choosing again costs the reset's runic: refused when short, the tree kept.
+	[Fact]
+	public void ChangingTheSkillTreeCostsRunic()
+	{
+		SkillController.Instance.ChooseSkillTree(SkillTree.Player);
+		SkillController.Instance.ShowSkillTreeChoice();
+		Popup<UISpendRunicPopup>().OnSpendButton();
+		Assert.Empty(Engine.Components<UISkillTreeChoicePopup>());
+
+		RunicDust.Award(40, RunicDust.RunicRewardOrigins.DailyReward);
+		SkillController.Instance.ShowSkillTreeChoice();
+		Popup<UISpendRunicPopup>().OnSpendButton();
+		Popup<UISkillTreeChoicePopup>().OnIdleButtonClick();
+		Assert.Equal(SkillTree.Idle, SkillController.CurrentSkillTree);
+		Assert.Equal(10, RunicDust.GetCount());
+	}
+
+	static ArtifactData NewArtifact(int level)
+	{
+		ArtifactData artifact = ArtifactController.instance.GenerateNewArtifact(level);
+		ArtifactController.instance.AddNewArtifact(artifact);
+		return artifact;
+	}
+
+	static UIArtifactWidget OpenArtifactTab()
+	{
+		Live<UIHUDController>().ToggleEquip();
+		Live<UITabbedWindow>().ShowTabIndex(2);
+		return Live<UIArtifactWidget>(1);
+	}
+
+	// J10: the artifact card: equip, upgrade for dust (refused when short), trash for its refund.
+	[Fact]
+	public void AnArtifactIsEquippedUpgradedForDustAndTrashed()
+	{
+		ArtifactData artifact = NewArtifact(1);
+		ArtifactDust.Award(5);
+		UIArtifactWidget card = OpenArtifactTab();
+
+		card.OnEquipButton();
+		Assert.Equal((int)ArtifactState.ACTIVE, artifact.currState);
+		card.OnUpgradeButton();
+		Popup<UISimplePopup>().OnConfirmButton();
+		Assert.Equal(2, artifact.basePowerLevel);
+		Assert.Equal(1, GameData.artifactDust);
+		card.OnUpgradeButton();
+		Popup<UISimplePopup>().OnConfirmButton();
+		Assert.Equal(2, artifact.basePowerLevel);
+		Assert.Equal(1, GameData.artifactDust);
+
+		card.OnTrashButton();
+		Popup<UISimplePopup>().OnConfirmButton();
+		Assert.Empty(ArtifactController.instance.GetAllArtifacts());
+		Assert.Equal(1 + artifact.TrashDustGain, GameData.artifactDust);
+	}
+
+	// An artifact's looks and boosts come from its seed alone; an upgrade rolls on from the same seed.
+	[Fact]
+	public void AnArtifactRollsTheSameFromItsSeed()
+	{
+		ArtifactData artifact = NewArtifact(3), copy = new ArtifactData();
+		copy.SetBasePowerLevel(3);
+		copy.RollArtifactStats(artifact.randomSeedValue);
+		Assert.Equal(artifact.artifactNameKey, copy.artifactNameKey);
+		Assert.Equal(artifact.skillBoostDict, copy.skillBoostDict);
+		Assert.Equal(artifact.abilityBoost, copy.abilityBoost);
+
+		ArtifactDust.Award(100);
+		Assert.True(artifact.TryUpgradeLevel());
+		copy.SetBasePowerLevel(4);
+		copy.RollArtifactStats(copy.randomSeedValue);
+		Assert.Equal(artifact.skillBoostDict, copy.skillBoostDict);
+		Assert.Equal(artifact.abilityBoost, copy.abilityBoost);
+	}
+
+	// With every slot full, equipping asks for a new slot's runic (100 per slot held); paid, it equips.
+	[Fact]
+	public void AFullArtifactBarSellsASlotForRunic()
+	{
+		for (int i = 0; i < ArtifactController.DEFAULT_NUM_SLOTS; i++) ArtifactController.instance.EquipArtifact(NewArtifact(1));
+		ArtifactData extra = NewArtifact(1);
+		Assert.False(ArtifactController.instance.EquipArtifact(extra));
+		RunicDust.Award(300, RunicDust.RunicRewardOrigins.DailyReward);
+		OpenArtifactTab();
+
+		Engine.Components<UIArtifactWidget>().Last(w => w.inactiveArtifactRoot.activeSelf).OnEquipButton();
+		Popup<UISpendRunicPopup>().OnSpendButton();
+		Assert.Equal((int)ArtifactState.ACTIVE, extra.currState);
+		Assert.Equal(4, ArtifactController.instance.numArtifactSlots);
+		Assert.Equal(0, RunicDust.GetCount());
+	}
+}
