@@ -194,4 +194,64 @@ public class ProgressTests : GameTest
 		Assert.Equal(4, ArtifactController.instance.numArtifactSlots);
 		Assert.Equal(0, RunicDust.GetCount());
 	}
+
+	// J28: a block with a recipe chosen in the furnace picker is made from its ingredients in its time.
+	[Fact]
+	public void TheFurnaceTurnsDirtIntoClayInItsTime()
+	{
+		GameData.AddBlockToInventory(BlockIndex.Dirt, 12);
+		UIScreenManager.Instance.Show("UIFurnaceBlockSelectScreen");
+		Engine.RunFrame();
+
+		Engine.Components<UIBlockBiomeGroup>().First(g => g.m_children.Any(c => c.selectedBlock == BlockIndex.Clay)).OnBlockSelected(BlockIndex.Clay);
+		Assert.Equal(2, Blocks(BlockIndex.Dirt));
+		Engine.Run(29f);
+		Assert.Equal(0, Blocks(BlockIndex.Clay));
+		Assert.True(FurnaceController.FurnaceActive);
+		Engine.Run(1.1f);
+		Assert.Equal(1, Blocks(BlockIndex.Clay));
+		Assert.Equal(1, RecordsController.GetIntRecord(Record.FurnaceCrafts));
+		Assert.Empty(Engine.Components<UIFurnaceBlockSelectScreen>());
+	}
+
+	// The furnace takes one block at a time, only when every ingredient is held; a cancel gives them back.
+	[Fact]
+	public void TheFurnaceNeedsAllIngredientsAndOneJobAtATime()
+	{
+		GameData.AddBlockToInventory(BlockIndex.Ice, 500);
+		GameData.AddBlockToInventory(BlockIndex.Snow, 499);
+		Assert.False(FurnaceController.Instance.StartConversion(BlockIndex.TearsOfFrost));
+		Assert.False(FurnaceController.Instance.StartConversion(BlockIndex.Dirt));
+		Assert.Equal(500, Blocks(BlockIndex.Ice));
+
+		GameData.AddBlockToInventory(BlockIndex.Snow, 511);
+		Assert.True(FurnaceController.Instance.StartConversion(BlockIndex.TearsOfFrost));
+		Assert.False(FurnaceController.Instance.StartConversion(BlockIndex.TearsOfFrost));
+		Assert.Equal(new[] { 0, 510 }, new[] { Blocks(BlockIndex.Ice), Blocks(BlockIndex.Snow) });
+		FurnaceController.Instance.CancelOps();
+		Assert.Equal(new[] { 500, 1010 }, new[] { Blocks(BlockIndex.Ice), Blocks(BlockIndex.Snow) });
+		Assert.False(FurnaceController.FurnaceActive);
+	}
+
+	// J29: three blocks picked in the snowmon builder (base, middle, head) build the snowmon scene.
+	[Fact]
+	public void ThreeBlocksPickedBuildTheSnowmon()
+	{
+		GameData.AddBlockToInventory(BlockIndex.Dirt, 1);
+		GameData.AddBlockToInventory(BlockIndex.Wood, 1);
+		UIScreenManager.Instance.Show("SnowmonBlockSelect");
+		Engine.RunFrame();
+		UIBlockBiomeGroup plain = Engine.Components<UIBlockBiomeGroup>().First(g => g.m_children.Any(c => c.selectedBlock == BlockIndex.Wood));
+
+		foreach (BlockIndex block in new[] { BlockIndex.Dirt, BlockIndex.Wood, BlockIndex.Wood })
+		{
+			plain.OnBlockSelected(block);
+			Engine.RunFrame();
+		}
+		SnowMonzAnimation snowmon = Live<SnowMonzAnimation>();
+		Assert.Equal(new[] { BlockIndex.Wood, BlockIndex.Wood, BlockIndex.Dirt }, new[] { snowmon.HeadBlock, snowmon.MidBlock, snowmon.BaseBlock });
+		Assert.Empty(Engine.Components<SnowmonBlockSelect>());
+		Engine.Run(8.5f);
+		Assert.Empty(Engine.Components<SnowMonzAnimation>());
+	}
 }
