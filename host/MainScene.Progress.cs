@@ -52,6 +52,16 @@ public static partial class MainScene
 		{
 			t.mapButton = Child<UITriggerButton>(t, "mapButton");
 			t.PickCostBar = Child<UIBarFill>(t, "PickCostBar");
+			// The requirement shows while prestige is out of reach, the pick cost and its progress once in reach.
+			Destroy(t.ReqTextLoc);
+			t.ReqTextLoc = Child<TMPro.TextMeshProUGUI>(t.LowerUnavail.transform, "ReqText").gameObject.AddComponent<I2.Loc.Localize>();
+			t.PicksProgressRoot.transform.SetParent(t.LowerAvail.transform, false);
+			t.PicksCostCompleteRoot.transform.SetParent(t.LowerAvail.transform, false);
+			t.PickCostPercentRoot.transform.SetParent(t.PicksProgressRoot.transform, false);
+			t.PickCostText.transform.SetParent(t.PicksProgressRoot.transform, false);
+			t.PickCostPercent.transform.SetParent(t.PickCostPercentRoot.transform, false);
+			t.PickCostTextConq.transform.SetParent(t.PicksCostCompleteRoot.transform, false);
+			t.EnableRootsForConq = new[] { t.ConqProgressText.gameObject };
 		});
 		Engine.AddComponent<UIGearStoreTab>(Tab("StoreScreen", 1), t =>
 		{

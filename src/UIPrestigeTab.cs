@@ -197,7 +197,7 @@ public class UIPrestigeTab : UISubcanvas
 
 		if (!canPrestige)
 		{
-			ResourceManager.PopupViewController.ShowPopup(new FlybyPopup(I2.Loc.ScriptLocalization.Get("UI_MENUS/PRESTIGE_UNAVAILABLE"), unavailTerm, 2.5f), false);
+			ResourceManager.PopupViewController.ShowPopup(new FlybyPopup(I2.Loc.ScriptLocalization.Get("UI_MENUS/PRESTIGE_UNAVAILABLE"), I2.Loc.ScriptLocalization.Get(unavailTerm), 2.5f), false);
 			UIScreenManager.Instance.BackToRoot();
 			return;
 		}

@@ -7,6 +7,21 @@ using Xunit;
 // pick store, the furnace and the snowmon (J11-J15, J28, J29).
 public class ProgressTests : GameTest
 {
+	readonly int m_sceneErrors;
+
+	public ProgressTests()
+	{
+		m_sceneErrors = Engine.Errors.Count;
+	}
+
+	// A job's path runs without errors or exceptions logged by the engine (after the scene's start).
+	public override void Dispose()
+	{
+		string[] errors = Engine.Errors.Skip(m_sceneErrors).ToArray();
+		base.Dispose();
+		Assert.True(errors.Length == 0, string.Join("\n", errors));
+	}
+
 	static T Live<T>(int n = 0) where T : class => Engine.Components<T>()[n];
 
 	// The popup on show, after a frame (as the host runs one after each command).
@@ -253,5 +268,75 @@ public class ProgressTests : GameTest
 		Assert.Empty(Engine.Components<SnowmonBlockSelect>());
 		Engine.Run(8.5f);
 		Assert.Empty(Engine.Components<SnowMonzAnimation>());
+	}
+
+	// A late game: the End unlocked and entered, the Endstone pickaxe owned at level 1.
+	static void ReachTheEnd()
+	{
+		GameData.biomesUnlocked[(int)Biomes.TheEnd] = true;
+		BiomeController.SetBiome(Biomes.TheEnd, false);
+		PickaxeController.UpgradePickaxe(Pickaxe.Endstone);
+		PrestigeController.UpdatePrestigeCost();
+	}
+
+	// J11: the prestige tab's button, confirmed: the picks are paid, and after the pickaxe's spin and
+	// the effect the level rises, the progress resets (biomes locked, picks and dusted blocks gone)
+	// and the prestige's ender pearls are given.
+	[Fact]
+	public void PrestigingPaysPicksRaisesTheLevelAndResetsProgress()
+	{
+		ReachTheEnd();
+		GameData.EarnPicks(PrestigeController.CurrentPrestigeCost + 5);
+		GameData.AddBlockToInventory(BlockIndex.Endstone, 7);
+		OpenPrestigeTab().OnPrestigeClick();
+		Popup<UISimplePopup>().OnConfirmButton();
+		Assert.Equal(5d, GameData.currentPicks, 6);
+		Engine.Run(5f);
+		Assert.Equal(1, PrestigeController.Level);
+		Assert.Equal(1, RecordsController.GetIntRecord(Record.Prestiges));
+		Assert.False(GameData.biomesUnlocked[(int)Biomes.TheEnd]);
+		Assert.Equal(Biomes.Plain, BiomeController.CurrentBiome.biomeLocation);
+		Assert.Equal(0, Blocks(BlockIndex.Endstone));
+		Assert.Equal(PrestigeController.EnderPearlsPerPrestige, EnderPearls.GetCount());
+	}
+
+	static string GetReason()
+	{
+		string reason;
+		Assert.False(PrestigeController.CanPrestige(out reason));
+		return reason;
+	}
+
+	static UIPrestigeTab OpenPrestigeTab()
+	{
+		Live<UIHUDController>().ToggleBiome();
+		Live<UITabbedWindow>().ShowTabIndex(1);
+		return Live<UIPrestigeTab>();
+	}
+
+	// Each prestige condition in turn refuses with its reason (the button shows it); short of picks,
+	// the button asks nothing.
+	[Fact]
+	public void PrestigeConditionsRefuseWithTheirReasons()
+	{
+		OpenPrestigeTab().OnPrestigeClick();
+		Engine.Run(0.5f);
+		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "UI_MENUS/PRESTIGE_REQUIREMENTS_REACH_THE_END");
+		Assert.Contains("REACH_THE_END", GetReason());
+		GameData.biomesUnlocked[(int)Biomes.TheEnd] = true;
+		Assert.Contains("ENTER_THE_END", GetReason());
+		BiomeController.SetBiome(Biomes.TheEnd, false);
+		Assert.Contains("UNLOCK_PICKAXE", GetReason());
+		PickaxeController.UpgradePickaxe(Pickaxe.Endstone);
+		PrestigeController.SetPrestigeLevel(1);
+		Assert.Contains("UPGRADE_PICKAXE", GetReason());
+		PickaxeController.UpgradePickaxe(Pickaxe.Endstone);
+		Assert.True(PrestigeController.CanPrestige());
+
+		GameData.EarnPicks(PrestigeController.CurrentPrestigeCost - 1);
+		OpenPrestigeTab().OnPrestigeClick();
+		Engine.RunFrame();
+		Assert.Empty(Engine.Components<UISimplePopup>());
+		Assert.Equal(1, PrestigeController.Level);
 	}
 }
