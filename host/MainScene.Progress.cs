@@ -67,6 +67,10 @@ public static partial class MainScene
 		{
 			t.layout = Child<VerticalLayoutGroup>(t, "layout");
 			t.itemTemplate = Child<UIGearStoreItem>(t, "itemTemplate").gameObject;
+			t.itemTemplate.SetActive(false);
+			// Set at run time to the boots row's button.
+			Destroy(t.bootsBuyButton);
+			t.bootsBuyButton = null;
 		});
 
 		Screen("MythicalBlockPopup", typeof(UIMythicalBlockPopup));

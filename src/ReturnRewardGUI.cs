@@ -625,6 +625,12 @@ public class ReturnRewardGUI : MonoBehaviour
         RewardGUIActive = false;
     }
 
+    // A popup removed with its scene leaves no flag behind for the next one.
+    void OnDestroy()
+    {
+        RewardGUIActive = false;
+    }
+
     void Cleanup()
     {
         if (!rewardRedeemed)

@@ -339,4 +339,163 @@ public class ProgressTests : GameTest
 		Assert.Empty(Engine.Components<UISimplePopup>());
 		Assert.Equal(1, PrestigeController.Level);
 	}
+
+	static UIGearStoreItem GearRow(Struts.ItemType type, int index)
+	{
+		if (Engine.Components<UIGearStoreTab>().Count == 0)
+		{
+			Live<UIHUDController>().ToggleStore();
+			Live<UITabbedWindow>().ShowTabIndex(1);
+		}
+		return Engine.Components<UIGearStoreItem>().First(r => r.targetItem != null && r.targetItem.iType == type && r.targetItem.itemIndex == index);
+	}
+
+	// J12: a mythical item's row in the gear store: a level costs 25 of its mythical block and adds
+	// its share of a prestige's PPS; short, refused.
+	[Fact]
+	public void LevellingAMythicalItemSpendsItsBlocks()
+	{
+		GameData.AddBlockToInventory(BlockIndex.TearsOfFrost, 30);
+		UIGearStoreItem row = GearRow(Struts.ItemType.MythicalItem, (int)MythicalPPSItemType.MythicalMachineOfFrost);
+
+		row.OnBuyButton();
+		Assert.Equal(1, GameData.mythicalItemLevels[(int)MythicalPPSItemType.MythicalMachineOfFrost]);
+		Assert.Equal(5, Blocks(BlockIndex.TearsOfFrost));
+		Assert.Equal(0.05 * PickSyncController.TotalPPSForPrestige(1), GameData.rawPPS, 6);
+		Assert.True(GameData.rawPPS > 0);
+		row.OnBuyButton();
+		Assert.Equal(1, GameData.mythicalItemLevels[(int)MythicalPPSItemType.MythicalMachineOfFrost]);
+		Assert.Equal("2", row.levelText.text);
+	}
+
+	// Owning all five mythical items shows the Gift of the Conqueror.
+	[Fact]
+	public void TheFifthMythicalItemBringsTheGiftOfTheConqueror()
+	{
+		foreach (MythicalPPSItemType type in System.Enum.GetValues(typeof(MythicalPPSItemType)))
+		{
+			GameData.AddBlockToInventory(GameBalance.gameBalance.mythicItemBalance[type].BlockCostType, 25);
+			Assert.Empty(Engine.Components<UIGiftOfTheConqueror>());
+			Assert.True(MythicalBlockController.LevelUpItem(type));
+		}
+		Assert.Single(Engine.Components<UIGiftOfTheConqueror>());
+		Assert.Equal(5, MythicalBlockController.GiftOfConqCurrentProgress());
+	}
+
+	// J13: buying gear in the gear store raises its level and PPS and spends its cost; short, refused;
+	// the next level, paid in a locked biome's block, is not offered.
+	[Fact]
+	public void BuyingGearRaisesItsLevelAndPps()
+	{
+		UIGearStoreItem helmet = GearRow(Struts.ItemType.Equipment, (int)PPSEquipment.Helmet);
+		GameData.AddBlockToInventory(BlockIndex.Dirt, 19);
+		helmet.OnBuyButton();
+		Assert.Equal(0, GameData.ppsEquipmentLevels[(int)PPSEquipment.Helmet]);
+
+		GameData.AddBlockToInventory(BlockIndex.Dirt, 1);
+		helmet.OnBuyButton();
+		Assert.Equal(1, GameData.ppsEquipmentLevels[(int)PPSEquipment.Helmet]);
+		Assert.Equal(0, Blocks(BlockIndex.Dirt));
+		Assert.Equal(1d, GameData.rawPPS);
+		Assert.False(helmet.gameObject.activeSelf);
+	}
+
+	// Epic gear's strength climbs a step a quality level; past the top quality each tier adds the top
+	// step's worth again; a tier's exact top takes the level below's strength; costs follow quality.
+	[Fact]
+	public void EpicGearStrengthsByQualityAndTier()
+	{
+		Assert.Equal(0d, PPSEpicGear.GetPPSRate(EpicGear.Diving_Gear, 0));
+		Assert.Equal(5d, PPSEpicGear.GetPPSRate(EpicGear.Diving_Gear, 5));
+		Assert.Equal(14d, PPSEpicGear.GetPPSRate(EpicGear.Respirator, 15));
+		Assert.Equal(16d, PPSEpicGear.GetPPSRate(EpicGear.Diving_Gear, 17));
+		Assert.Equal(28d, PPSEpicGear.GetPPSRate(EpicGear.Diving_Gear, 30));
+		Assert.Equal(BlockIndex.CarbonIce, PPSEpicGear.GetCost(EpicGear.Diving_Gear, 17).currencyBlock);
+		Assert.Equal(1, PPSEpicGear.GetCost(EpicGear.Diving_Gear, 0).cost);
+	}
+
+	// J14: special item levels and seasonal treasures are bought for their cost; short, refused.
+	[Fact]
+	public void SpecialItemsAndSeasonalTreasuresAreBoughtForTheirCost()
+	{
+		RunicDust.Award(30, RunicDust.RunicRewardOrigins.DailyReward);
+		Assert.True(SpecialItems.AttemptPurchase(SpecialItem.Fuel));
+		Assert.Equal(1, SpecialItems.ItemLevel(SpecialItem.Fuel));
+		Assert.Equal(5, RunicDust.GetCount());
+		Assert.False(SpecialItems.AttemptPurchase(SpecialItem.Lighter));
+		Assert.Equal(0, SpecialItems.ItemLevel(SpecialItem.Lighter));
+
+		GameData.AddBlockToInventory(BlockIndex.Pumpkin, 24);
+		Assert.False(SeasonalTreasures.AttemptTreasurePurchase(SeasonalTreasure.PumpkinPie));
+		GameData.AddBlockToInventory(BlockIndex.Pumpkin, 1);
+		Assert.True(SeasonalTreasures.AttemptTreasurePurchase(SeasonalTreasure.PumpkinPie));
+		Assert.True(GameData.seasonalTreasures[(int)SeasonalTreasure.PumpkinPie]);
+		Assert.Equal(0, Blocks(BlockIndex.Pumpkin));
+	}
+
+	// The block doubler stops at 4 and the hopper at 9 (its first level is given, not sold), the
+	// hopper's price rising with its level; a capped item takes no runic.
+	[Fact]
+	public void SpecialItemLevelsAreCapped()
+	{
+		RunicDust.Award(5000, RunicDust.RunicRewardOrigins.DailyReward);
+		while (SpecialItems.AttemptPurchase(SpecialItem.BlockDoubler)) { }
+		Assert.Equal(4, GameData.BlockDoublerLevel);
+		Assert.False(SpecialItems.AttemptPurchase(SpecialItem.Hopper));
+		Assert.Equal(3800, RunicDust.GetCount());
+
+		SpecialItems.AwardItem(SpecialItem.Hopper);
+		Assert.Equal(25, SpecialItems.GetCost(SpecialItem.Hopper).cost);
+		while (SpecialItems.AttemptPurchase(SpecialItem.Hopper)) { }
+		Assert.Equal(9, GameData.HopperLevel);
+		Assert.Equal(3800 - 25 - 50 - 100 - 200 - 300 * 4, RunicDust.GetCount());
+	}
+
+	// J15: the pick store sells blocks of the biome for picks until its stock is gone; then it is
+	// closed until the refill time has passed.
+	[Fact]
+	public void ThePickStoreSellsBlocksUntilItsStockRunsOut()
+	{
+		GameData.EarnPicks(2600);
+		for (int i = 0; i < 50; i++) Assert.True(PickSyncController.BuyBlock(BlockIndex.Dirt));
+		Assert.Equal(50, Blocks(BlockIndex.Dirt));
+		Assert.Equal(100d, GameData.currentPicks);
+		Assert.True(PickSyncController.IsPickStoreClosed());
+		Assert.False(PickSyncController.BuyBlock(BlockIndex.Dirt));
+
+		Engine.Pause(12 * 3600 - 10);
+		PickSyncController.UpdateController();
+		Assert.True(PickSyncController.IsPickStoreClosed());
+		Engine.Pause(10);
+		PickSyncController.UpdateController();
+		Assert.False(PickSyncController.IsPickStoreClosed());
+		Assert.True(PickSyncController.BuyBlock(BlockIndex.Dirt));
+		Assert.Equal(50d, GameData.currentPicks);
+	}
+
+	// A closed store reopens early: three free refills, then for runic (more the longer the wait
+	// left), or for picks; short of picks, it stays closed.
+	[Fact]
+	public void TheClosedPickStoreRefillsFreeThenForRunicOrPicks()
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			PickSyncController.ClosePickStore();
+			PickSyncController.ResetWithRunic();
+			Assert.False(PickSyncController.IsPickStoreClosed());
+		}
+		PickSyncController.ClosePickStore();
+		Assert.Equal(30, PickSyncController.GetRunicResetCost());
+		RunicDust.Award(30, RunicDust.RunicRewardOrigins.DailyReward);
+		PickSyncController.ResetWithRunic();
+		Popup<UISpendRunicPopup>().OnSpendButton();
+		Assert.False(PickSyncController.IsPickStoreClosed());
+		Assert.Equal(0, RunicDust.GetCount());
+
+		PickSyncController.ClosePickStore();
+		Assert.False(PickSyncController.ResetWithPicks());
+		GameData.EarnPicks(PickSyncController.GetPickResetCost());
+		Assert.True(PickSyncController.ResetWithPicks());
+		Assert.False(PickSyncController.IsPickStoreClosed());
+	}
 }
