@@ -134,12 +134,19 @@ public static partial class MainScene
 		foreach (Component c in blanks) UnityEngine.Object.Destroy(c.gameObject);
 	}
 
-	// The HUD's ability bar: four slot buttons under the canvas, outside the screens.
-	static void BuildAbilityBar()
+	// The HUD's ability bar (four slot buttons under the canvas, outside the screens) and the
+	// mythical items' effects.
+	static void BuildProgressObjects()
 	{
 		Add<UIAbilityScreen>("AbilityBar", bar =>
 		{
 			for (int i = 0; i < AbilityController.MAX_ABILITY_SLOTS; i++) Child<UIAbilityButton>(bar, "Ability" + i).abilityIndex = i;
 		}, Canvas);
+		// The mythical items' indicator image (GUI_imagePulse's) sits on the canvas.
+		UnityEngine.Object.FindObjectOfType<GUI_imagePulse>().targetImage.transform.SetParent(Canvas, false);
+		GameObject pearlsText = Prefab("Prefabs/Mythical/LegendaryContraptionEffect");
+		Child<TMPro.TextMeshProUGUI>(pearlsText.transform, "Text");
+		Add<LegendaryContraptionOfTheEndScript>(l => l.ChildEffectGameObject = pearlsText);
+		Add<DaringDoodadDiscoveryScript>();
 	}
 }

@@ -69,15 +69,15 @@ public static partial class MainScene
 		Engine.AddComponent<UIDebugMenu>(debug, d => d.guiTest = guiTest);
 
 		var canvas = new GameObject("Canvas");
-		Canvas = canvas.transform;
 		canvas.AddComponent<Canvas>();
+		Canvas = canvas.transform;
 		canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1080f, 1920f);
 		canvas.AddComponent<UIScreenManager>();
 		Engine.AddComponent<UICanvasController>(canvas, ConfigureCanvas);
 		canvas.AddComponent<UGUIUtil>();
 		canvas.AddComponent<UITutorialManager>();
 		canvas.AddComponent<UIStatusEffectController>();
-		BuildAbilityBar();
+		BuildProgressObjects();
 		Add<BoostController>("Boost", b => { b.BoostLevelSprites = Sprites("Boost", 4); b.popAnimation = Child<UIPopColorAnimation>(b, "popAnimation"); }, Canvas);
 		var hud = new GameObject("HUD");
 		hud.transform.SetParent(Canvas, false);

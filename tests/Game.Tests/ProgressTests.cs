@@ -281,23 +281,28 @@ public class ProgressTests : GameTest
 
 	// J11: the prestige tab's button, confirmed: the picks are paid, and after the pickaxe's spin and
 	// the effect the level rises, the progress resets (biomes locked, picks and dusted blocks gone)
-	// and the prestige's ender pearls are given.
+	// and the prestige's ender pearls are given, with the Legendary Contraption's one per level.
 	[Fact]
 	public void PrestigingPaysPicksRaisesTheLevelAndResetsProgress()
 	{
 		ReachTheEnd();
+		GameData.mythicalItemLevels[(int)MythicalPPSItemType.LegendaryContraptionOfTheEnd] = 2;
 		GameData.EarnPicks(PrestigeController.CurrentPrestigeCost + 5);
 		GameData.AddBlockToInventory(BlockIndex.Endstone, 7);
 		OpenPrestigeTab().OnPrestigeClick();
 		Popup<UISimplePopup>().OnConfirmButton();
 		Assert.Equal(5d, GameData.currentPicks, 6);
-		Engine.Run(5f);
+		Engine.Run(3f);
+		Assert.Equal(0, PrestigeController.Level);
+		Engine.Run(1f);
 		Assert.Equal(1, PrestigeController.Level);
 		Assert.Equal(1, RecordsController.GetIntRecord(Record.Prestiges));
 		Assert.False(GameData.biomesUnlocked[(int)Biomes.TheEnd]);
 		Assert.Equal(Biomes.Plain, BiomeController.CurrentBiome.biomeLocation);
 		Assert.Equal(0, Blocks(BlockIndex.Endstone));
 		Assert.Equal(PrestigeController.EnderPearlsPerPrestige, EnderPearls.GetCount());
+		Engine.Run(2.5f);
+		Assert.Equal(PrestigeController.EnderPearlsPerPrestige + 2, EnderPearls.GetCount());
 	}
 
 	static string GetReason()
