@@ -451,6 +451,26 @@ public class GearInventoryScrollView : GUITouchScrollView
         }
         GearGroupList.Add(GearGroup.Companions, tempList);
 
+        // Biome items, a group per biome in the Biomes order
+        foreach (Biomes biome in System.Enum.GetValues(typeof(Biomes)))
+        {
+            tempList = new List<GearItem>();
+            foreach (int index in PPSBiomeItems.GetIntIndexesForBiome(biome))
+            {
+                tempList.Add(new GearItem(Struts.ItemType.BiomeSpecific, index));
+            }
+            GearGroupList.Add(GearGroup.BiomePlain + (int)biome, tempList);
+        }
+
+        // The groups with nothing of their own here stay empty (not drawn)
+        foreach (GearGroup group in System.Enum.GetValues(typeof(GearGroup)))
+        {
+            if (!GearGroupList.ContainsKey(group))
+            {
+                GearGroupList.Add(group, new List<GearItem>());
+            }
+        }
+
 
         updateSkipCalc();
         updateViewCalc();

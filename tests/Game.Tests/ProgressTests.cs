@@ -118,6 +118,23 @@ public class ProgressTests : GameTest
 		Assert.Equal(SkillTree.Chest, SkillController.CurrentSkillTree);
 	}
 
+	// The skill tree tab opens once the first-time steps are done, the artifact tab once an artifact
+	// is owned.
+	[Fact]
+	public void TheEquipMenuTabsOpenWithTheTutorialAndTheFirstArtifact()
+	{
+		Live<UIHUDController>().ToggleEquip();
+		Assert.Equal(new[] { true, false, false }, Live<UITabArrowIndicator>().tabButtons.Select(b => b.interactable));
+
+		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
+			TutorialController.DisableTutorial(step);
+		NewArtifact(1);
+		UIScreenManager.Instance.BackToRoot();
+		Live<UIHUDController>().ToggleEquip();
+		Engine.RunFrame();
+		Assert.Equal(new[] { true, true, true }, Live<UITabArrowIndicator>().tabButtons.Select(b => b.interactable));
+	}
+
 	// Choosing again costs the reset's runic: refused when short, the tree kept.
 	[Fact]
 	public void ChangingTheSkillTreeCostsRunic()
@@ -388,7 +405,7 @@ public class ProgressTests : GameTest
 	}
 
 	// J13: buying gear in the gear store raises its level and PPS and spends its cost; short, refused;
-	// the next level, paid in a locked biome's block, is not offered.
+	// the next level, paid in a locked biome's block, is not offered; the gear menu shows it owned.
 	[Fact]
 	public void BuyingGearRaisesItsLevelAndPps()
 	{
@@ -403,6 +420,14 @@ public class ProgressTests : GameTest
 		Assert.Equal(0, Blocks(BlockIndex.Dirt));
 		Assert.Equal(1d, GameData.rawPPS);
 		Assert.False(helmet.gameObject.activeSelf);
+
+		UIScreenManager.Instance.BackToRoot();
+		Engine.Click(694, 1688);
+		Engine.RunFrame();
+		Rect tile = Engine.LastFrameDraws.First(d => d.Kind == "Button" && d.Rect.y > 600 && d.Rect.y < 1600).Rect;
+		Engine.Click(tile.center.x, tile.center.y);
+		Engine.Run(0.5f);
+		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "1 PPS");
 	}
 
 	// Epic gear's strength climbs a step a quality level; past the top quality each tier adds the top
