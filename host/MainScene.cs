@@ -48,7 +48,7 @@ public static partial class MainScene
 		Add<MobControllerNew>();
 		Add<BossControllerNew>();
 		Add<ChatBoxController>(c => c.ChatBoxPrefabName = "UIChatBox");
-		Add<FurnaceController>();
+		Add<FurnaceController>(f => f.animationFrames = Sprites("Furnace/Furnace", 4));
 		Add<IronSourceObjectScript>();
 		Add<AppsFlyerTrackerCallbacks>();
 		Add<mainGUI>();

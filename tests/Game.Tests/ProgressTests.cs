@@ -239,9 +239,13 @@ public class ProgressTests : GameTest
 		Assert.Equal(2, Blocks(BlockIndex.Dirt));
 		Engine.Run(29f);
 		Assert.Equal(0, Blocks(BlockIndex.Clay));
-		Assert.True(FurnaceController.FurnaceActive);
+		UIHUDFurnaceIndicator indicator = Live<UIHUDFurnaceIndicator>();
+		Assert.Equal(1f, indicator.cg.alpha);
+		Assert.StartsWith("Furnace", indicator.indicatorImage.sprite.name);
 		Engine.Run(1.1f);
 		Assert.Equal(1, Blocks(BlockIndex.Clay));
+		Engine.Run(1f);
+		Assert.Equal(0f, indicator.cg.alpha);
 		Assert.Equal(1, RecordsController.GetIntRecord(Record.FurnaceCrafts));
 		Assert.Empty(Engine.Components<UIFurnaceBlockSelectScreen>());
 	}
