@@ -42,13 +42,13 @@ public static partial class MainScene
 		Add<ChestController>(c => { ConfigureChests(c); c.chestOpenScenePrefab = ChestOpenPrefab; });
 		Add<ChestDiscoverController>();
 		Add<DiscoveryController>(d => { d.blockProgressReq = 100; d.passiveReset = 3600; });
-		Add<ArtifactController>();
+		Add<ArtifactController>(a => ConfigureArtifacts(a));
 		Add<SkillController>();
 		Add<MobController>();
 		Add<MobControllerNew>();
 		Add<BossControllerNew>();
 		Add<ChatBoxController>(c => c.ChatBoxPrefabName = "UIChatBox");
-		Add<FurnaceController>();
+		Add<FurnaceController>(f => f.animationFrames = Sprites("Furnace/Furnace", 4));
 		Add<IronSourceObjectScript>();
 		Add<AppsFlyerTrackerCallbacks>();
 		Add<mainGUI>();
@@ -77,6 +77,7 @@ public static partial class MainScene
 		canvas.AddComponent<UGUIUtil>();
 		Engine.AddComponent<UITutorialManager>(canvas, t => { UnityEngine.Object.Destroy(t.currentTutorial); t.currentTutorial = null; });
 		canvas.AddComponent<UIStatusEffectController>();
+		BuildProgressObjects();
 		Add<BoostController>("Boost", b => { b.BoostLevelSprites = Sprites("Boost", 4); b.popAnimation = Child<UIPopColorAnimation>(b, "popAnimation"); }, Canvas);
 		var hud = new GameObject("HUD");
 		hud.transform.SetParent(Canvas, false);

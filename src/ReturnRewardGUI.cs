@@ -625,9 +625,9 @@ public class ReturnRewardGUI : MonoBehaviour
         RewardGUIActive = false;
     }
 
+    // A popup removed with its scene leaves no flag behind for the next one.
     void OnDestroy()
     {
-        // A popup taken down with its scene is no longer shown.
         RewardGUIActive = false;
     }
 

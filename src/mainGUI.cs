@@ -114,6 +114,8 @@ public class mainGUI : MonoBehaviour
 
 	void Start()
 	{
+		// The pick store's rows (also the uGUI store's) copy its shared styles, set when it is built.
+		GetScrollView(MenuView.PickaxeStore);
 		LeanTween.value(gameObject, 0f, 1f, 1f).setEase(LeanTweenType.easeInOutSine).setLoopPingPong().setOnUpdate((float v) => GlowAlphaLerp = v);
 	}
 
