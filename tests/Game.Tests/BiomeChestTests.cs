@@ -246,9 +246,20 @@ public class BiomeChestTests : GameTest
 
 	static int Today => Fentetix.Common.FromUnixTime(PFServerTime.PFUnixTime).DayOfYear;
 
+	// The daily reward counts days of the year (its first days and a year's end have rules of
+	// their own): the clock moves on to 3 January when today is near the turn of the year.
+	static void AwayFromTheTurnOfTheYear()
+	{
+		DateTime now = Engine.UtcNow;
+		if (now.DayOfYear > 2 && now.DayOfYear < 355) return;
+		Engine.Pause((float)(new DateTime(now.DayOfYear < 355 ? now.Year : now.Year + 1, 1, 3, 0, 0, 0, DateTimeKind.Utc) - now).TotalSeconds);
+		Engine.RunFrame();
+	}
+
 	[Fact]
 	public void DailyRewardIsClaimedOnANewServerDay()
 	{
+		AwayFromTheTurnOfTheYear();
 		CompleteAllTutorials();
 		Engine.Run(1f);
 		Assert.Equal(1, GameData.daysRewardedStreak);
@@ -267,6 +278,7 @@ public class BiomeChestTests : GameTest
 	[Fact]
 	public void DailyRewardGivesOncePerDayAndResetsAfterAGap()
 	{
+		AwayFromTheTurnOfTheYear();
 		// Not before the first-time tutorial is done.
 		Engine.Run(1f);
 		Assert.Equal(0, GameData.daysRewardedStreak);
