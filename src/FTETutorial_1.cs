@@ -9,7 +9,8 @@ public class FTETutorial_1 : MonoBehaviour
 {
     public const string PrefabName = "FTETutorial_1";
 
-    [SerializeField] private TutorialType[] Completes = { TutorialType.FTE1_swing };
+    // The first tap also stands for the old general tutorial's step (tap to break a block).
+    [SerializeField] private TutorialType[] Completes = { TutorialType.FTE1_swing, TutorialType.General };
     [SerializeField] private string NextTutorial = "FTETutorial_9";
 
     private bool m_done;
