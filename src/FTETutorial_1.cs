@@ -5,15 +5,18 @@ using UnityEngine;
 /// block, with the HUD buttons off; the tap completes the step's tutorials and the next step's
 /// prefab shows. A completed step does not show again.
 /// </summary>
-public class FTETutorial_1 : MonoBehaviour
+public class FTETutorial_1 : FTETutorialStep
 {
     public const string PrefabName = "FTETutorial_1";
 
     // The first tap also stands for the old general tutorial's step (tap to break a block).
-    [SerializeField] private TutorialType[] Completes = { TutorialType.FTE1_swing, TutorialType.General };
-    [SerializeField] private string NextTutorial = "FTETutorial_9";
+    public FTETutorial_1()
+    {
+        Completes = new[] { TutorialType.FTE1_swing, TutorialType.General };
+        NextTutorial = "FTETutorial_9";
+    }
 
-    private bool m_done;
+    protected override UIHUDController.MenuButtonDisabledState DisabledButtons => UIHUDController.MenuButtonDisabledState.All;
 
     /// <summary>
     /// UITutorialManager wakes before the save loads: once the load has told whether the first-time
@@ -35,18 +38,13 @@ public class FTETutorial_1 : MonoBehaviour
         }
     }
 
-    void Start()
+    protected override void Start()
     {
-        if (!IsPending())
+        base.Start();
+        if (IsPending())
         {
-            Complete();
-            return;
+            GameData.TouchPickEvent += OnTap;
         }
-        if (UIHUDController.Instance != null)
-        {
-            UIHUDController.Instance.SetButtonStatus(UIHUDController.MenuButtonDisabledState.All);
-        }
-        GameData.TouchPickEvent += OnTap;
     }
 
     void OnDestroy()
@@ -54,42 +52,14 @@ public class FTETutorial_1 : MonoBehaviour
         GameData.TouchPickEvent -= OnTap;
     }
 
-    private bool IsPending()
-    {
-        foreach (TutorialType tutorial in Completes)
-        {
-            if (TutorialController.IsTutorialEnabled(tutorial))
-            {
-                return true;
-            }
-        }
-        return false;
-    }
-
     private void OnTap(double picks, string text, bool critical, double damage)
     {
         Complete();
     }
 
-    private void Complete()
+    protected override void Complete()
     {
-        if (m_done)
-        {
-            return;
-        }
-        m_done = true;
         GameData.TouchPickEvent -= OnTap;
-        foreach (TutorialType tutorial in Completes)
-        {
-            TutorialController.DisableTutorial(tutorial);
-        }
-        if (string.IsNullOrEmpty(NextTutorial))
-        {
-            UITutorialManager.Instance.DestroyTutorials();
-        }
-        else
-        {
-            UITutorialManager.Instance.ShowTutorial(NextTutorial, true);
-        }
+        base.Complete();
     }
 }
