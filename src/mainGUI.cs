@@ -80,7 +80,6 @@ public class mainGUI : MonoBehaviour
 	SocialMenu socialMenu;
 	ChestStoreView chestStoreView;
 	RunicStoreView runicStoreView;
-	ChestGUIView chestGUIView;
 
 	Coroutine flashRoutine;
 
@@ -181,11 +180,7 @@ public class mainGUI : MonoBehaviour
 		if (creepGUI != null)
 			creepGUI.DoWindow(0);
 
-		if (chestGUIView != null)
-		{
-			chestGUIView.DoWindow(0);
-		}
-		else if (currentMenu != MenuView.None)
+		if (currentMenu != MenuView.None)
 		{
 			GUI.DrawTexture(menuWindowRect, ResourceManager.black80Pixel);
 			DrawMenu(currentMenu);
@@ -280,7 +275,7 @@ public class mainGUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes the open menu (and the chest treasure window), back to the plain mining screen.
+	/// Closes the open menu, back to the plain mining screen.
 	/// </summary>
 	public void returnToDefaultGUI()
 	{
@@ -293,21 +288,11 @@ public class mainGUI : MonoBehaviour
 				runicStoreView.ActionUnSubscribe();
 		}
 		currentMenu = MenuView.None;
-		chestGUIView = null;
 	}
 
 	public bool isDefaultGUI()
 	{
-		return currentMenu == MenuView.None && chestGUIView == null;
-	}
-
-	/// <summary>
-	/// Shows the old chest treasure window for these drops over the menus.
-	/// </summary>
-	public void OpenChestGUI(ChestDrops tChest)
-	{
-		returnToDefaultGUI();
-		chestGUIView = new ChestGUIView(menuWindowRect, tChest);
+		return currentMenu == MenuView.None;
 	}
 
 	public void switchToInventory()
