@@ -920,8 +920,6 @@ public class alertGUIView : MonoBehaviour
                     {
                         if(currentAlert.cloudSaveRecoveryState == 0)
                         {
-                            // The alert itself is passed on, not just its prefs, before it is
-                            // cleared.
                             ResourceManager.cloudSave.UploadPopup();
                             cleanUp();    
                         }
