@@ -1,9 +1,6 @@
 /// <summary>
-/// The version 2.15 update popup.
+/// The old version 2.15 popup (see WelcomeV2Popup).
 /// </summary>
-public class WelcomeV215Popup : WelcomeV2Popup
+public abstract class WelcomeV215Popup : WelcomeV2Popup
 {
-	public WelcomeV215Popup() : base("Version 2.15!", "New pickaxes and more\nare waiting for you.\n\nThanks for playing!")
-	{
-	}
 }

@@ -1,9 +1,6 @@
 /// <summary>
-/// The version 2.16 update popup.
+/// The old version 2.16 popup (see WelcomeV2Popup).
 /// </summary>
-public class WelcomeV216Popup : WelcomeV2Popup
+public abstract class WelcomeV216Popup : WelcomeV2Popup
 {
-	public WelcomeV216Popup() : base("Version 2.16!", "Fixes and improvements\nall around.\n\nThanks for playing!")
-	{
-	}
 }
