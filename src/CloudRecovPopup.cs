@@ -21,12 +21,19 @@ public class CloudRecovPopup : PopupView
     private Action keepLocalAction;
     private Action recoverAction;
 
-    public CloudRecovPopup(Action keepLocal, Action recover) : base()
+    public CloudRecovPopup(Action keepLocal, Action recover) : this("Yes", "No", keepLocal, recover)
     {
-        keepLocalAction = keepLocal;
-        recoverAction = recover;
-        yesString = "Yes";
-        noString = "No";
+    }
+
+    /// <summary>
+    /// The same yes/no popup with other button texts (DeviceSyncPopup).
+    /// </summary>
+    protected CloudRecovPopup(string yes, string no, Action noAction, Action yesAction) : base()
+    {
+        keepLocalAction = noAction;
+        recoverAction = yesAction;
+        yesString = yes;
+        noString = no;
 
         backgroundRect = new LTRect(Screen.width * 0.10f, Screen.height * 0.25f, Screen.width * 0.80f, Screen.height * 0.30f, 0f);
         titleRect = new LTRect(backgroundRect.x, backgroundRect.y + (backgroundRect.height * 0.05f), backgroundRect.width, backgroundRect.height * 0.1f, 0f);
