@@ -37,11 +37,6 @@ public class UIBlockBiomeGroup : MonoBehaviour
 
     private bool m_expanded;
 
-    public bool IsExpanded
-    {
-        get { return m_expanded; }
-    }
-
     public void OnActivate()
     {
         if (m_children.Count == 0)
