@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using CodeStage.AntiCheat.Detectors;
 using UnityEngine;
 
@@ -43,12 +42,9 @@ public class GameLogic : MonoBehaviour
 
     private void Start()
     {
-        // Read before the load replaces the state: when this save was written.
-        DateTime? lastSaveTime = ReadLastSaveTime();
-
         // The game starts on the built-in balance; a stored or cloud one replaces it once checked.
         GameBalance.gameBalance = new GameBalance();
-        SaveSystem.Load();
+        DateTime? lastSaveTime = SaveSystem.Load();
         AudioListener.volume = GameData.audioEnabled ? 1f : 0f;
 
         GameBalance.CheckLocalBalance();
@@ -68,16 +64,6 @@ public class GameLogic : MonoBehaviour
         {
             StartCoroutine(CoroutineUtility.SimpleWaitFrame(() => CreditTimeAway(lastSaveTime.Value)));
         }
-    }
-
-    private static DateTime? ReadLastSaveTime()
-    {
-        if (!File.Exists(SaveSystem.SaveFilePath))
-        {
-            return null;
-        }
-        EncryptPrefs prefs = EncryptPrefs.CreateFromBytes(File.ReadAllBytes(SaveSystem.SaveFilePath));
-        return prefs != null ? prefs.saveTime : (DateTime?)null;
     }
 
     /// <summary>

@@ -39,18 +39,21 @@ public static class SaveSystem
     }
 
     /// <summary>
-    /// Starts a new game, then applies the save file if there is one.
+    /// Starts a new game, then applies the save file if there is one. Gives when the applied save
+    /// was written (null for a new game).
     /// </summary>
-    public static void Load()
+    public static DateTime? Load()
     {
         GameData.SetNewGameData();
         s_PlayTimeMark = Time.realtimeSinceStartup;
+        DateTime? saveTime = null;
         if (File.Exists(SaveFilePath))
         {
             EncryptPrefs prefs = EncryptPrefs.CreateFromBytes(File.ReadAllBytes(SaveFilePath));
             if (prefs != null)
             {
                 prefs.ApplyToGameData();
+                saveTime = prefs.saveTime;
             }
             else
             {
@@ -58,6 +61,7 @@ public static class SaveSystem
             }
         }
         FinishLoad();
+        return saveTime;
     }
 
     /// <summary>
