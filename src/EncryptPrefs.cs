@@ -23,10 +23,11 @@ public class EncryptPrefs
     public JObject gameData;
 
     /// <summary>
-    /// A snapshot of the current state.
+    /// A snapshot of the current state, the scene controllers' included.
     /// </summary>
     public static EncryptPrefs CreateFromGameData()
     {
+        SaveSystem.CollectControllerState();
         SaveSystem.UpdatePlayTime();
         EncryptPrefs prefs = new EncryptPrefs
         {

@@ -6,8 +6,8 @@ using UnityEngine;
 /// The save: one file, save.json (EncryptPrefs' JSON), under Application.persistentDataPath.
 /// GameLogic loads it at start and saves on pause and quit. A load starts from a new game
 /// (GameData.SetNewGameData), applies the file when there is one, hands the scene's controllers
-/// their saved state and raises LoadCompletedEvent; a save first takes the controllers' state back
-/// into GameData.
+/// their saved state and raises LoadCompletedEvent; the save's snapshot (EncryptPrefs) first takes
+/// the controllers' state back into GameData.
 /// </summary>
 public static class SaveSystem
 {
@@ -31,7 +31,6 @@ public static class SaveSystem
         {
             return;
         }
-        CollectControllerState();
         // Written beside the save and then moved over it, so a save cut short leaves the last one.
         string tempPath = SaveFilePath + ".tmp";
         File.WriteAllBytes(tempPath, EncryptPrefs.GetSaveFileInBytes());
@@ -94,7 +93,11 @@ public static class SaveSystem
         s_PlayTimeMark = now;
     }
 
-    private static void CollectControllerState()
+    /// <summary>
+    /// Takes the scene controllers' state into GameData; every snapshot of the save (EncryptPrefs)
+    /// does this first, so the local file and the cloud copies hold the same state.
+    /// </summary>
+    internal static void CollectControllerState()
     {
         if (BiomeController.CurrentBiome != null)
         {
