@@ -409,8 +409,7 @@ public static class AppEventsLogger
 		var paramDict = CreateParamDict();
 		paramDict["fb_level"] = level.ToString();
 		paramDict["fb_content_id"] = ppsItem.ToString();
-		// The currency block is converted to an inventory index and then to a short name, the same
-		// lookup the chest blocks list uses.
+		// The currency block is sent by its name, as the chest blocks list sends each block.
 		paramDict["block"] = iCost.currencyBlock.ToString();
 		paramDict["cost"] = iCost.cost.ToString();
 		// The item cost becomes the event's value to sum, and is also sent as a string parameter.
