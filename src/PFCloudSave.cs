@@ -103,17 +103,10 @@ public static class PFCloudSave
             return;
         }
 
-        string saveData = EncryptPrefs.PrepareSaveDataForPF();
-        if (string.IsNullOrEmpty(saveData))
-        {
-            PFLoadSkipped = true;
-            return;
-        }
-
         var request = new ExecuteCloudScriptRequest
         {
             FunctionName = "CheckAndSave",
-            FunctionParameter = new { mSaveData = saveData, mCurrentPlayFabId = GameData.playfabID, mForceSave = force },
+            FunctionParameter = new { mSaveData = EncryptPrefs.PrepareSaveDataForPF(), mCurrentPlayFabId = GameData.playfabID, mForceSave = force },
             GeneratePlayStreamEvent = true
         };
         PlayFabClientAPI.ExecuteCloudScript(request, result =>
