@@ -9,16 +9,12 @@ using Newtonsoft.Json.Linq;
 /// <summary>
 /// The save's format, in its plainest form: UTF-8 JSON of GameData's saved fields (every public
 /// static field not marked [NonSerialized], obscured numbers as plain numbers), with the save's
-/// total picks and play time beside them so a save's progress can be read before it is applied.
+/// total picks and time beside them so a save's progress and age can be read before it is applied.
 /// The local save file, the cloud saved game and the PlayFab copy all hold this.
 /// </summary>
 public class EncryptPrefs
 {
-    public const int FormatVersion = 1;
-
-    public int version;
     public double totalPicks;
-    public double playTimeSeconds;
     public DateTime saveTime;
     public JObject gameData;
 
@@ -31,9 +27,7 @@ public class EncryptPrefs
         SaveSystem.UpdatePlayTime();
         EncryptPrefs prefs = new EncryptPrefs
         {
-            version = FormatVersion,
             totalPicks = GameData.totalPicks,
-            playTimeSeconds = GameData.totalPlayTimeSeconds,
             saveTime = UnbiasedTime.Instance.UtcNow(),
             gameData = new JObject()
         };
