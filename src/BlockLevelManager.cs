@@ -237,12 +237,9 @@ public class BlockLevelManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
-		// A new scene starts a new run: nothing queued, no kill feed running, no stat modifier or
-		// ocelot crit left from the last one.
+		// A new scene starts a new run: nothing queued, no stat modifier left from the last one.
 		m_blockStack.Clear();
-		m_killFeedBlocks.Clear();
 		StatController.ClearAll();
-		CritParticleEffectScript.ResetOcelot();
 		GameData.TouchPickEvent += OnPickHit;
 		GameData.SwingPickEvent += OnPickHit;
 		SaveSystem.LoadCompletedEvent += OnLoadCompleted;

@@ -47,12 +47,4 @@ public class CritParticleEffectScript : MonoBehaviour
 			s_ocelotEffectsRunning = Mathf.Max(0, s_ocelotEffectsRunning - 1);
 		}
 	}
-
-	/// <summary>
-	/// A new scene starts with no ocelot effect running.
-	/// </summary>
-	public static void ResetOcelot()
-	{
-		s_ocelotEffectsRunning = 0;
-	}
 }
