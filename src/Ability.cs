@@ -49,7 +49,6 @@ public class Ability
 
     public event Action<AbilityState, AbilityState> OnAbilityStateChange;
     public event Action OnAbilityUpgrade;
-    public event Action<string> OnAbilityFailure;
 
     private int m_maxLevel = 1;
     private AbilityState m_state = AbilityState.Ready;
@@ -255,7 +254,6 @@ public class Ability
     public void RaiseFailureEvent(string locKey)
     {
         AudioManager.Play(ResourceManager.AudioLabel.GenericError);
-        OnAbilityFailure?.Invoke(locKey);
     }
 
     /// <summary>

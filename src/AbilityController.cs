@@ -27,7 +27,6 @@ public static class AbilityController
 
     /// <summary>An ability was activated; the argument is its slot in AbilitiesEquipped (-1 if not equipped).</summary>
     public static event Action<int> OnAbilityActivated;
-    public static event Action OnAbilitiesEquippedChange;
 
     public static int CurrentAbilitySlotsUnlocked
     {
@@ -119,15 +118,6 @@ public static class AbilityController
         return true;
     }
 
-    public static void UnequipAbility(int slot)
-    {
-        if (slot >= 0 && slot < AbilitiesEquipped.Length && AbilitiesEquipped[slot] != null)
-        {
-            AbilitiesEquipped[slot] = null;
-            SaveEquipped();
-        }
-    }
-
     /// <summary>What an ability button of the HUD does.</summary>
     public static bool ActivateAbility(int slot)
     {
@@ -149,6 +139,5 @@ public static class AbilityController
         {
             GameData.abilitiesEquipped[i] = AbilitiesEquipped[i] == null ? -1 : (int)AbilitiesEquipped[i].CurrentAbility;
         }
-        OnAbilitiesEquippedChange?.Invoke();
     }
 }

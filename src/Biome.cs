@@ -27,11 +27,6 @@ public class Biome
     public double BlockHealthRarityRatio;
     public double biomeIdleMaxHit;
 
-    public Biomes activeBiome
-    {
-        get { return biomeLocation; }
-    }
-
     public Biomes getBiomeType()
     {
         return biomeLocation;

@@ -35,12 +35,6 @@ public class FurnaceController : MonoBehaviour
         get { return (BlockIndex)GameData.furnaceBlock; }
     }
 
-    /// <summary>Seconds left of the conversion under way.</summary>
-    public static double SecondsRemaining
-    {
-        get { return FurnaceActive ? Math.Max(0d, (GameData.furnaceEndTime - UnbiasedTime.Instance.UtcNow()).TotalSeconds) : 0d; }
-    }
-
     void Awake()
     {
         Instance = this;

@@ -14,8 +14,6 @@ public class SkillController : MonoBehaviour
 
     public const string SKILL_TREE_POPUP = "SkillTreeChoicePopup";
 
-    public static event Action OnSkillsRefreshed;
-
     static readonly Dictionary<SkillTree, SkillType[]> TreeSkills = new Dictionary<SkillTree, SkillType[]>
     {
         { SkillTree.Player, new[] { SkillType.PickDamage, SkillType.CritChance, SkillType.CritDamage, SkillType.LuckPercent,
@@ -27,7 +25,6 @@ public class SkillController : MonoBehaviour
     };
 
     private readonly Dictionary<SkillType, int> m_skillBoosts = new Dictionary<SkillType, int>();
-    private readonly Dictionary<int, double> m_skillPointCosts = new Dictionary<int, double>();
 
     public static SkillTree? CurrentSkillTree
     {
@@ -80,34 +77,14 @@ public class SkillController : MonoBehaviour
     public void FullSkillRefresh()
     {
         Damage.UpdateCurrentStats();
-        OnSkillsRefreshed?.Invoke();
-    }
-
-    /// <summary>The skill point costs follow the balance's curves; a new balance recomputes them.</summary>
-    public void RefreshSkillPointCost()
-    {
-        m_skillPointCosts.Clear();
     }
 
     /// <summary>
-    /// Picks for a skill point at a level: scalar * (level + offset) ^ exp, with the early, mid or
-    /// late offset and exponent by the crossover levels.
+    /// A new balance's skill point curves: nothing in this version prices a skill point with them,
+    /// so there is nothing to work out again.
     /// </summary>
-    public double GetSkillPointCost(int level)
+    public void RefreshSkillPointCost()
     {
-        double cost;
-        if (!m_skillPointCosts.TryGetValue(level, out cost))
-        {
-            GameBalance gb = GameBalance.gameBalance;
-            if (level < gb.EarlyGameCrossover)
-                cost = gb.EarlyScalar * Math.Pow(level + gb.EarlyOffset, gb.EarlyExp);
-            else if (level < gb.LateGameCrossover)
-                cost = gb.EarlyScalar * Math.Pow(level + gb.MidOffset, gb.MidExp);
-            else
-                cost = gb.EarlyScalar * Math.Pow(level + gb.LateOffset, gb.LateExp);
-            m_skillPointCosts[level] = cost;
-        }
-        return cost;
     }
 
     /// <summary>

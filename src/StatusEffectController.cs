@@ -17,8 +17,6 @@ public static class StatusEffectController
     static readonly Dictionary<StatusSource, DateTime> s_effectEnds = new Dictionary<StatusSource, DateTime>();
     static GameLogic s_ticker;
 
-    public static event Action OnStatusEffectsChanged;
-
     static StatusEffectController()
     {
         // A load starts without the effects of the game before it.
@@ -76,16 +74,6 @@ public static class StatusEffectController
         return ActiveEffects.ContainsKey(source);
     }
 
-    public static float GetSecondsRemaining(StatusSource source)
-    {
-        DateTime end;
-        if (!ActiveEffects.TryGetValue(source, out end))
-        {
-            return 0f;
-        }
-        return end == DateTime.MaxValue ? float.PositiveInfinity : (float)(end - UnbiasedTime.Instance.UtcNow()).TotalSeconds;
-    }
-
     static void ExpireEffects()
     {
         DateTime now = UnbiasedTime.Instance.UtcNow();
@@ -120,7 +108,6 @@ public static class StatusEffectController
 
     static void Changed(bool updateUI)
     {
-        OnStatusEffectsChanged?.Invoke();
         if (updateUI && UIStatusEffectController.Instance != null)
         {
             UIStatusEffectController.Instance.RefreshAll();
