@@ -17,23 +17,12 @@ public class BlockLevelManager : MonoBehaviour
 	private const string BlockDataPath = "ScriptableObjects/BlockData/";
 	private const string BlockResourcePath = "ScriptableObjects/BlockResources/";
 	private const string DefaultBlockResource = "Default";
-	/// <summary>
-	/// The crack overlay has this many stages; stage 0 is an undamaged block.
-	/// </summary>
-	public const int CRACK_STAGES = 10;
-
-	/// <summary>
-	/// Optional crack overlay: one sprite per stage above 0.
-	/// </summary>
-	public SpriteRenderer crackRenderer;
-	public Sprite[] crackSprites = new Sprite[0];
 
 	public event Action BlockChange;
 	public event Action<BlockIndex> OnBlockBreak;
 
 	public double CurrentBlockHealth { get; private set; }
 	public double CurrentBlockMaxHealth { get; private set; }
-	public int CurrentCrackStage { get; private set; }
 	public Block CurrentBlock { get { return m_activeBiome != null ? m_activeBiome.currentBlock : null; } }
 
 	private Biome m_activeBiome;
@@ -287,12 +276,14 @@ public class BlockLevelManager : MonoBehaviour
 		resetCrack();
 	}
 
+	/// <summary>
+	/// The block on screen back to full, uncracked health.
+	/// </summary>
 	public void resetCrack()
 	{
 		Block block = CurrentBlock;
 		CurrentBlockMaxHealth = block != null ? ScaledBlockHealth(block) : 1d;
 		CurrentBlockHealth = CurrentBlockMaxHealth;
-		SetCrackStage(0);
 	}
 
 	/// <summary>
@@ -326,11 +317,6 @@ public class BlockLevelManager : MonoBehaviour
 			if (resource != null)
 				AudioManager.Play(resource.GetRandomDigAudio());
 		}
-
-		// Damage taken in tenths of the block's health: 0 for a fresh block, 9 just before it
-		// breaks.
-		double damaged = 1d - CurrentBlockHealth / CurrentBlockMaxHealth;
-		SetCrackStage(Mathf.Clamp((int)(damaged * CRACK_STAGES), 0, CRACK_STAGES - 1));
 	}
 
 	private void BreakBlock(bool withEffects)
@@ -433,17 +419,6 @@ public class BlockLevelManager : MonoBehaviour
 			setActiveLevel(BiomeController.CurrentBiome);
 		}
 		return m_activeBiome != null && CurrentBlock != null;
-	}
-
-	private void SetCrackStage(int stage)
-	{
-		CurrentCrackStage = stage;
-		if (crackRenderer != null)
-		{
-			crackRenderer.enabled = stage > 0 && stage <= crackSprites.Length;
-			if (crackRenderer.enabled)
-				crackRenderer.sprite = crackSprites[stage - 1];
-		}
 	}
 
 	#region Kill feed
