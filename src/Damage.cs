@@ -29,11 +29,11 @@ public static class Damage
         float activeDamage = StatController.CalculatedStats[Stat.ActiveDamage];
         bool breaksOutright = float.IsPositiveInfinity(activeDamage);
         CurrentDamage = PickaxeController.GetDamage(pick) *
-                        (1d + (SkillPercent(SkillType.PickDamage) + (breaksOutright ? 0f : activeDamage)) / 100d);
+                        (1d + (SkillController.SkillPercent(SkillType.PickDamage) + (breaksOutright ? 0f : activeDamage)) / 100d);
         CurrentBlockDamage = breaksOutright ? double.PositiveInfinity : CurrentDamage;
-        CurrentCritChance = Math.Min(1f, Math.Max(0f, PickaxeController.GetCritChance(pick) + SkillPercent(SkillType.CritChance) / 100f));
-        CurrentCritMultiplier = BASE_CRIT_MULTIPLIER * (1d + SkillPercent(SkillType.CritDamage) / 100d);
-        CurrentLuck = SkillPercent(SkillType.LuckPercent);
+        CurrentCritChance = Math.Min(1f, Math.Max(0f, PickaxeController.GetCritChance(pick) + SkillController.SkillPercent(SkillType.CritChance) / 100f));
+        CurrentCritMultiplier = BASE_CRIT_MULTIPLIER * (1d + SkillController.SkillPercent(SkillType.CritDamage) / 100d);
+        CurrentLuck = SkillController.SkillPercent(SkillType.LuckPercent);
     }
 
     /// <summary>
@@ -48,13 +48,5 @@ public static class Damage
         double multiplier = critical ? CurrentCritMultiplier : 1d;
         pickGain = CurrentDamage * multiplier;
         blockDamage = CurrentBlockDamage * multiplier;
-    }
-
-    /// <summary>
-    /// A skill's boost in percent (0 while the skill tree is not there yet).
-    /// </summary>
-    private static float SkillPercent(SkillType skill)
-    {
-        return SkillController.Instance != null ? SkillController.Instance.GetSkillValue(skill) : 0f;
     }
 }

@@ -138,7 +138,7 @@ public class FurnaceController : MonoBehaviour
         GameData.furnaceEndTime = DateTime.MinValue;
 
         int count = 1;
-        float dupeChance = SkillController.Instance != null ? SkillController.Instance.GetSkillValue(SkillType.FurnaceDupingChance) : 0f;
+        float dupeChance = SkillController.SkillPercent(SkillType.FurnaceDupingChance);
         if (dupeChance > 0f && ResourceManager.RollForChance(dupeChance / 100d))
         {
             count = 2;

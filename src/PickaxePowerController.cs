@@ -226,19 +226,14 @@ public static class PickaxePowerController
 
 	private static float ActiveDurationSeconds()
 	{
-		float skill = SkillPercent(SkillType.PickaxePowerDuration);
+		float skill = SkillController.SkillPercent(SkillType.PickaxePowerDuration);
 		return m_baseDuration * (1f + GameData.FuelMultiplier) * (1f + skill / 100f);
 	}
 
 	private static double CooldownSeconds()
 	{
-		float skill = SkillPercent(SkillType.PickaxePowerCooldown);
+		float skill = SkillController.SkillPercent(SkillType.PickaxePowerCooldown);
 		double factor = (1d - GameData.LighterMultiplier) * (1d - skill / 100d);
 		return BASE_COOLDOWN_SECONDS * Math.Max(0d, factor);
-	}
-
-	private static float SkillPercent(SkillType skill)
-	{
-		return SkillController.Instance != null ? SkillController.Instance.GetSkillValue(skill) : 0f;
 	}
 }

@@ -73,6 +73,12 @@ public class SkillController : MonoBehaviour
         return IsSkillUnlocked(skill) && m_skillBoosts.TryGetValue(skill, out boost) ? boost : 0f;
     }
 
+    /// <summary>The skill tree's GetSkillValue, 0 while the skill tree is not in the scene yet.</summary>
+    public static float SkillPercent(SkillType skill)
+    {
+        return Instance != null ? Instance.GetSkillValue(skill) : 0f;
+    }
+
     /// <summary>Makes the stats that read the skills take their new values.</summary>
     public void FullSkillRefresh()
     {
