@@ -178,14 +178,23 @@ public class Ability
         }
     }
 
+    /// <summary>The level table's last level (1 for an empty table).</summary>
+    private int TopLevel
+    {
+        get
+        {
+            int top = 1;
+            foreach (int key in AbilityLevelCollection.Keys)
+            {
+                top = Mathf.Max(top, key);
+            }
+            return top;
+        }
+    }
+
     public int GetCalculatedLevel()
     {
-        int top = 1;
-        foreach (int key in AbilityLevelCollection.Keys)
-        {
-            top = Mathf.Max(top, key);
-        }
-        return Mathf.Clamp(RawLevel + BoostedLevel + BuffedLevel, 1, top);
+        return Mathf.Clamp(RawLevel + BoostedLevel + BuffedLevel, 1, TopLevel);
     }
 
     /// <summary>The table entry of a level; levels outside the table read its first or last entry.</summary>
@@ -214,12 +223,7 @@ public class Ability
     public float GetAbilityStatTypeValue(AbilityStatType statType)
     {
         int level = Mathf.Max(1, RawLevel + BoostedLevel + BuffedLevel);
-        int top = 1;
-        foreach (int key in AbilityLevelCollection.Keys)
-        {
-            top = Mathf.Max(top, key);
-        }
-
+        int top = TopLevel;
         float value = StatAt(Mathf.Min(level, top), statType);
         if (level > top && bCanScaleWithArtifacts && MaxBoostedScalingTable.ContainsKey(statType))
         {
