@@ -22,8 +22,7 @@ class DiscoveryController : SingletonBehaviour<DiscoveryController>
 	}
 
 	/// <summary>
-	/// Static counters survive across instances. The elapsed value is in seconds, so passiveReset
-	/// is compared in seconds.
+	/// The elapsed value is in seconds, so passiveReset is compared in seconds.
 	/// </summary>
 	private static void DiscoveryController_instance_OnBlockBreak(BlockIndex blockIndex)
 	{
