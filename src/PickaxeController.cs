@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using I2.Loc;
-using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -314,8 +313,7 @@ public static class PickaxeController
 	/// </summary>
 	public static bool AllStorePickaxesUnlocked()
 	{
-		return AllUnlocked(pick => IsPurchasable(pick) && !GetIsHidden(pick) &&
-		                           (!isSeasonal(pick) || GetSeason(pick) == GameData.ACTIVE_SEASON));
+		return AllUnlocked(pick => IsPurchasable(pick) && (!isSeasonal(pick) || GetSeason(pick) == GameData.ACTIVE_SEASON));
 	}
 
 	public static bool AllNormalChestPickaxesUnlocked()
