@@ -49,7 +49,6 @@ public class Ability
 
     public event Action<AbilityState, AbilityState> OnAbilityStateChange;
     public event Action OnAbilityUpgrade;
-    public event Action<string> OnAbilityFailure;
 
     private int m_maxLevel = 1;
     private AbilityState m_state = AbilityState.Ready;
@@ -179,14 +178,23 @@ public class Ability
         }
     }
 
+    /// <summary>The level table's last level (1 for an empty table).</summary>
+    private int TopLevel
+    {
+        get
+        {
+            int top = 1;
+            foreach (int key in AbilityLevelCollection.Keys)
+            {
+                top = Mathf.Max(top, key);
+            }
+            return top;
+        }
+    }
+
     public int GetCalculatedLevel()
     {
-        int top = 1;
-        foreach (int key in AbilityLevelCollection.Keys)
-        {
-            top = Mathf.Max(top, key);
-        }
-        return Mathf.Clamp(RawLevel + BoostedLevel + BuffedLevel, 1, top);
+        return Mathf.Clamp(RawLevel + BoostedLevel + BuffedLevel, 1, TopLevel);
     }
 
     /// <summary>The table entry of a level; levels outside the table read its first or last entry.</summary>
@@ -215,12 +223,7 @@ public class Ability
     public float GetAbilityStatTypeValue(AbilityStatType statType)
     {
         int level = Mathf.Max(1, RawLevel + BoostedLevel + BuffedLevel);
-        int top = 1;
-        foreach (int key in AbilityLevelCollection.Keys)
-        {
-            top = Mathf.Max(top, key);
-        }
-
+        int top = TopLevel;
         float value = StatAt(Mathf.Min(level, top), statType);
         if (level > top && bCanScaleWithArtifacts && MaxBoostedScalingTable.ContainsKey(statType))
         {
@@ -255,7 +258,6 @@ public class Ability
     public void RaiseFailureEvent(string locKey)
     {
         AudioManager.Play(ResourceManager.AudioLabel.GenericError);
-        OnAbilityFailure?.Invoke(locKey);
     }
 
     /// <summary>

@@ -35,12 +35,6 @@ public class FurnaceController : MonoBehaviour
         get { return (BlockIndex)GameData.furnaceBlock; }
     }
 
-    /// <summary>Seconds left of the conversion under way.</summary>
-    public static double SecondsRemaining
-    {
-        get { return FurnaceActive ? Math.Max(0d, (GameData.furnaceEndTime - UnbiasedTime.Instance.UtcNow()).TotalSeconds) : 0d; }
-    }
-
     void Awake()
     {
         Instance = this;
@@ -144,7 +138,7 @@ public class FurnaceController : MonoBehaviour
         GameData.furnaceEndTime = DateTime.MinValue;
 
         int count = 1;
-        float dupeChance = SkillController.Instance != null ? SkillController.Instance.GetSkillValue(SkillType.FurnaceDupingChance) : 0f;
+        float dupeChance = SkillController.SkillPercent(SkillType.FurnaceDupingChance);
         if (dupeChance > 0f && ResourceManager.RollForChance(dupeChance / 100d))
         {
             count = 2;
