@@ -58,7 +58,7 @@ namespace Facebook.Unity
 
         public static void Init(InitDelegate onInitComplete)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 IsInitialized = true;
                 if (onInitComplete != null)
@@ -73,7 +73,7 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 var result = new LoginResult();
                 if (IsInitialized)
@@ -97,7 +97,7 @@ namespace Facebook.Unity
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 var result = new ShareResult();
                 if (!IsInitialized)
@@ -127,13 +127,6 @@ namespace Facebook.Unity
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
         {
             LoggedEvents.Add(new LoggedEvent { Name = "fb_mobile_purchase", ValueToSum = logPurchase, Currency = currency, Parameters = parameters });
-        }
-
-        static void NextFrame(Action action)
-        {
-            Action run = null;
-            run = () => { Engine.FrameUpdate -= run; action(); };
-            Engine.FrameUpdate += run;
         }
     }
 }

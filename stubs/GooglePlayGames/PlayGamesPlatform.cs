@@ -65,7 +65,7 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback, bool silent)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 m_LocalUser.authenticated = true;
                 if (callback != null)
@@ -76,7 +76,7 @@ namespace GooglePlayGames
         // Progress only rises; a signed-out player is refused.
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 bool ok = m_LocalUser.authenticated;
                 if (ok)
@@ -105,13 +105,6 @@ namespace GooglePlayGames
         {
             if (m_LocalUser.authenticated)
                 LeaderboardUIShown++;
-        }
-
-        internal static void NextFrame(Action action)
-        {
-            Action run = null;
-            run = () => { Engine.FrameUpdate -= run; action(); };
-            Engine.FrameUpdate += run;
         }
     }
 }

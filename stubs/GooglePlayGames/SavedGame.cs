@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using StandIn;
 using UnityEngine;
 
 namespace GooglePlayGames.BasicApi.SavedGame
@@ -97,7 +98,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         /// </summary>
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            PlayGamesPlatform.NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 if (!SignedIn)
                 {
@@ -114,7 +115,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public void ShowSelectSavedGameUI(string uiTitle, uint maxDisplayedSavedGames, bool showCreateSaveUI, bool showDeleteSaveUI, Action<SelectUIStatus, ISavedGameMetadata> callback)
         {
-            PlayGamesPlatform.NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 if (!SignedIn)
                 {
@@ -131,7 +132,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
-            PlayGamesPlatform.NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 if (!SignedIn)
                     completedCallback(SavedGameRequestStatus.AuthenticationError, null);
@@ -142,7 +143,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            PlayGamesPlatform.NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 if (!SignedIn)
                 {

@@ -31,7 +31,7 @@ public class IronSource
 
     public void init(string appKey, params string[] adUnits)
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (adUnits.Contains(IronSourceAdUnits.REWARDED_VIDEO))
             {
@@ -65,7 +65,7 @@ public class IronSource
     /// </summary>
     public void showRewardedVideo(string placementName)
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (!m_RewardedVideoReady)
             {
@@ -81,7 +81,7 @@ public class IronSource
     /// </summary>
     public void showOfferwall()
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (!m_OfferwallReady)
             {
@@ -97,18 +97,11 @@ public class IronSource
     /// </summary>
     public void getOfferwallCredits()
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (!m_OfferwallReady)
                 IronSourceEvents.GetOfferwallCreditsFailed(new IronSourceError(509, "The offerwall is not available"));
         });
-    }
-
-    static void NextFrame(Action action)
-    {
-        Action run = null;
-        run = () => { Engine.FrameUpdate -= run; action(); };
-        Engine.FrameUpdate += run;
     }
 }
 

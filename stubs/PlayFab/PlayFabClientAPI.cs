@@ -129,10 +129,8 @@ namespace PlayFab
         /// </summary>
         static void Send<TResult>(Func<TResult> serve, Action<TResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Action reply = null;
-            reply = () =>
+            Engine.NextFrame(() =>
             {
-                Engine.FrameUpdate -= reply;
                 TResult result;
                 try
                 {
@@ -146,8 +144,7 @@ namespace PlayFab
                 }
                 if (resultCallback != null)
                     resultCallback(result);
-            };
-            Engine.FrameUpdate += reply;
+            });
         }
     }
 }

@@ -36,16 +36,13 @@ namespace Soomla.Store
             Purchases.Add(record);
             TestPaysNext = false;
 
-            Action answer = null;
-            answer = () =>
+            Engine.NextFrame(() =>
             {
-                Engine.FrameUpdate -= answer;
                 if (record.Paid)
                     StoreEvents.MarketPurchase(record.ItemId, record.PurchaseId);
                 else
                     StoreEvents.MarketPurchaseFailed(record.ItemId);
-            };
-            Engine.FrameUpdate += answer;
+            });
         }
     }
 

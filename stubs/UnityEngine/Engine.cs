@@ -20,6 +20,15 @@ namespace StandIn
 			remove => World.s_FrameUpdate -= value;
 		}
 
+		// Runs the action once, in the next frame's FrameUpdate: how the stand-ins' services answer after
+		// the call returns, as their replies arrive later.
+		internal static void NextFrame(Action action)
+		{
+			Action run = null;
+			run = () => { FrameUpdate -= run; action(); };
+			FrameUpdate += run;
+		}
+
 		// Raised at the end of Reset, for stand-ins that keep state of their own.
 		public static event Action AfterReset;
 

@@ -64,15 +64,8 @@ namespace UnityEngine.Networking
 		{
 			if (m_Sent) throw new InvalidOperationException("UnityWebRequest has already been sent; its method cannot be changed");
 			m_Sent = true;
-			var operation = new UnityWebRequestAsyncOperation(this);
-			Action done = null;
-			done = () =>
-			{
-				Engine.FrameUpdate -= done;
-				Complete();
-			};
-			Engine.FrameUpdate += done;
-			return operation;
+			Engine.NextFrame(Complete);
+			return new UnityWebRequestAsyncOperation(this);
 		}
 
 		void Complete()
