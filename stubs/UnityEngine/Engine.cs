@@ -9,8 +9,6 @@ namespace StandIn
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 30f;
-
 		static DateTime s_StartUtc = DateTime.UtcNow;
 
 		// Raised once per frame, after Update, for stand-ins that run each frame (tweens, dispatchers).
@@ -59,7 +57,7 @@ namespace StandIn
 		// Runs the frames of that many seconds; stops early once the game asks to quit.
 		public static void Run(float seconds)
 		{
-			int frames = (int)Math.Round(seconds / FrameTime);
+			int frames = (int)Math.Round(seconds / Time.FrameTime);
 			for (int i = 0; i < frames && !QuitRequested; i++) RunFrame();
 		}
 

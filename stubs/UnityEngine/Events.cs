@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.Events and the other namespaces the scripts import):
-// UnityEvent keeps its listeners and calls them on Invoke; attributes the scripts put on their types.
+// Stand-in for the Unity engine (UnityEngine.Events, UnityEngine): UnityEvent keeps its listeners and
+// calls them on Invoke; attributes the scripts put on their types.
 using System;
 using System.Collections.Generic;
 
@@ -16,10 +16,6 @@ namespace UnityEngine.Events
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Listeners.ToArray()) a(arg0); }
 	}
 }
-
-// Imported by scripts that use nothing from them.
-namespace UnityEngine.SceneManagement { }
-namespace UnityEngine.Serialization { }
 
 namespace UnityEngine
 {
