@@ -308,7 +308,8 @@ public class OldGuiTests : GameTest
 		Live<UISimplePopup>().OnConfirmButton();
 
 		// Kept here, so this device's save went over the synced one; on the next device it is offered.
-		Tap(3);
+		// Five taps earn more than two even when both of those crit.
+		Tap(5);
 		PFCloudSave.ForceSave();
 		Engine.Run(1f);
 		double kept = GameData.totalPicks;
