@@ -15,11 +15,6 @@ namespace CodeStage.AntiCheat.Detectors
             Engine.AfterReset += StopDetection;
         }
 
-        public static bool IsRunning
-        {
-            get { return s_Callback != null; }
-        }
-
         public static void StartDetection(Action callback)
         {
             s_Callback = callback;

@@ -19,7 +19,6 @@ namespace Facebook.Unity
     {
         string Error { get; }
         bool Cancelled { get; }
-        string PostId { get; }
     }
 
     public class AccessToken
@@ -92,7 +91,6 @@ namespace Facebook.Unity
         {
             public string Error { get; set; }
             public bool Cancelled { get; set; }
-            public string PostId { get; set; }
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
@@ -105,10 +103,7 @@ namespace Facebook.Unity
                 else if (!IsLoggedIn)
                     AccessToken.CurrentAccessToken = new AccessToken { TokenString = LocalPlayerToken };
                 if (result.Error == null)
-                {
                     SharedLinks.Add(contentURL);
-                    result.PostId = "post-" + SharedLinks.Count;
-                }
                 if (callback != null)
                     callback(result);
             });

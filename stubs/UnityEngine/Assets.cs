@@ -137,6 +137,5 @@ namespace UnityEngine
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public string text => Encoding.UTF8.GetString(m_Bytes);
-		public byte[] bytes => (byte[])m_Bytes.Clone();
 	}
 }

@@ -164,7 +164,7 @@ namespace UnityEngine
 		public LightShadows shadows { get; set; } = LightShadows.Soft;
 	}
 
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Soft }
 
 	public sealed class Projector : Behaviour
 	{

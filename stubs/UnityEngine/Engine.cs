@@ -89,7 +89,6 @@ namespace StandIn
 		{
 			Input.s_Pos = new Vector2(x, y);
 			Input.s_Held = false;
-			Input.s_UpThisFrame = true;
 			GUI.s_Click = new Vector2(x, y);
 			RunFrame();
 		}

@@ -133,7 +133,7 @@ namespace UnityEngine
 		public GUIContent(string text) { this.text = text ?? ""; }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter }
 
 	public enum TextClipping { Overflow, Clip }
 

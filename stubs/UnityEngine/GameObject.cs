@@ -65,12 +65,12 @@ namespace UnityEngine
 			foreach (Transform child in go.m_Transform.m_Children) Collect(child.m_GameObject, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			bool received = false;
 			foreach (MonoBehaviour mb in m_Components.OfType<MonoBehaviour>().ToList())
 				received |= World.CallByName(mb, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError($"SendMessage {methodName} has no receiver!");
 		}
 

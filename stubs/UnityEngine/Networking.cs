@@ -20,7 +20,6 @@ namespace UnityEngine.Networking
 
 		internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
 
-		public bool isDone => webRequest.isDone;
 		public override bool keepWaiting => !webRequest.isDone;
 	}
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Object, Component, Behaviour, ScriptableObject.
 // A destroyed Object compares equal to null and converts to false, as in Unity.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -42,15 +41,10 @@ namespace UnityEngine
 		public override string ToString() => $"{name} ({GetType().Name})";
 
 		public static Object Instantiate(Object original) => World.Instantiate(original, null, false, null);
-		public static Object Instantiate(Object original, Transform parent) => World.Instantiate(original, parent, false, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => World.Instantiate(original, parent, instantiateInWorldSpace, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => World.Instantiate(original, null, false, (position, rotation));
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => World.Instantiate(original, parent, false, (position, rotation));
 		public static T Instantiate<T>(T original) where T : Object => (T)World.Instantiate(original, null, false, null);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)World.Instantiate(original, parent, false, null);
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)World.Instantiate(original, parent, worldPositionStays, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)World.Instantiate(original, null, false, (position, rotation));
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)World.Instantiate(original, parent, false, (position, rotation));
 
 		public static void Destroy(Object obj) => World.Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) => World.Destroy(obj, t);
@@ -58,7 +52,11 @@ namespace UnityEngine
 		// There is one scene and no scene loads, so every object already outlives "loads".
 		public static void DontDestroyOnLoad(Object target) { }
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			T[] found = FindObjectsOfType<T>();
+			return found.Length > 0 ? found[0] : null;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			var found = new List<T>();
@@ -66,13 +64,6 @@ namespace UnityEngine
 				if (c is T t && World.InScene(c.gameObject) && c.gameObject.activeInHierarchy)
 					found.Add(t);
 			return found.ToArray();
-		}
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (Component c in World.s_Components)
-				if (type.IsInstanceOfType(c) && World.InScene(c.gameObject) && c.gameObject.activeInHierarchy)
-					return c;
-			return null;
 		}
 	}
 
@@ -88,14 +79,11 @@ namespace UnityEngine
 		internal override void SetName(string value) { if (m_GameObject is not null) m_GameObject.name = value; else base.SetName(value); }
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public Component GetComponent(string type) => m_GameObject.GetComponent(type);
 		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
 		public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.SendMessage(methodName, value, options);
+		public void SendMessage(string methodName, object value = null) => m_GameObject.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -114,15 +102,5 @@ namespace UnityEngine
 		}
 	}
 
-	public class ScriptableObject : Object
-	{
-		internal static ScriptableObject CreateInstance(Type type)
-		{
-			var so = (ScriptableObject)Activator.CreateInstance(type, true);
-			World.SendAssetMessages(so);
-			return so;
-		}
-	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public class ScriptableObject : Object { }
 }

@@ -40,63 +40,30 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public struct Touch
-	{
-		public int fingerId { get; internal set; }
-		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
-		public TouchPhase phase { get; internal set; }
-		public int tapCount { get; internal set; }
-	}
-
 	// One pointer (mouse button 0 / finger 0), fed by the host. Input's y runs from the bottom.
 	public static class Input
 	{
-		internal static Vector2 s_Pos, s_LastPos;
-		internal static bool s_Held, s_DownThisFrame, s_UpThisFrame;
+		internal static Vector2 s_Pos;
+		internal static bool s_Held, s_DownThisFrame;
 
 		public static Vector3 mousePosition => new Vector3(s_Pos.x, Screen.height - s_Pos.y, 0f);
 		public static bool GetMouseButton(int button) => button == 0 && s_Held;
 		public static bool GetMouseButtonDown(int button) => button == 0 && s_DownThisFrame;
-		public static bool GetMouseButtonUp(int button) => button == 0 && s_UpThisFrame;
 
-		public static int touchCount => s_Held || s_UpThisFrame ? 1 : 0;
-		public static Touch GetTouch(int index)
-		{
-			if (index != 0 || touchCount == 0) throw new ArgumentException("Index out of bounds.");
-			Vector2 pos = mousePosition;
-			Vector2 delta = s_Pos - s_LastPos;
-			return new Touch
-			{
-				position = pos,
-				deltaPosition = new Vector2(delta.x, -delta.y),
-				tapCount = 1,
-				phase = s_DownThisFrame ? TouchPhase.Began : s_UpThisFrame ? TouchPhase.Ended : delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary,
-			};
-		}
-		public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) };
-
-		internal static void EndFrame()
-		{
-			s_DownThisFrame = s_UpThisFrame = false;
-			s_LastPos = s_Pos;
-		}
+		internal static void EndFrame() => s_DownThisFrame = false;
 
 		internal static void Reset()
 		{
-			s_Pos = s_LastPos = Vector2.zero;
-			s_Held = s_DownThisFrame = s_UpThisFrame = false;
+			s_Pos = Vector2.zero;
+			s_Held = s_DownThisFrame = false;
 		}
 	}
 
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { Portrait = 1 }
 
 	public struct Resolution
 	{
 		public int width { get; set; }
-		public int height { get; set; }
 	}
 
 	public static class Screen
@@ -105,7 +72,7 @@ namespace UnityEngine
 		public static int height { get; private set; } = 1920;
 		public static bool fullScreen { get; set; } = true;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static Resolution currentResolution => new Resolution { width = 1080, height = 1920 };
+		public static Resolution currentResolution => new Resolution { width = 1080 };
 
 		public static void SetResolution(int w, int h, bool full)
 		{
@@ -121,9 +88,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, WebGLPlayer = 17 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -216,7 +183,7 @@ namespace UnityEngine
 
 	// There is no Java VM here: a Java class's static "setX(v)" keeps v and "getX()" gives it back,
 	// which is all the clipboard plugin's class does.
-	public class AndroidJavaClass : IDisposable
+	public class AndroidJavaClass
 	{
 		static readonly Dictionary<string, object> s_Statics = new Dictionary<string, object>();
 		readonly string m_ClassName;
@@ -236,8 +203,6 @@ namespace UnityEngine
 			throw new InvalidOperationException($"{m_ClassName}.{methodName} is not available in the stand-in.");
 		}
 
-		public void Dispose() { }
-
 		internal static void Reset() => s_Statics.Clear();
 	}
 
@@ -249,10 +214,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ISocialPlatform
-	{
-		ILocalUser localUser { get; }
-	}
+	public interface ISocialPlatform { }
 
 	public interface ILocalUser
 	{

@@ -88,7 +88,7 @@ namespace UnityEngine
 		}
 
 		// A name with '/' is a path below this transform.
-		public Transform Find(string n)
+		public Transform FindChild(string n)
 		{
 			Transform t = this;
 			foreach (string part in n.Split('/'))
@@ -98,7 +98,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) => Find(n);
 
 		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 	}

@@ -151,8 +151,7 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.GetComponent(t) == null) AddComponent(go, t, null);
+				if (go.GetComponent(req.m_Type) == null) AddComponent(go, req.m_Type, null);
 			if (IsUiType(type)) EnsureRect(go);
 
 			var c = (Component)Activator.CreateInstance(type, true);
