@@ -4,7 +4,6 @@
 // stand-in's receipt validation asks this record whether a purchase was paid.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using StandIn;
 
 namespace Soomla.Store
@@ -25,8 +24,6 @@ namespace Soomla.Store
 
         static StoreInventory()
         {
-            StudioApi.PurchaseRecordedAsPaid = (productId, purchaseId) =>
-                Purchases.Any(p => p.Paid && p.ItemId == productId && p.PurchaseId == purchaseId);
             Engine.AfterReset += () => { Purchases.Clear(); TestPaysNext = false; };
         }
 

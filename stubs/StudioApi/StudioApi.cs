@@ -12,6 +12,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Soomla.Store;
 using UnityEngine;
 
 namespace StandIn
@@ -24,10 +25,6 @@ namespace StandIn
 		const string HeaderAuth = "X-FENTETIX-AUTHENTICATION";
 		const string HeaderError = "X-FENTETIX-ERROR";
 		const long MaxClockSkew = 300;
-
-		// The billing stand-in's record of paid purchases, asked by /api/iap_validation/ with
-		// (product id, purchase id). Until the billing stand-in sets it, no purchase is paid.
-		public static Func<string, string, bool> PurchaseRecordedAsPaid = (productId, purchaseId) => false;
 
 		class CodeEntry
 		{
@@ -93,9 +90,11 @@ namespace StandIn
 			return new WebAnswer(200, new JObject { ["code"] = entry.code, ["item"] = entry.item, ["quantity"] = entry.quantity }.ToString(Formatting.None));
 		}
 
+		// Verified only when the billing stand-in's record holds this purchase as paid.
 		static WebAnswer ValidateReceipt(string productId, string purchaseId)
 		{
-			string status = PurchaseRecordedAsPaid(productId, purchaseId) ? "verified" : "failed";
+			bool paid = StoreInventory.Purchases.Any(p => p.Paid && p.ItemId == productId && p.PurchaseId == purchaseId);
+			string status = paid ? "verified" : "failed";
 			return new WebAnswer(200, new JObject { ["purchase_status"] = status, ["product_id"] = productId }.ToString(Formatting.None));
 		}
 
