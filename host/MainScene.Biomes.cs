@@ -17,8 +17,6 @@ public static partial class MainScene
 
 		foreach (MobType mob in new[] { MobType.Discovery, MobType.Asteroid, MobType.Leaf })
 			Prefab("Prefabs/Mobs/" + mob, typeof(Collider), typeof(MobGameObject)).tag = "Mob";
-		// The jungle's ocelot: crits while it lives.
-		Prefab("Prefabs/Abilities/CritParticleEffect", typeof(CritParticleEffectScript));
 
 		Engine.AddComponent<UIDiscoveryPopup>(Screen("UIDiscoveryPopup"), p =>
 		{

@@ -14,6 +14,7 @@ public static partial class MainScene
 			GameObject model = Prefab("Model/Pickaxes/" + pick + "Pickaxe");
 			Engine.AddComponent<PickaxePowerObjectScript>(model, p => SetField(p, "DurationInSeconds", PickaxePowerController.DEFAULT_BASE_DURATION));
 		}
+		// The crit effect, also the jungle's ocelot: crits while it lives.
 		Prefab("Prefabs/Abilities/CritParticleEffect", typeof(CritParticleEffectScript));
 
 		GameObject store = Tab("StoreScreen", 0);
