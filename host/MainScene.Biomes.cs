@@ -53,10 +53,8 @@ public static partial class MainScene
 		GameObject chestScreen = ScreenRoot("ChestScreen");
 		for (int i = 0; i < ChestController.MAX_CHEST_SLOTS + ChestController.FREE_CHEST_SLOTS; i++)
 		{
-			var slot = new GameObject(i < ChestController.MAX_CHEST_SLOTS ? "ChestSlot" + i : "FreeChestSlot");
-			slot.transform.SetParent(chestScreen.transform, false);
 			int index = i;
-			Engine.AddComponent<UIChestSlot>(slot, s =>
+			Engine.AddComponent<UIChestSlot>(Child(chestScreen.transform, i < ChestController.MAX_CHEST_SLOTS ? "ChestSlot" + i : "FreeChestSlot"), s =>
 			{
 				s.isFreeSlot = index >= ChestController.MAX_CHEST_SLOTS;
 				s.slotIndex = s.isFreeSlot ? index - ChestController.MAX_CHEST_SLOTS : index;

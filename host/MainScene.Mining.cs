@@ -28,10 +28,6 @@ public static partial class MainScene
 		GameObject inventory = Tab("InventoryMenu", 0);
 		inventory.AddComponent<UIPickaxeInventoryTab>();
 		foreach (Pickaxe pick in Enum.GetValues(typeof(Pickaxe)))
-		{
-			var item = new GameObject(pick.ToString());
-			item.transform.SetParent(inventory.transform, false);
-			Engine.AddComponent<UIPickaxeInventoryItem>(item, i => i.pickaxe = pick);
-		}
+			Engine.AddComponent<UIPickaxeInventoryItem>(Child(inventory.transform, pick.ToString()), i => i.pickaxe = pick);
 	}
 }

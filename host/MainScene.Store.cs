@@ -23,16 +23,9 @@ public static partial class MainScene
 		for (IAP iap = IAP.RunicSmall; iap <= IAP.RunicXXLarge; iap++)
 		{
 			IAP pack = iap;
-			Engine.AddComponent<UIRunicStoreButton>(StoreRow(runicTab, iap.ToString()), b => b.iapType = pack);
+			Engine.AddComponent<UIRunicStoreButton>(Child(runicTab.transform, iap.ToString()), b => b.iapType = pack);
 		}
-		StoreRow(runicTab, "UIRunicStoreGift").AddComponent<UIRunicStoreGift>();
-		StoreRow(runicTab, "UIRunicCount").AddComponent<UIRunicCount>();
-	}
-
-	static GameObject StoreRow(GameObject parent, string name)
-	{
-		var o = new GameObject(name);
-		o.transform.SetParent(parent.transform, false);
-		return o;
+		Child<UIRunicStoreGift>(runicTab.transform, "UIRunicStoreGift");
+		Child<UIRunicCount>(runicTab.transform, "UIRunicCount");
 	}
 }

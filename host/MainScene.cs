@@ -79,8 +79,7 @@ public static partial class MainScene
 		canvas.AddComponent<UIStatusEffectController>();
 		BuildProgressObjects();
 		Add<BoostController>("Boost", b => { b.BoostLevelSprites = Sprites("Boost", 4); b.popAnimation = Child<UIPopColorAnimation>(b, "popAnimation"); }, Canvas);
-		var hud = new GameObject("HUD");
-		hud.transform.SetParent(Canvas, false);
+		GameObject hud = Child(Canvas, "HUD");
 		Engine.AddComponent<UIHUDController>(hud, h =>
 		{
 			h.inventoryHighlight = Child<HUDButtonHighlight>(h, "inventoryHighlight");
@@ -92,30 +91,25 @@ public static partial class MainScene
 			foreach (GameObject pip in new[] { h.inventoryPipRoot, h.storePipRoot, h.biomePipRoot, h.chestPipRoot }) pip.SetActive(false);
 		});
 		foreach (Type counter in new[] { typeof(UIPickCount), typeof(UIRunicCount), typeof(UIEnderPearl), typeof(UIArtifactDustCount), typeof(UIBossReadyIndicator), typeof(UIHUDFurnaceIndicator) })
-		{
-			var o = new GameObject(counter.Name);
-			o.transform.SetParent(hud.transform, false);
-			o.AddComponent(counter);
-		}
+			Child(hud.transform, counter.Name).AddComponent(counter);
 	}
 
 	// A scene object named after T carrying T, its fields set before Awake as a loaded scene has them.
 	static T Add<T>(Action<T> setup = null) where T : Component => Add(typeof(T).Name, setup);
 
-	static T Add<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component
+	static T Add<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component =>
+		Engine.AddComponent(parent != null ? Child(parent, name) : new GameObject(name), setup ?? (_ => { }));
+
+	// A blank child object of parent named name.
+	static GameObject Child(Transform parent, string name)
 	{
 		var o = new GameObject(name);
-		if (parent != null) o.transform.SetParent(parent, false);
-		return Engine.AddComponent(o, setup ?? (_ => { }));
+		o.transform.SetParent(parent, false);
+		return o;
 	}
 
 	// A child object of c named name, carrying T (for scene references of the game's own types).
-	static T Child<T>(Component c, string name) where T : Component
-	{
-		var o = new GameObject(name);
-		o.transform.SetParent(c.transform, false);
-		return o.AddComponent<T>();
-	}
+	static T Child<T>(Component c, string name) where T : Component => Child(c.transform, name).AddComponent<T>();
 
 	// A prefab registered at path, carrying the given components, built by setup.
 	static GameObject Prefab(string path, params Type[] components)
@@ -159,11 +153,7 @@ public static partial class MainScene
 	{
 		GameObject screen = Screen(name);
 		var tabs = new GameObject[tabNames.Length];
-		for (int i = 0; i < tabs.Length; i++)
-		{
-			tabs[i] = new GameObject(tabNames[i]);
-			tabs[i].transform.SetParent(screen.transform, false);
-		}
+		for (int i = 0; i < tabs.Length; i++) tabs[i] = Child(screen.transform, tabNames[i]);
 		screen.AddComponent<UITabbedWindow>().tabs = tabs;
 		screens[name] = screen;
 	}
