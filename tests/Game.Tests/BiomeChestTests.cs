@@ -15,8 +15,6 @@ public class BiomeChestTests : GameTest
 		foreach (TutorialType t in Enum.GetValues(typeof(TutorialType))) TutorialController.DisableTutorial(t);
 	}
 
-	static int Blocks(BlockIndex b) => GameData.activeBlockInventory[(int)b];
-
 	static GuiDraw LastDraw(Func<GuiDraw, bool> match) => Engine.LastFrameDraws.LastOrDefault(match);
 
 	static void ClickDraw(GuiDraw d) => Engine.Click(d.Rect.center.x, d.Rect.center.y);

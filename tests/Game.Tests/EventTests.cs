@@ -8,19 +8,8 @@ using Xunit;
 // Bosses, seasons and festive eggs, the first-time tutorials, the HUD's navigation and pips.
 public class EventTests : GameTest
 {
-	static void Tap() => Engine.Click(Screen.width / 2f, Screen.height / 2f);
-
 	// The title's data on the PlayFab stand-in, read once the game has signed in.
 	void SetTitleData(string json) => File.WriteAllText(Path.Combine(DataDir, "playfab_title_data.json"), json);
-
-	// The app closes and starts again on the same data.
-	void Restart()
-	{
-		Engine.Quit();
-		Engine.Reset(DataDir);
-		MainScene.Build();
-		Engine.RunFrame();
-	}
 
 	static string ActiveScreen() => UIScreenManager.Instance.GetActiveScreenName();
 

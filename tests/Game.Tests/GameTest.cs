@@ -18,6 +18,25 @@ public abstract class GameTest : IDisposable
 		Engine.RunFrame();
 	}
 
+	// "quit", then a new start on the same data folder, as a second run of the host; without its
+	// local save it starts as a new install (the data folder also holds the service stand-ins' files).
+	protected void Restart(bool keepLocalSave = true)
+	{
+		Engine.Quit();
+		Engine.Reset(DataDir);
+		if (!keepLocalSave) File.Delete(Path.Combine(DataDir, "save.json"));
+		MainScene.Build();
+		Engine.RunFrame();
+	}
+
+	// The finger on the block (the screen's centre), as the host's `tap`.
+	protected static void Tap(int times = 1)
+	{
+		for (int i = 0; i < times; i++) Engine.Click(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+	}
+
+	protected static int Blocks(BlockIndex block) => GameData.activeBlockInventory[(int)block];
+
 	// The first-time tutorial steps done, as the last step leaves them (their HUD buttons on again).
 	protected static void CompleteTutorials()
 	{

@@ -7,13 +7,6 @@ using Xunit;
 // Mining and pickaxes (J1, J3-J6) from a new game: Wood in hand at level 1 (10 damage, 1% crit).
 public class MiningTests : GameTest
 {
-	static void Tap(int times = 1)
-	{
-		for (int i = 0; i < times; i++) Engine.Click(Screen.width / 2f, Screen.height / 2f);
-	}
-
-	static int Blocks(BlockIndex block) => GameData.activeBlockInventory[(int)block];
-
 	static int Record(Record record) => RecordsController.GetIntRecord(record);
 
 	static T Item<T>(System.Func<T, bool> which) where T : class => Engine.Components<T>().First(which);

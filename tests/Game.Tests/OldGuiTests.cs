@@ -25,23 +25,7 @@ public class OldGuiTests : GameTest
 		Engine.RunFrame();
 	}
 
-	static void Tap(int times)
-	{
-		for (int i = 0; i < times; i++) Engine.Click(Screen.width / 2f, Screen.height / 2f);
-	}
-
 	static T Live<T>() where T : Component => Engine.Components<T>().Single();
-
-	// The app quits and starts again on this data folder; without its local save it starts as a
-	// new install (the data folder also holds the service stand-ins' files).
-	void Restart(bool keepLocalSave = true)
-	{
-		Engine.Quit();
-		Engine.Reset(DataDir);
-		if (!keepLocalSave) File.Delete(Path.Combine(DataDir, "save.json"));
-		MainScene.Build();
-		Engine.RunFrame();
-	}
 
 	[Fact]
 	public void MainScreenButtonsOpenEachOldMenuWithItsRows()

@@ -35,8 +35,6 @@ public class ProgressTests : GameTest
 
 	static Ability Get(AbilityType type) => AbilityController.AbilityCollection[type];
 
-	static int Blocks(BlockIndex block) => GameData.activeBlockInventory[(int)block];
-
 	// J8: the HUD button of the slot holding the drill: the drill mines blocks while in use, then the
 	// ability cools down and the button does nothing until it is ready again.
 	[Fact]

@@ -15,15 +15,6 @@ using Xunit;
 // server time, cheat detection and the debug menu [P].
 public class StartTests : GameTest
 {
-	// "quit", then a new start on the same data folder, as a second run of the host.
-	void Restart()
-	{
-		Engine.Quit();
-		Engine.Reset(DataDir);
-		MainScene.Build();
-		Engine.RunFrame();
-	}
-
 	// Runs frames until the condition holds; the balance is read on its own thread.
 	static bool RunUntil(Func<bool> condition, double seconds = 2)
 	{
@@ -41,8 +32,6 @@ public class StartTests : GameTest
 		try { return JsonConvert.DeserializeObject<GameBalance>(File.ReadAllText(path)); }
 		catch (Exception) { return null; }
 	}
-
-	static void Tap() => Engine.Click(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
 
 	static GameBalance SignedBalance(Action<GameBalance> change)
 	{
