@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using StandIn;
-using UnityEngine;
 using Xunit;
 
 // Bosses, seasons and festive eggs, the first-time tutorials, the HUD's navigation and pips.
@@ -21,23 +20,10 @@ public class EventTests : GameTest
 		Assert.True(BossControllerNew.BossIsReady());
 	}
 
-	// The chest a beaten boss awards opens in the chests' own prefab; without one in this scene, a
-	// bare opening with one reward tile.
-	static void EnsureChestOpening(ChestSize size)
-	{
-		if (ChestController.instance.chestOpenScenePrefab.GetComponent<ChestAnimationNew>() != null) return;
-		var opening = new GameObject("ChestAnimation");
-		Engine.RegisterPrefab("Chests/" + size + "/ChestAnimation", opening);
-		var tile = new GameObject("Reward");
-		tile.transform.SetParent(opening.transform, false);
-		opening.AddComponent<ChestAnimationNew>().rewardItems = new[] { tile.AddComponent<UIChestRewardItem>() };
-	}
-
 	[Fact]
 	public void ReadyBossSummonedAndBeatenGivesBoostChestTrophyAndRestartsTimer()
 	{
 		CompleteTutorials();
-		EnsureChestOpening(BossControllerNew.GetBossData(BossType.BoleMole).ChestToAward);
 		MakeBossReady();
 
 		BossControllerNew.SummonBoss();
