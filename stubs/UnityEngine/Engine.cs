@@ -18,12 +18,16 @@ namespace StandIn
 			remove => World.s_FrameUpdate -= value;
 		}
 
+		static readonly List<Action> s_NextFrame = new List<Action>();
+
 		// Runs the action once, in the next frame's FrameUpdate: how the stand-ins' services answer after
-		// the call returns, as their replies arrive later.
+		// the call returns, as their replies arrive later. Reset drops the answers still due, which
+		// belong to the old world's objects.
 		internal static void NextFrame(Action action)
 		{
 			Action run = null;
-			run = () => { FrameUpdate -= run; action(); };
+			run = () => { FrameUpdate -= run; s_NextFrame.Remove(run); action(); };
+			s_NextFrame.Add(run);
 			FrameUpdate += run;
 		}
 
@@ -34,6 +38,8 @@ namespace StandIn
 		// UTC now, the data folder set (null: env GAME_DATA_DIR, else a folder under $HOME).
 		public static void Reset(string dataDir = null)
 		{
+			foreach (Action run in s_NextFrame) FrameUpdate -= run;
+			s_NextFrame.Clear();
 			World.Reset();
 			Resources.Reset();
 			Time.Reset();
