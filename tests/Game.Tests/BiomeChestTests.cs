@@ -255,26 +255,7 @@ public class BiomeChestTests : GameTest
 	}
 
 	[Fact]
-	public void DailyRewardIsClaimedOnANewServerDay()
-	{
-		AwayFromTheTurnOfTheYear();
-		CompleteAllTutorials();
-		Engine.Run(1f);
-		Assert.Equal(1, GameData.daysRewardedStreak);
-
-		Engine.Pause(86400);
-		Engine.Run(1f);
-		Assert.Equal("DailyReward", UIScreenManager.Instance.GetActiveScreenName());
-		Engine.Components<UIDailyRewards>()[0].Collect();
-		Engine.Run(1f);
-
-		Assert.Equal(2, GameData.daysRewardedStreak);
-		Assert.Equal(Today, GameData.lastDailyDayRewarded);
-		Assert.Equal(1, RecordsController.GetIntRecord(Record.ChestsOpened));
-	}
-
-	[Fact]
-	public void DailyRewardGivesOncePerDayAndResetsAfterAGap()
+	public void DailyRewardIsClaimedOncePerServerDayAndResetsAfterAGap()
 	{
 		AwayFromTheTurnOfTheYear();
 		// Not before the first-time tutorial is done.
@@ -286,11 +267,13 @@ public class BiomeChestTests : GameTest
 		Assert.Equal(1, GameData.daysRewardedStreak);
 		Engine.Pause(86400);
 		Engine.Run(1f);
+		Assert.Equal("DailyReward", UIScreenManager.Instance.GetActiveScreenName());
 		UIDailyRewards reward = Engine.Components<UIDailyRewards>()[0];
 		reward.Collect();
 		reward.Collect();
 		Engine.Run(4f);
 		Assert.Equal(2, GameData.daysRewardedStreak);
+		Assert.Equal(Today, GameData.lastDailyDayRewarded);
 		Assert.Equal(1, RecordsController.GetIntRecord(Record.ChestsOpened));
 
 		// Opened again the same day from the menu: the grid shows, with nothing to collect.
@@ -326,6 +309,7 @@ public class BiomeChestTests : GameTest
 		Engine.Pause(3600);
 		Engine.Run(3f);
 		Assert.True(ReturnRewardGUI.RewardGUIActive);
+		Assert.NotNull(GameObject.Find("rewardGUI"));
 
 		// The first reward introduces the hopper.
 		ClickDraw(LastDraw(d => d.Text == "Continue"));
@@ -334,6 +318,7 @@ public class BiomeChestTests : GameTest
 		CollectReturnReward();
 
 		Assert.False(ReturnRewardGUI.RewardGUIActive);
+		Assert.Null(GameObject.Find("rewardGUI"));
 		Assert.InRange(GameData.currentPicks - picks, 3600 * pps, 3620 * pps);
 		Assert.True(Blocks(BlockIndex.Dirt) > 0);
 	}

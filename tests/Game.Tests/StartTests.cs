@@ -154,24 +154,6 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void TimeAwayIsOfferedAsTheIdleRewardAndATapCreditsIt()
-	{
-		GameData.ppsEquipmentLevels[0] = 1;
-		GameData.updatePPS();
-		Engine.Pause(3600);
-		Engine.Run(3);
-		Assert.NotNull(GameObject.Find("rewardGUI"));
-
-		// The first idle reward opens with the hopper's introduction and its Continue button.
-		Engine.Click(540, 1159);
-		Engine.Run(3);
-		Tap();
-		Engine.Run(5);
-		Assert.Null(GameObject.Find("rewardGUI"));
-		Assert.InRange(GameData.currentPicks, 3600 * GameData.picksPS, 3620 * GameData.picksPS);
-	}
-
-	[Fact]
 	public void LocalBalanceIsTakenOnlyWhenSignedForThisMajorVersion()
 	{
 		string path = Path.Combine(DataDir, "gb.json");
