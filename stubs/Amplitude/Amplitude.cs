@@ -6,8 +6,6 @@ public class Amplitude
     static Amplitude s_Instance;
 
     public bool logging;
-    public string ApiKey;
-    public string UserId;
     public readonly List<KeyValuePair<string, Dictionary<string, object>>> LoggedEvents = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
     public static Amplitude Instance
@@ -20,14 +18,13 @@ public class Amplitude
         }
     }
 
+    // The key and the user id go to the Amplitude servers only.
     public void init(string apiKey)
     {
-        ApiKey = apiKey;
     }
 
     public void setUserId(string userId)
     {
-        UserId = userId;
     }
 
     public void logEvent(string eventType)

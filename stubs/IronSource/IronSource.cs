@@ -10,7 +10,6 @@ public class IronSource
 {
     static IronSource s_Agent;
 
-    string m_UserId;
     bool m_RewardedVideoReady;
     bool m_OfferwallReady;
 
@@ -46,9 +45,9 @@ public class IronSource
         });
     }
 
+    // The user id goes to the ad servers only.
     public void setUserId(string userId)
     {
-        m_UserId = userId;
     }
 
     public void onApplicationPause(bool isPaused)
@@ -109,8 +108,6 @@ public class IronSourceConfig
 {
     static IronSourceConfig s_Instance;
 
-    bool m_ClientSideCallbacks;
-
     public static IronSourceConfig Instance
     {
         get
@@ -121,9 +118,9 @@ public class IronSourceConfig
         }
     }
 
+    // The stand-in's callbacks always come on the client.
     public void setClientSideCallbacks(bool status)
     {
-        m_ClientSideCallbacks = status;
     }
 }
 

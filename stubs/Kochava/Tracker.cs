@@ -34,35 +34,26 @@ namespace Kochava
 
     public static class Tracker
     {
+        // The tracker's settings and the player's identity links go to the Kochava servers only.
         public static class Config
         {
-            public static string AppGuid;
-            public static DebugLogLevel LogLevel;
-
             public static void SetAppGuid(string appGuid)
             {
-                AppGuid = appGuid;
             }
 
             public static void SetLogLevel(DebugLogLevel logLevel)
             {
-                LogLevel = logLevel;
             }
         }
 
         public static readonly List<Event> SentEvents = new List<Event>();
-        public static readonly Dictionary<string, string> IdentityLinks = new Dictionary<string, string>();
-        public static bool Initialized;
 
         public static void Initialize()
         {
-            Initialized = true;
         }
 
         public static void SetIdentityLink(Dictionary<string, string> identities)
         {
-            foreach (var identity in identities)
-                IdentityLinks[identity.Key] = identity.Value;
         }
 
         public static void SendEvent(Event kochavaEvent)

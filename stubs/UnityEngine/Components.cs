@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the built-in components the scripts use. They hold
-// their state (what plays, what is shown, which parameters are set); nothing is rendered or heard.
+// what the scripts read back (what is shown, sizes, materials); nothing is rendered or heard.
 // Rigidbodies move under gravity and forces each frame; Physics.Raycast tests the colliders' boxes.
 using System;
 using System.Collections.Generic;
@@ -14,12 +14,11 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public float pitch { get; set; } = 1f;
 		public float volume { get; set; } = 1f;
-		internal bool isPlaying { get; private set; }
 
-		public void Play() => isPlaying = clip != null;
-		// A one-shot plays over what is playing and leaves no state behind.
+		// Nothing is heard, and nothing reads back what plays.
+		public void Play() { }
 		public void PlayOneShot(AudioClip oneShot) { }
-		public void Stop() => isPlaying = false;
+		public void Stop() { }
 	}
 
 	public sealed class AudioListener : Behaviour
@@ -27,57 +26,42 @@ namespace UnityEngine
 		public static float volume { get; set; } = 1f;
 	}
 
+	// No state machine runs, and nothing reads back its parameters or state.
 	public sealed class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-
-		internal string currentState { get; private set; }
-
-		public void SetBool(string name, bool value) => m_Params[name] = value;
-		public void SetTrigger(string name) => m_Params[name] = true;
-		public void ResetTrigger(string name) => m_Params.Remove(name);
-		public void Play(string stateName) => currentState = stateName;
-		public void CrossFade(string stateName, float normalizedTransitionDuration) => currentState = stateName;
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) => currentState = stateName;
+		public void SetBool(string name, bool value) { }
+		public void SetTrigger(string name) { }
+		public void ResetTrigger(string name) { }
+		public void Play(string stateName) { }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { }
+		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { }
 	}
 
 	public sealed class AnimationState
 	{
-		public string name { get; internal set; }
 		public float speed { get; set; } = 1f;
 	}
 
-	// Legacy animation: which clip plays; the clips' curves and events are not run.
+	// Legacy animation: the clips' curves and events are not run.
 	public sealed class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
 		public AnimationClip clip { get; set; }
-		internal string playing { get; private set; }
 
 		public AnimationState this[string name]
 		{
 			get
 			{
-				if (!m_States.TryGetValue(name, out AnimationState s)) m_States[name] = s = new AnimationState { name = name };
+				if (!m_States.TryGetValue(name, out AnimationState s)) m_States[name] = s = new AnimationState();
 				return s;
 			}
 		}
 
-		public bool Play()
-		{
-			if (clip == null) return false;
-			playing = clip.name;
-			return true;
-		}
-
-		public bool Play(string animation)
-		{
-			playing = animation;
-			return true;
-		}
-
-		public void Stop() => playing = null;
+		// Plays the default clip, if there is one.
+		public bool Play() => clip != null;
+		public bool Play(string animation) => true;
+		public void Stop() { }
 	}
 
 	public sealed class ParticleSystem : Component
@@ -141,20 +125,12 @@ namespace UnityEngine
 
 	public sealed class LineRenderer : Renderer
 	{
-		readonly List<Vector3> m_Positions = new List<Vector3> { Vector3.zero, Vector3.zero };
-
 		public float startWidth { get; set; } = 1f;
 		public float endWidth { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
 
-		public void SetPosition(int index, Vector3 position)
-		{
-			while (m_Positions.Count <= index) m_Positions.Add(Vector3.zero);
-			m_Positions[index] = position;
-		}
-
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+		// The line is not drawn, and nothing reads back its points or colours.
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetColors(Color start, Color end) { }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 	}
 

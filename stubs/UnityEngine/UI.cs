@@ -57,9 +57,9 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		public string text { get; set; } = "";
-		internal bool isFocused { get; private set; }
 
-		public void ActivateInputField() => isFocused = true;
+		// There is no on-screen keyboard to raise; the host's `text` command types into the field.
+		public void ActivateInputField() { }
 	}
 
 	public abstract class LayoutGroup : UIBehaviour { }
