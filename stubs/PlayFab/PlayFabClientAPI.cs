@@ -4,19 +4,22 @@
 using System;
 using PlayFab.ClientModels;
 using StandIn;
-using UnityEngine;
 
 namespace PlayFab
 {
     public static class PlayFabClientAPI
     {
-        // The session: the signed-in player and the data folder whose server signed them in.
+        // The session's signed-in player; a fresh world (a new run of the app) starts signed out.
         static string s_PlayFabId;
-        static string s_DataPath;
+
+        static PlayFabClientAPI()
+        {
+            Engine.AfterReset += () => s_PlayFabId = null;
+        }
 
         public static bool IsClientLoggedIn()
         {
-            return s_PlayFabId != null && s_DataPath == Application.persistentDataPath;
+            return s_PlayFabId != null;
         }
 
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -94,7 +97,6 @@ namespace PlayFab
                 created = true;
             }
             s_PlayFabId = player.PlayFabId;
-            s_DataPath = Application.persistentDataPath;
             return new LoginResult { PlayFabId = player.PlayFabId, NewlyCreated = created };
         }
 
