@@ -1,9 +1,15 @@
 // Stand-in for the Amplitude SDK: the events it is given are kept in Amplitude.Instance.LoggedEvents in memory.
 using System.Collections.Generic;
+using StandIn;
 
 public class Amplitude
 {
     static Amplitude s_Instance;
+
+    static Amplitude()
+    {
+        Engine.AfterReset += () => s_Instance = null;
+    }
 
     public bool logging;
     public readonly List<KeyValuePair<string, Dictionary<string, object>>> LoggedEvents = new List<KeyValuePair<string, Dictionary<string, object>>>();

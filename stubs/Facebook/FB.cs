@@ -48,6 +48,19 @@ namespace Facebook.Unity
 
         public static readonly List<LoggedEvent> LoggedEvents = new List<LoggedEvent>();
 
+        // A fresh world is a new run of the app: the SDK starts uninitialized and signed out, its
+        // records empty.
+        static FB()
+        {
+            Engine.AfterReset += () =>
+            {
+                IsInitialized = false;
+                AccessToken.CurrentAccessToken = null;
+                LoggedEvents.Clear();
+                SharedLinks.Clear();
+            };
+        }
+
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn

@@ -1,5 +1,6 @@
 // Stand-in for the Kochava tracker SDK: the events it is sent are kept in Tracker.SentEvents in memory.
 using System.Collections.Generic;
+using StandIn;
 
 namespace Kochava
 {
@@ -47,6 +48,11 @@ namespace Kochava
         }
 
         public static readonly List<Event> SentEvents = new List<Event>();
+
+        static Tracker()
+        {
+            Engine.AfterReset += SentEvents.Clear;
+        }
 
         public static void Initialize()
         {
