@@ -165,8 +165,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-
 		// A unit box scaled by the transform.
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
@@ -212,7 +210,7 @@ namespace UnityEngine
 			float best = maxDistance;
 			foreach (Collider c in World.s_Components.OfType<Collider>())
 			{
-				if (!c.enabled || !c.gameObject.activeInHierarchy || c.gameObject.layer == IgnoreRaycastLayer) continue;
+				if (!c.gameObject.activeInHierarchy || c.gameObject.layer == IgnoreRaycastLayer) continue;
 				if (HitBox(origin, d, c.bounds, out float dist) && dist <= best)
 				{
 					best = dist;
