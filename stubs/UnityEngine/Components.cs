@@ -149,7 +149,8 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		internal float fieldOfView { get; set; } = 60f;
+		// Unity's default vertical field of view, in degrees.
+		const float FieldOfView = 60f;
 
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main => World.s_Components.OfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.tag == "MainCamera" && World.InScene(c.gameObject));
@@ -157,7 +158,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 pos)
 		{
 			float aspect = (float)Screen.width / Screen.height;
-			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+			float tan = (float)Math.Tan(FieldOfView * Math.PI / 360.0);
 			var dir = new Vector3((2f * pos.x / Screen.width - 1f) * tan * aspect, (2f * pos.y / Screen.height - 1f) * tan, 1f);
 			return new Ray(transform.position, transform.rotation * dir);
 		}
@@ -174,21 +175,19 @@ namespace UnityEngine
 		const float FixedStep = 0.02f;
 
 		public bool isKinematic { get; set; }
-		internal bool useGravity { get; set; } = true;
-		internal float mass { get; set; } = 1f;
 		internal Vector3 velocity { get; set; }
 		internal Vector3 angularVelocity { get; set; }
 
-		// A force acts over one physics step (0.02 s), as ForceMode.Force does.
-		public void AddForce(Vector3 force) => velocity += force * (FixedStep / mass);
-		public void AddTorque(Vector3 torque) => angularVelocity += torque * (FixedStep / mass);
+		// A force acts over one physics step (0.02 s), as ForceMode.Force does, on the default mass of 1.
+		public void AddForce(Vector3 force) => velocity += force * FixedStep;
+		public void AddTorque(Vector3 torque) => angularVelocity += torque * FixedStep;
 
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody rb in World.s_Components.OfType<Rigidbody>().ToList())
 			{
 				if (rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
-				if (rb.useGravity) rb.velocity += Physics.gravity * dt;
+				rb.velocity += Physics.gravity * dt;
 				rb.transform.position += rb.velocity * dt;
 				if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (dt * 180f / (float)Math.PI)) * rb.transform.rotation;
 			}
