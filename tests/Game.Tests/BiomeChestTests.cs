@@ -17,8 +17,6 @@ public class BiomeChestTests : GameTest
 
 	static GuiDraw LastDraw(Func<GuiDraw, bool> match) => Engine.LastFrameDraws.LastOrDefault(match);
 
-	static void ClickDraw(GuiDraw d) => Engine.Click(d.Rect.center.x, d.Rect.center.y);
-
 	// The biome screen's tile for the biome (a tap on it).
 	static void TapBiome(Biomes b)
 	{

@@ -35,6 +35,9 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < times; i++) Engine.Click(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
 	}
 
+	// A pointer click on the middle of something the last frame drew.
+	protected static void ClickDraw(GuiDraw d) => Engine.Click(d.Rect.center.x, d.Rect.center.y);
+
 	protected static int Blocks(BlockIndex block) => GameData.activeBlockInventory[(int)block];
 
 	// The first-time tutorial steps done, as the last step leaves them (their HUD buttons on again).

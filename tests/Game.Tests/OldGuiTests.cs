@@ -21,7 +21,7 @@ public class OldGuiTests : GameTest
 	static void ClickOn(string text)
 	{
 		GuiDraw d = Engine.LastFrameDraws.Last(x => x.Text == text || x.Texture == text);
-		Engine.Click(d.Rect.center.x, d.Rect.center.y);
+		ClickDraw(d);
 		Engine.RunFrame();
 	}
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using StandIn;
-using UnityEngine;
 using Xunit;
 
 // Abilities, skill trees and artifacts (J8-J10); prestige, mythical items, gear, special items, the
@@ -427,8 +426,7 @@ public class ProgressTests : GameTest
 		UIScreenManager.Instance.BackToRoot();
 		Engine.Click(694, 1688);
 		Engine.RunFrame();
-		Rect tile = Engine.LastFrameDraws.First(d => d.Kind == "Button" && d.Rect.y > 600 && d.Rect.y < 1600).Rect;
-		Engine.Click(tile.center.x, tile.center.y);
+		ClickDraw(Engine.LastFrameDraws.First(d => d.Kind == "Button" && d.Rect.y > 600 && d.Rect.y < 1600));
 		Engine.Run(0.5f);
 		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "1 PPS");
 	}
