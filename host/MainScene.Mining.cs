@@ -14,6 +14,7 @@ public static partial class MainScene
 			GameObject model = Prefab("Model/Pickaxes/" + pick + "Pickaxe");
 			Engine.AddComponent<PickaxePowerObjectScript>(model, p => SetField(p, "DurationInSeconds", PickaxePowerController.DEFAULT_BASE_DURATION));
 		}
+		// The crit effect, also the jungle's ocelot: crits while it lives.
 		Prefab("Prefabs/Abilities/CritParticleEffect", typeof(CritParticleEffectScript));
 
 		GameObject store = Tab("StoreScreen", 0);
@@ -27,10 +28,6 @@ public static partial class MainScene
 		GameObject inventory = Tab("InventoryMenu", 0);
 		inventory.AddComponent<UIPickaxeInventoryTab>();
 		foreach (Pickaxe pick in Enum.GetValues(typeof(Pickaxe)))
-		{
-			var item = new GameObject(pick.ToString());
-			item.transform.SetParent(inventory.transform, false);
-			Engine.AddComponent<UIPickaxeInventoryItem>(item, i => i.pickaxe = pick);
-		}
+			Engine.AddComponent<UIPickaxeInventoryItem>(Child(inventory.transform, pick.ToString()), i => i.pickaxe = pick);
 	}
 }

@@ -1,13 +1,17 @@
 // Stand-in for the Amplitude SDK: the events it is given are kept in Amplitude.Instance.LoggedEvents in memory.
 using System.Collections.Generic;
+using StandIn;
 
 public class Amplitude
 {
     static Amplitude s_Instance;
 
+    static Amplitude()
+    {
+        Engine.AfterReset += () => s_Instance = null;
+    }
+
     public bool logging;
-    public string ApiKey;
-    public string UserId;
     public readonly List<KeyValuePair<string, Dictionary<string, object>>> LoggedEvents = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
     public static Amplitude Instance
@@ -20,14 +24,13 @@ public class Amplitude
         }
     }
 
+    // The key and the user id go to the Amplitude servers only.
     public void init(string apiKey)
     {
-        ApiKey = apiKey;
     }
 
     public void setUserId(string userId)
     {
-        UserId = userId;
     }
 
     public void logEvent(string eventType)

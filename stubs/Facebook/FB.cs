@@ -19,7 +19,6 @@ namespace Facebook.Unity
     {
         string Error { get; }
         bool Cancelled { get; }
-        string PostId { get; }
     }
 
     public class AccessToken
@@ -49,6 +48,19 @@ namespace Facebook.Unity
 
         public static readonly List<LoggedEvent> LoggedEvents = new List<LoggedEvent>();
 
+        // A fresh world is a new run of the app: the SDK starts uninitialized and signed out, its
+        // records empty.
+        static FB()
+        {
+            Engine.AfterReset += () =>
+            {
+                IsInitialized = false;
+                AccessToken.CurrentAccessToken = null;
+                LoggedEvents.Clear();
+                SharedLinks.Clear();
+            };
+        }
+
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn
@@ -58,7 +70,7 @@ namespace Facebook.Unity
 
         public static void Init(InitDelegate onInitComplete)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 IsInitialized = true;
                 if (onInitComplete != null)
@@ -73,7 +85,7 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 var result = new LoginResult();
                 if (IsInitialized)
@@ -92,12 +104,11 @@ namespace Facebook.Unity
         {
             public string Error { get; set; }
             public bool Cancelled { get; set; }
-            public string PostId { get; set; }
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
-            NextFrame(() =>
+            Engine.NextFrame(() =>
             {
                 var result = new ShareResult();
                 if (!IsInitialized)
@@ -105,10 +116,7 @@ namespace Facebook.Unity
                 else if (!IsLoggedIn)
                     AccessToken.CurrentAccessToken = new AccessToken { TokenString = LocalPlayerToken };
                 if (result.Error == null)
-                {
                     SharedLinks.Add(contentURL);
-                    result.PostId = "post-" + SharedLinks.Count;
-                }
                 if (callback != null)
                     callback(result);
             });
@@ -127,13 +135,6 @@ namespace Facebook.Unity
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
         {
             LoggedEvents.Add(new LoggedEvent { Name = "fb_mobile_purchase", ValueToSum = logPurchase, Currency = currency, Parameters = parameters });
-        }
-
-        static void NextFrame(Action action)
-        {
-            Action run = null;
-            run = () => { Engine.FrameUpdate -= run; action(); };
-            Engine.FrameUpdate += run;
         }
     }
 }

@@ -10,7 +10,6 @@ public class IronSource
 {
     static IronSource s_Agent;
 
-    string m_UserId;
     bool m_RewardedVideoReady;
     bool m_OfferwallReady;
 
@@ -31,7 +30,7 @@ public class IronSource
 
     public void init(string appKey, params string[] adUnits)
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (adUnits.Contains(IronSourceAdUnits.REWARDED_VIDEO))
             {
@@ -46,9 +45,9 @@ public class IronSource
         });
     }
 
+    // The user id goes to the ad servers only.
     public void setUserId(string userId)
     {
-        m_UserId = userId;
     }
 
     public void onApplicationPause(bool isPaused)
@@ -65,7 +64,7 @@ public class IronSource
     /// </summary>
     public void showRewardedVideo(string placementName)
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (!m_RewardedVideoReady)
             {
@@ -81,7 +80,7 @@ public class IronSource
     /// </summary>
     public void showOfferwall()
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (!m_OfferwallReady)
             {
@@ -97,26 +96,17 @@ public class IronSource
     /// </summary>
     public void getOfferwallCredits()
     {
-        NextFrame(() =>
+        Engine.NextFrame(() =>
         {
             if (!m_OfferwallReady)
                 IronSourceEvents.GetOfferwallCreditsFailed(new IronSourceError(509, "The offerwall is not available"));
         });
-    }
-
-    static void NextFrame(Action action)
-    {
-        Action run = null;
-        run = () => { Engine.FrameUpdate -= run; action(); };
-        Engine.FrameUpdate += run;
     }
 }
 
 public class IronSourceConfig
 {
     static IronSourceConfig s_Instance;
-
-    bool m_ClientSideCallbacks;
 
     public static IronSourceConfig Instance
     {
@@ -128,9 +118,9 @@ public class IronSourceConfig
         }
     }
 
+    // The stand-in's callbacks always come on the client.
     public void setClientSideCallbacks(bool status)
     {
-        m_ClientSideCallbacks = status;
     }
 }
 

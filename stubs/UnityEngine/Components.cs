@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the built-in components the scripts use. They hold
-// their state (what plays, what is shown, which parameters are set); nothing is rendered or heard.
+// what the scripts read back (what is shown, sizes, materials); nothing is rendered or heard.
 // Rigidbodies move under gravity and forces each frame; Physics.Raycast tests the colliders' boxes.
 using System;
 using System.Collections.Generic;
@@ -14,12 +14,11 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public float pitch { get; set; } = 1f;
 		public float volume { get; set; } = 1f;
-		internal bool isPlaying { get; private set; }
 
-		public void Play() => isPlaying = clip != null;
-		// A one-shot plays over what is playing and leaves no state behind.
+		// Nothing is heard, and nothing reads back what plays.
+		public void Play() { }
 		public void PlayOneShot(AudioClip oneShot) { }
-		public void Stop() => isPlaying = false;
+		public void Stop() { }
 	}
 
 	public sealed class AudioListener : Behaviour
@@ -27,57 +26,42 @@ namespace UnityEngine
 		public static float volume { get; set; } = 1f;
 	}
 
+	// No state machine runs, and nothing reads back its parameters or state.
 	public sealed class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-
-		internal string currentState { get; private set; }
-
-		public void SetBool(string name, bool value) => m_Params[name] = value;
-		public void SetTrigger(string name) => m_Params[name] = true;
-		public void ResetTrigger(string name) => m_Params.Remove(name);
-		public void Play(string stateName) => currentState = stateName;
-		public void CrossFade(string stateName, float normalizedTransitionDuration) => currentState = stateName;
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) => currentState = stateName;
+		public void SetBool(string name, bool value) { }
+		public void SetTrigger(string name) { }
+		public void ResetTrigger(string name) { }
+		public void Play(string stateName) { }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { }
+		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) { }
 	}
 
 	public sealed class AnimationState
 	{
-		public string name { get; internal set; }
 		public float speed { get; set; } = 1f;
 	}
 
-	// Legacy animation: which clip plays; the clips' curves and events are not run.
+	// Legacy animation: the clips' curves and events are not run.
 	public sealed class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
 		public AnimationClip clip { get; set; }
-		internal string playing { get; private set; }
 
 		public AnimationState this[string name]
 		{
 			get
 			{
-				if (!m_States.TryGetValue(name, out AnimationState s)) m_States[name] = s = new AnimationState { name = name };
+				if (!m_States.TryGetValue(name, out AnimationState s)) m_States[name] = s = new AnimationState();
 				return s;
 			}
 		}
 
-		public bool Play()
-		{
-			if (clip == null) return false;
-			playing = clip.name;
-			return true;
-		}
-
-		public bool Play(string animation)
-		{
-			playing = animation;
-			return true;
-		}
-
-		public void Stop() => playing = null;
+		// Plays the default clip, if there is one.
+		public bool Play() => clip != null;
+		public bool Play(string animation) => true;
+		public void Stop() { }
 	}
 
 	public sealed class ParticleSystem : Component
@@ -141,20 +125,12 @@ namespace UnityEngine
 
 	public sealed class LineRenderer : Renderer
 	{
-		readonly List<Vector3> m_Positions = new List<Vector3> { Vector3.zero, Vector3.zero };
-
 		public float startWidth { get; set; } = 1f;
 		public float endWidth { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
 
-		public void SetPosition(int index, Vector3 position)
-		{
-			while (m_Positions.Count <= index) m_Positions.Add(Vector3.zero);
-			m_Positions[index] = position;
-		}
-
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+		// The line is not drawn, and nothing reads back its points or colours.
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetColors(Color start, Color end) { }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 	}
 
@@ -164,7 +140,7 @@ namespace UnityEngine
 		public LightShadows shadows { get; set; } = LightShadows.Soft;
 	}
 
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Soft }
 
 	public sealed class Projector : Behaviour
 	{
@@ -173,7 +149,8 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		internal float fieldOfView { get; set; } = 60f;
+		// Unity's default vertical field of view, in degrees.
+		const float FieldOfView = 60f;
 
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main => World.s_Components.OfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.tag == "MainCamera" && World.InScene(c.gameObject));
@@ -181,7 +158,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 pos)
 		{
 			float aspect = (float)Screen.width / Screen.height;
-			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+			float tan = (float)Math.Tan(FieldOfView * Math.PI / 360.0);
 			var dir = new Vector3((2f * pos.x / Screen.width - 1f) * tan * aspect, (2f * pos.y / Screen.height - 1f) * tan, 1f);
 			return new Ray(transform.position, transform.rotation * dir);
 		}
@@ -189,8 +166,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-
 		// A unit box scaled by the transform.
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
@@ -200,21 +175,19 @@ namespace UnityEngine
 		const float FixedStep = 0.02f;
 
 		public bool isKinematic { get; set; }
-		internal bool useGravity { get; set; } = true;
-		internal float mass { get; set; } = 1f;
 		internal Vector3 velocity { get; set; }
 		internal Vector3 angularVelocity { get; set; }
 
-		// A force acts over one physics step (0.02 s), as ForceMode.Force does.
-		public void AddForce(Vector3 force) => velocity += force * (FixedStep / mass);
-		public void AddTorque(Vector3 torque) => angularVelocity += torque * (FixedStep / mass);
+		// A force acts over one physics step (0.02 s), as ForceMode.Force does, on the default mass of 1.
+		public void AddForce(Vector3 force) => velocity += force * FixedStep;
+		public void AddTorque(Vector3 torque) => angularVelocity += torque * FixedStep;
 
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody rb in World.s_Components.OfType<Rigidbody>().ToList())
 			{
 				if (rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
-				if (rb.useGravity) rb.velocity += Physics.gravity * dt;
+				rb.velocity += Physics.gravity * dt;
 				rb.transform.position += rb.velocity * dt;
 				if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (dt * 180f / (float)Math.PI)) * rb.transform.rotation;
 			}
@@ -236,7 +209,7 @@ namespace UnityEngine
 			float best = maxDistance;
 			foreach (Collider c in World.s_Components.OfType<Collider>())
 			{
-				if (!c.enabled || !c.gameObject.activeInHierarchy || c.gameObject.layer == IgnoreRaycastLayer) continue;
+				if (!c.gameObject.activeInHierarchy || c.gameObject.layer == IgnoreRaycastLayer) continue;
 				if (HitBox(origin, d, c.bounds, out float dist) && dist <= best)
 				{
 					best = dist;

@@ -9,8 +9,6 @@ namespace StandIn
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 30f;
-
 		static DateTime s_StartUtc = DateTime.UtcNow;
 
 		// Raised once per frame, after Update, for stand-ins that run each frame (tweens, dispatchers).
@@ -20,6 +18,19 @@ namespace StandIn
 			remove => World.s_FrameUpdate -= value;
 		}
 
+		static readonly List<Action> s_NextFrame = new List<Action>();
+
+		// Runs the action once, in the next frame's FrameUpdate: how the stand-ins' services answer after
+		// the call returns, as their replies arrive later. Reset drops the answers still due, which
+		// belong to the old world's objects.
+		internal static void NextFrame(Action action)
+		{
+			Action run = null;
+			run = () => { FrameUpdate -= run; s_NextFrame.Remove(run); action(); };
+			s_NextFrame.Add(run);
+			FrameUpdate += run;
+		}
+
 		// Raised at the end of Reset, for stand-ins that keep state of their own.
 		public static event Action AfterReset;
 
@@ -27,6 +38,8 @@ namespace StandIn
 		// UTC now, the data folder set (null: env GAME_DATA_DIR, else a folder under $HOME).
 		public static void Reset(string dataDir = null)
 		{
+			foreach (Action run in s_NextFrame) FrameUpdate -= run;
+			s_NextFrame.Clear();
 			World.Reset();
 			Resources.Reset();
 			Time.Reset();
@@ -50,7 +63,7 @@ namespace StandIn
 		// Runs the frames of that many seconds; stops early once the game asks to quit.
 		public static void Run(float seconds)
 		{
-			int frames = (int)Math.Round(seconds / FrameTime);
+			int frames = (int)Math.Round(seconds / Time.FrameTime);
 			for (int i = 0; i < frames && !QuitRequested; i++) RunFrame();
 		}
 
@@ -82,7 +95,6 @@ namespace StandIn
 		{
 			Input.s_Pos = new Vector2(x, y);
 			Input.s_Held = false;
-			Input.s_UpThisFrame = true;
 			GUI.s_Click = new Vector2(x, y);
 			RunFrame();
 		}

@@ -20,7 +20,6 @@ namespace UnityEngine.Networking
 
 		internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
 
-		public bool isDone => webRequest.isDone;
 		public override bool keepWaiting => !webRequest.isDone;
 	}
 
@@ -64,15 +63,8 @@ namespace UnityEngine.Networking
 		{
 			if (m_Sent) throw new InvalidOperationException("UnityWebRequest has already been sent; its method cannot be changed");
 			m_Sent = true;
-			var operation = new UnityWebRequestAsyncOperation(this);
-			Action done = null;
-			done = () =>
-			{
-				Engine.FrameUpdate -= done;
-				Complete();
-			};
-			Engine.FrameUpdate += done;
-			return operation;
+			Engine.NextFrame(Complete);
+			return new UnityWebRequestAsyncOperation(this);
 		}
 
 		void Complete()

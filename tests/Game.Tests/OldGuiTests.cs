@@ -21,27 +21,11 @@ public class OldGuiTests : GameTest
 	static void ClickOn(string text)
 	{
 		GuiDraw d = Engine.LastFrameDraws.Last(x => x.Text == text || x.Texture == text);
-		Engine.Click(d.Rect.center.x, d.Rect.center.y);
+		ClickDraw(d);
 		Engine.RunFrame();
-	}
-
-	static void Tap(int times)
-	{
-		for (int i = 0; i < times; i++) Engine.Click(Screen.width / 2f, Screen.height / 2f);
 	}
 
 	static T Live<T>() where T : Component => Engine.Components<T>().Single();
-
-	// The app quits and starts again on this data folder; without its local save it starts as a
-	// new install (the data folder also holds the service stand-ins' files).
-	void Restart(bool keepLocalSave = true)
-	{
-		Engine.Quit();
-		Engine.Reset(DataDir);
-		if (!keepLocalSave) File.Delete(Path.Combine(DataDir, "save.json"));
-		MainScene.Build();
-		Engine.RunFrame();
-	}
 
 	[Fact]
 	public void MainScreenButtonsOpenEachOldMenuWithItsRows()
@@ -308,7 +292,8 @@ public class OldGuiTests : GameTest
 		Live<UISimplePopup>().OnConfirmButton();
 
 		// Kept here, so this device's save went over the synced one; on the next device it is offered.
-		Tap(3);
+		// Five taps earn more than two even when both of those crit.
+		Tap(5);
 		PFCloudSave.ForceSave();
 		Engine.Run(1f);
 		double kept = GameData.totalPicks;

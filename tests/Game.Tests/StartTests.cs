@@ -15,15 +15,6 @@ using Xunit;
 // server time, cheat detection and the debug menu [P].
 public class StartTests : GameTest
 {
-	// "quit", then a new start on the same data folder, as a second run of the host.
-	void Restart()
-	{
-		Engine.Quit();
-		Engine.Reset(DataDir);
-		MainScene.Build();
-		Engine.RunFrame();
-	}
-
 	// Runs frames until the condition holds; the balance is read on its own thread.
 	static bool RunUntil(Func<bool> condition, double seconds = 2)
 	{
@@ -41,8 +32,6 @@ public class StartTests : GameTest
 		try { return JsonConvert.DeserializeObject<GameBalance>(File.ReadAllText(path)); }
 		catch (Exception) { return null; }
 	}
-
-	static void Tap() => Engine.Click(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
 
 	static GameBalance SignedBalance(Action<GameBalance> change)
 	{
@@ -162,24 +151,6 @@ public class StartTests : GameTest
 		PickSyncController.m_LastBlockEmpty = PickSyncController.m_LastBlockEmpty.AddSeconds(-GameBalance.gameBalance.pickSinkRefillTime);
 		Engine.Run(1);
 		Assert.False(PickSyncController.IsPickStoreClosed());
-	}
-
-	[Fact]
-	public void TimeAwayIsOfferedAsTheIdleRewardAndATapCreditsIt()
-	{
-		GameData.ppsEquipmentLevels[0] = 1;
-		GameData.updatePPS();
-		Engine.Pause(3600);
-		Engine.Run(3);
-		Assert.NotNull(GameObject.Find("rewardGUI"));
-
-		// The first idle reward opens with the hopper's introduction and its Continue button.
-		Engine.Click(540, 1159);
-		Engine.Run(3);
-		Tap();
-		Engine.Run(5);
-		Assert.Null(GameObject.Find("rewardGUI"));
-		Assert.InRange(GameData.currentPicks, 3600 * GameData.picksPS, 3620 * GameData.picksPS);
 	}
 
 	[Fact]
