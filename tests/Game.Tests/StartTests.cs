@@ -115,6 +115,10 @@ public class StartTests : GameTest
 		Assert.Equal(120, GameData.currentPicks);
 		GameData.CloudLoadEncryptPrefs(more);
 		Assert.Equal(150, GameData.currentPicks);
+
+		// A cloud snapshot carries the scene controllers' state as it is now, not the last local save's.
+		BossControllerNew.LoadFromSave(42, 0, 0);
+		Assert.Equal(42, (int)JObject.Parse(EncryptPrefs.PrepareSaveDataForPF())["gameData"]["bossBlocks"]);
 	}
 
 	[Fact]
