@@ -177,6 +177,7 @@ public class ChestStoreView
   #region Drawing Methods
   public void updateData()
   {
+    dailyRewardAvailable = GameData.freePicksAdLastDay != UnbiasedTime.Instance.UtcNow().DayOfYear;
   }
 
   //Method manages drawing operations for screen
@@ -279,6 +280,8 @@ public class ChestStoreView
       // Progression and power are reset before the ad is shown, regardless of whether the ad
       // finishes.
       PickaxePowerController.ResetProgressionAndPower();
+      AdsController.AdCompletedEvent -= OnAdCompleted;
+      AdsController.AdCompletedEvent += OnAdCompleted;
       AdsController.ShowAdForPlacement(AdsController.AdPlacements.FreePicks);
     }
 
@@ -290,6 +293,25 @@ public class ChestStoreView
 
   }
 
+
+  /// <summary>
+  /// A watched free picks video shows the reward alert, whose Okay credits the picks: picks per
+  /// second for FreePicksAdSeconds (at least FreePicksAdMinimum), five times that on the first
+  /// watch of the day.
+  /// </summary>
+  static void OnAdCompleted(AdsController.AdPlacements placement)
+  {
+    if (placement != AdsController.AdPlacements.FreePicks)
+      return;
+    AdsController.AdCompletedEvent -= OnAdCompleted;
+    double reward = System.Math.Floor(System.Math.Max(GameData.picksPS * GameBalance.gameBalance.FreePicksAdSeconds, GameBalance.gameBalance.FreePicksAdMinimum));
+    alertGUIView.uAlert alert = new alertGUIView.uAlert(alertGUIView.uAlertType.AdReward, "Free Picks!", reward.ToString("0"));
+    int today = UnbiasedTime.Instance.UtcNow().DayOfYear;
+    alert.dailyBonus = GameData.freePicksAdLastDay != today;
+    alert.picksReward = alert.dailyBonus ? reward * 5 : reward;
+    GameData.freePicksAdLastDay = today;
+    ResourceManager.alertViewGUI.showAlert(alert);
+  }
 
   /// <summary>
   /// Moves each rect left 5% of its width, then right, then back over 0.2 seconds; local input flag

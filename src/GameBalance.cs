@@ -1750,6 +1750,12 @@ public class GameBalance
     [JsonProperty("rmLim")] public int RunicMachineWatchLimit = 5;
     [JsonProperty("rmRew")] public int RunicMachineReward = 5;
     [JsonProperty("rmRewE")] public int RunicMachineRewardElite = 10;
+    /// <summary>
+    /// The free picks video gives this many seconds of picks per second, and no less than the
+    /// minimum (a new player earns no picks per second); five times that on the first watch of a day.
+    /// </summary>
+    [JsonProperty("fpAdSec")] public int FreePicksAdSeconds = 600;
+    [JsonProperty("fpAdMin")] public int FreePicksAdMinimum = 500;
     [JsonProperty("bsTime")] public int BossTimerBase = 3600;
     [JsonProperty("bsBlk")] public int BossBlockRequirement = 100;
     [JsonProperty("bsTutBlk")] public int tutBlocksRequiredForBoss = 10;

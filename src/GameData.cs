@@ -74,6 +74,7 @@ public static class GameData
     public static int creepersExploded;
     public static int runicMachineWatchCount;
     public static int runicMachineLastDay;
+    public static int freePicksAdLastDay;
     public static int ratePopUpDayOfYear;
     public static int lastSyncImportantPopupDay;
     public static int FestiveEggsOpened;
@@ -230,7 +231,7 @@ public static class GameData
         HopperLevel = BlockDoublerLevel = 0;
         FuelMultiplier = LighterMultiplier = 0f;
         daysRewardedStreak = maxRewardStreak = lastDailyDayRewarded = lastGemReward = 0;
-        creepersExploded = runicMachineWatchCount = runicMachineLastDay = ratePopUpDayOfYear = lastSyncImportantPopupDay = 0;
+        creepersExploded = runicMachineWatchCount = runicMachineLastDay = freePicksAdLastDay = ratePopUpDayOfYear = lastSyncImportantPopupDay = 0;
         FestiveEggsOpened = GoldFestiveEggsOpened = 0;
         ocelotsPetted = tumbleweedKilled = starfishKilled = guardianKilled = asteroidKilled = pushDismissCount = 0;
         magicCrumbs = tutorialRunicClaimed = false;

@@ -127,6 +127,22 @@ public class OldGuiTests : GameTest
 	}
 
 	[Fact]
+	public void FreePicksVideoPaysOnOkayFiveTimesOnTheDaysFirstWatch()
+	{
+		int reward = GameBalance.gameBalance.FreePicksAdMinimum;
+		Engine.Run(6f);
+		ClickOn("Chests");
+		for (int watch = 0; watch < 2; watch++)
+		{
+			ClickOn("FREE PICKS");
+			Engine.Run(1f);
+			Assert.Equal(watch == 0, Drawn("BONUS:\nFirst watch of the day"));
+			ClickOn("Okay");
+		}
+		Assert.Equal(6 * reward, GameData.currentPicks);
+	}
+
+	[Fact]
 	public void AchievementConsentRecordsTheAnswer()
 	{
 		UIScreenManager.Instance.Show("UIAchievePopup");
