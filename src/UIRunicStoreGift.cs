@@ -16,6 +16,8 @@ public class UIRunicStoreGift : MonoBehaviour
 
     public void OnButtonPress()
     {
+        RunicDust.Award(GameBalance.gameBalance.RunicCount_Free, RunicDust.RunicRewardOrigins.Other);
+        GameData.tutorialRunicClaimed = true;
         gameObject.SetActive(false);
     }
 }

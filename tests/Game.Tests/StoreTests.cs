@@ -48,6 +48,19 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
+	public void RunicStoreGiftPaysOnceAndStaysClaimed()
+	{
+		OpenRunicTab();
+		Engine.Components<UIRunicStoreGift>()[0].OnButtonPress();
+		Assert.Equal(GameBalance.gameBalance.RunicCount_Free, Runic);
+
+		Restart();
+		OpenRunicTab();
+		Assert.False(Engine.Components<UIRunicStoreGift>()[0].gameObject.activeSelf);
+		Assert.Equal(GameBalance.gameBalance.RunicCount_Free, Runic);
+	}
+
+	[Fact]
 	public void OnlyAPaidPurchaseVerifiedByTheServerGivesRunicAndOnlyOnce()
 	{
 		StoreInventory.TestPaysNext = true;
