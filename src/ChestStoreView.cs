@@ -133,6 +133,7 @@ public class ChestStoreView
     videoAdText = "FREE PICKS";
     sChestTitle = "Small Chest";
     bChestTitle = "Large Chest";
+    bChestCost = ChestController.instance.GetRunicCostForIAPChestSize(ChestSize.diamond_premium).ToString();
 
     //Define Textures
     AdButtonImg = ResourceManager.buttonTexture;
@@ -246,13 +247,26 @@ public class ChestStoreView
   #region Utility Methods
 
   /// <summary>
-  /// While a pickaxe power is active, a popup is shown instead of continuing the purchase.
+  /// While a pickaxe power is active, a popup is shown instead of continuing the purchase. The small
+  /// chest is the gold premium chest, or the season's premium chest where ChestController swaps
+  /// sizes for a season.
   /// </summary>
   void buySmallChest()
   {
     if (PickaxePowerController.IsActive)
     {
       UISimplePopup.CreatePopup("UI_POPUP/PICKAXE_POWER_ACTIVE_TITLE", "UI_POPUP/PICKAXE_POWER_ACTIVE_BODY", true, null);
+    }
+    else
+    {
+      switch (GameData.ACTIVE_SEASON)
+      {
+        case SpecialEvent.Halloween: buyPremiumChest(ChestSize.pumpkin_premium); break;
+        case SpecialEvent.Harvest: buyPremiumChest(ChestSize.harvest_premium); break;
+        case SpecialEvent.Winter:
+        case SpecialEvent.NewYear: buyPremiumChest(ChestSize.winter_premium); break;
+        default: buyPremiumChest(ChestSize.gold_premium); break;
+      }
     }
   }
 
@@ -263,6 +277,17 @@ public class ChestStoreView
     {
       UISimplePopup.CreatePopup("UI_POPUP/PICKAXE_POWER_ACTIVE_TITLE", "UI_POPUP/PICKAXE_POWER_ACTIVE_BODY", true, null);
     }
+    else
+    {
+      buyPremiumChest(ChestSize.diamond_premium);
+    }
+  }
+
+  //Spends the premium chest's runic through the confirmation (refused when short), then opens it.
+  void buyPremiumChest(ChestSize size)
+  {
+    UISpendRunicPopup.CreateModal("UI_POPUP/SPENDRUNIC_CHEST_TITLE", "UI_POPUP/SPENDRUNIC_CHEST_BODY", size.ToString(),
+      ChestController.instance.GetRunicCostForIAPChestSize(size), () => ChestController.instance.StartChestOpen(size), null);
   }
 
   void infoButton()

@@ -143,6 +143,24 @@ public class OldGuiTests : GameTest
 	}
 
 	[Fact]
+	public void PremiumChestIsRefusedShortOfRunicAndOpensForItsPrice()
+	{
+		int price = GameBalance.gameBalance.DiamondPremiumChestCost;
+		ClickOn("Chests");
+		Assert.True(Drawn(price.ToString()));
+		for (int runic = 0; runic <= price; runic += price)
+		{
+			RunicDust.Award(runic, RunicDust.RunicRewardOrigins.Other);
+			ClickOn("Large Chest");
+			Live<UISpendRunicPopup>().OnSpendButton();
+			Engine.RunFrame();
+			Assert.Equal(0, RunicDust.GetCount());
+			Assert.Equal(runic / price, RecordsController.GetIntRecord(Record.ChestsOpened));
+		}
+		Assert.Single(Engine.Components<ChestAnimationNew>());
+	}
+
+	[Fact]
 	public void AchievementConsentRecordsTheAnswer()
 	{
 		UIScreenManager.Instance.Show("UIAchievePopup");
