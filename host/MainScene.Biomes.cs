@@ -20,7 +20,7 @@ public static partial class MainScene
 
 		Engine.AddComponent<UIDiscoveryPopup>(Screen("UIDiscoveryPopup"), p =>
 		{
-			p.slices = new[] { "Common", "Wood", "Common", "Epic" }.Select(n => Resources.Load<PieSliceAwardCategory>("ScriptableObjects/PieSlices/" + n)).ToArray();
+			p.slices = new[] { "Common", "Wood", "Common", "Epic" }.Select(n => UnityEngine.Object.Instantiate(Resources.Load<PieSliceAwardCategory>("ScriptableObjects/PieSlices/" + n))).ToArray();
 			p.sliceItems = new[] { Child<UIPieSliceRewardItem>(p.wheel, "slice") };
 		});
 

@@ -76,6 +76,8 @@ public static class Program
 		{
 			if (!m.IsStatic && target == null) throw new ArgumentException($"no live {tokens[0].Substring(0, dot)}");
 			// While a click block is up (a boss fight, a chest opening), the screens' canvas takes no clicks.
+			// A press can't reach what isn't shown: an inactive object or a disabled behaviour.
+			if (!m.IsStatic && target is Component h && (!h.gameObject.activeInHierarchy || (h is Behaviour e && !e.enabled))) { Console.WriteLine("hidden"); return; }
 			if (!m.IsStatic && UIScreenManager.ClickBlocked && target is Component c && c.transform.IsChildOf(UIScreenManager.Instance.transform)) { Console.WriteLine("blocked"); return; }
 			object[] values = Convert(m.GetParameters(), args);
 			if (values == null) continue;

@@ -84,6 +84,6 @@ class DiscoveryController : SingletonBehaviour<DiscoveryController>
 		item_level = item.playerData.Level;
 		float upgradePerc = (float) item_level / (item_level + 20);
 		double increase = instance.blockProgressReq - (instance.blockProgressReq * upgradePerc);
-		return instance.blockProgressReq;
+		return (int)increase;
 	}
 }

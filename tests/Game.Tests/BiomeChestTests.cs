@@ -171,6 +171,21 @@ public class BiomeChestTests : GameTest
 		Assert.True(GameData.activeBlockInventory.Sum() > blocks || ChestController.instance.GetNumActiveChests() == 1);
 	}
 
+	// J25: each Daring Doodad level lowers the blocks between discoveries (100, at level 20 half).
+	[Fact]
+	public void TheDaringDoodadLowersTheDiscoveryBlockRequirement()
+	{
+		CompleteAllTutorials();
+		BreakBlocksUntil(() => Engine.Components<MobGameObject>().Count > 0, 3000);
+		MythicalPPSItemType doodad = MythicalPPSItemType.DaringDoodadOfDiscovery;
+		GameData.AddBlockToInventory(GameBalance.gameBalance.mythicItemBalance[doodad].BlockCostType, 25 * 20);
+		for (int i = 0; i < 20; i++) Assert.True(MythicalBlockController.LevelUpItem(doodad));
+
+		// Past the requirement each break rolls for the mob instead of counting.
+		BreakBlocksUntil(() => false, 60);
+		Assert.InRange(DiscoveryController.discoveryBlockProgress, 0, 50);
+	}
+
 	[Fact]
 	public void DiscoveredChestIsTimedAndOpened()
 	{
