@@ -1,4 +1,5 @@
 using System;
+using StandIn;
 using Story;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,10 +19,19 @@ public static partial class MainScene
 		Screen("WelcomeToV33Modal", typeof(UIWelcomeToV33Modal));
 		Screen("Version35Harvest2017", typeof(UIVersion35Harvest2017));
 		Screen("Version37Winter2017", typeof(UIVersion37Winter2017));
-		Prefab("UI/Tutorials/" + FTETutorial_1.PrefabName, typeof(FTETutorial_1));
-		Prefab("UI/Tutorials/FTETutorial_9", typeof(FTETutorial_9));
-		Prefab("UI/Tutorials/FTETutorial_8", typeof(FTETutorial_8));
+		Tutorial<FTETutorial_1>(FTETutorial_1.PrefabName);
+		Tutorial<FTETutorial_9>("FTETutorial_9");
+		Tutorial<FTETutorial_8>("FTETutorial_8");
 	}
+
+	// A first-time step's prefab with its finger (hidden until the step shows it, then seen at once).
+	static void Tutorial<T>(string name) where T : FTETutorialStep => Engine.AddComponent<T>(Prefab("UI/Tutorials/" + name), t =>
+	{
+		UIFTEFinger finger = Child<UIFTEFinger>(t, "UIFTEFinger");
+		finger.AwakeWithAlpha = true;
+		finger.gameObject.SetActive(false);
+		SetField(t, "Finger", finger);
+	});
 
 	static partial void BuildScreens()
 	{

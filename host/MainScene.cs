@@ -89,6 +89,9 @@ public static partial class MainScene
 			h.mapHighlight = Child<HUDButtonHighlight>(h, "mapHighlight");
 			h.settingsHighlight = Child<HUDButtonHighlight>(h, "settingsHighlight");
 			foreach (GameObject pip in new[] { h.inventoryPipRoot, h.storePipRoot, h.biomePipRoot, h.chestPipRoot }) pip.SetActive(false);
+			// The bottom bar's six buttons, left to right, in the canvas's centred coordinates.
+			RectTransform[] places = { h.invLoc, h.storeLoc, h.playerLoc, h.chestLoc, h.mapLoc, h.settingsLoc };
+			for (int i = 0; i < places.Length; i++) places[i].anchoredPosition = new Vector2(180f * i - 450f, -860f);
 		});
 		foreach (Type counter in new[] { typeof(UIPickCount), typeof(UIRunicCount), typeof(UIEnderPearl), typeof(UIArtifactDustCount), typeof(UIBossReadyIndicator), typeof(UIHUDFurnaceIndicator) })
 			Child(hud.transform, counter.Name).AddComponent(counter);

@@ -75,9 +75,9 @@ public static class Program
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == method))
 		{
 			if (!m.IsStatic && target == null) throw new ArgumentException($"no live {tokens[0].Substring(0, dot)}");
-			// While a click block is up (a boss fight, a chest opening), the screens' canvas takes no clicks.
 			// A press can't reach what isn't shown: an inactive object or a disabled behaviour.
-			if (!m.IsStatic && target is Component h && (!h.gameObject.activeInHierarchy || (h is Behaviour e && !e.enabled))) { Console.WriteLine("hidden"); return; }
+			if (!m.IsStatic && target is Component h && Hidden(h)) { Console.WriteLine("hidden"); return; }
+			// While a click block is up (a boss fight, a chest opening), the screens' canvas takes no clicks.
 			if (!m.IsStatic && UIScreenManager.ClickBlocked && target is Component c && c.transform.IsChildOf(UIScreenManager.Instance.transform)) { Console.WriteLine("blocked"); return; }
 			object[] values = Convert(m.GetParameters(), args);
 			if (values == null) continue;
@@ -87,6 +87,8 @@ public static class Program
 		}
 		throw new ArgumentException($"no public {type.Name}.{method} taking {args.Length} argument(s)");
 	}
+
+	static bool Hidden(Component c) => !c.gameObject.activeInHierarchy || (c is Behaviour b && !b.enabled);
 
 	static object[] Convert(ParameterInfo[] ps, string[] args)
 	{
@@ -164,6 +166,6 @@ public static class Program
 
 		Console.WriteLine("-- components --");
 		foreach (Component c in Engine.Components(typeof(Component)).Where(c => c.GetType().Assembly == GameAssembly))
-			Console.WriteLine($"  {c.GetType().Name}#{Engine.Components(c.GetType()).IndexOf(c)} {Engine.PathOf(c.gameObject)}");
+			Console.WriteLine($"  {c.GetType().Name}#{Engine.Components(c.GetType()).IndexOf(c)} {Engine.PathOf(c.gameObject)}{(Hidden(c) ? " (hidden)" : "")}");
 	}
 }

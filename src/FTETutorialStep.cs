@@ -3,17 +3,22 @@ using UnityEngine;
 /// <summary>
 /// A first-time tutorial step (a prefab under "UI/Tutorials/"): while its tutorials are still to do
 /// it shows with only its own HUD buttons working; its action completes them and the next step's
-/// prefab shows (none: the tutorials close). A completed step passes on at once.
+/// prefab shows (none: the tutorials close). A completed step passes on at once. Its finger taps at
+/// what the step points at, over a click blocker where every HUD button is off; done, it hides.
 /// </summary>
 public abstract class FTETutorialStep : MonoBehaviour
 {
     [SerializeField] protected TutorialType[] Completes;
     [SerializeField] protected string NextTutorial = "";
+    [SerializeField] protected UIFTEFinger Finger;
 
     private bool m_done;
 
     // The HUD buttons that stay off while the step shows.
     protected abstract UIHUDController.MenuButtonDisabledState DisabledButtons { get; }
+
+    // The HUD button the finger points at; none: the block, at the screen's centre.
+    protected virtual RectTransform FingerTarget => null;
 
     protected virtual void Start()
     {
@@ -25,6 +30,14 @@ public abstract class FTETutorialStep : MonoBehaviour
         if (UIHUDController.Instance != null)
         {
             UIHUDController.Instance.SetButtonStatus(DisabledButtons);
+        }
+        if (Finger != null)
+        {
+            Finger.ActivateWithAnimation(FingerTarget != null ? FingerTarget.anchoredPosition : Vector2.zero, FingerAnimation.Tap);
+            if (DisabledButtons == UIHUDController.MenuButtonDisabledState.All)
+            {
+                Finger.SetupClickBlocker();
+            }
         }
     }
 
@@ -47,6 +60,11 @@ public abstract class FTETutorialStep : MonoBehaviour
             return;
         }
         m_done = true;
+        if (Finger != null)
+        {
+            Finger.DisableClickBlocker();
+            Finger.gameObject.SetActive(false);
+        }
         foreach (TutorialType tutorial in Completes)
         {
             TutorialController.DisableTutorial(tutorial);

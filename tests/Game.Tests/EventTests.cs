@@ -152,6 +152,7 @@ public class EventTests : GameTest
 	{
 		Engine.RunFrame();
 		Assert.Single(Engine.Components<FTETutorial_1>());
+		Assert.True(Engine.Components<UIFTEFinger>().Single().gameObject.activeInHierarchy);
 		UIHUDController.Instance.ToggleStore();
 		Assert.Equal("Main", ActiveScreen());
 
@@ -160,6 +161,7 @@ public class EventTests : GameTest
 		Assert.False(TutorialController.IsTutorialEnabled(TutorialType.FTE1_swing));
 		Assert.Empty(Engine.Components<FTETutorial_1>());
 		Assert.Single(Engine.Components<FTETutorial_9>());
+		Assert.Equal(UIHUDController.Instance.invLoc.anchoredPosition, Engine.Components<UIFTEFinger>().Single().RootTransform.anchoredPosition);
 		UIHUDController.Instance.ToggleInventory();
 		Engine.RunFrame();
 		Assert.Single(Engine.Components<FTETutorial_8>());
