@@ -56,13 +56,19 @@ public static partial class MainScene
 		Add<FadeGUI>();
 		Add<CloudSave>();
 		Add<alertGUIView>();
-		Add<InventoryPop>(p => { p.tweenPopTemplate.AddComponent<Image>(); p.tweenPopLocations = Array.ConvertAll(new int[6], i => Child<RectTransform>(p, "tweenPopLocation")); });
+		Add<InventoryPop>(p =>
+		{
+			p.tweenPopTemplate.AddComponent<Image>();
+			p.tweenPopLocations = Array.ConvertAll(new int[6], i => Child<RectTransform>(p, "tweenPopLocation"));
+			p.killfeedTemplate.AddComponent<RectTransform>();
+			p.killfeedTemplate.AddComponent<UIKillfeedWidget>();
+		});
 		Add<GUI_imagePulse>();
 		Add<GUI_pointsHUD>();
 		Add<BreadcrumbGUI>();
 		Add<GUIextensions>();
 		Add<AbilityGUIController>();
-		Add<PickaxeScript>("Pickaxe");
+		Add<PickaxeScript>("Pickaxe", p => SetField(Resources.Load<GameObject>("Model/Pickaxes/MythicHammerPickaxe").GetComponent<MythicHammerScript>(), "PickaxeParentScript", p));
 		Add<TapClickArea>();
 		var debug = new GameObject("UIDebugMenu");
 		GUITest guiTest = debug.AddComponent<GUITest>();
@@ -135,6 +141,9 @@ public static partial class MainScene
 	// Sets a private [SerializeField] of a scene component, as the scene file does.
 	static void SetField(object target, string field, object value) =>
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
+	static T Field<T>(object target, string field) =>
+		(T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 
 	// The primary screens the HUD opens, as the scene has them: tabbed windows whose tab objects
 	// each area fills with its components (Tab), and plain screens that an area fills (ScreenRoot).

@@ -204,6 +204,25 @@ public class MiningTests : GameTest
 		Assert.Equal(1, Record(global::Record.PickaxePowerUses));
 	}
 
+	// J6: the power on Lightning runs its own storm: the light dims, then the screen flashes white.
+	[Fact]
+	public void ThePowerOnLightningDimsTheLightThenFlashes()
+	{
+		PickaxeController.UpgradePickaxe(Pickaxe.Lightning);
+		UIScreenManager.Instance.Show("InventoryMenu");
+		Engine.RunFrame();
+		InventoryItem(Pickaxe.Lightning).OnPickAxeClick();
+		Engine.Run(1f);
+		UIScreenManager.Instance.BackToRoot();
+		Tap(PickaxePowerController.HITS_TO_FILL);
+		Assert.True(PickaxePowerController.IsActive);
+
+		Engine.Run(1f);
+		Assert.InRange(MasterLightScript.Instance.sceneLight.intensity, 0f, 0.9f);
+		Engine.Run(0.6f);
+		Assert.Contains(Engine.LastFrameDraws, d => d.Kind == "Texture" && d.Rect.width == Screen.width && d.Rect.height == Screen.height);
+	}
+
 	[Fact]
 	public void FuelLengthensThePowerAndLighterShortensTheCooldown()
 	{
