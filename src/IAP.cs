@@ -1,5 +1,6 @@
 /// <summary>
-/// Store products. Order of the packs in RunicStoreView.
+/// Store products. Order of the packs in RunicStoreView; EliteSubscription is the 'Elite'
+/// subscription.
 /// </summary>
 public enum IAP
 {
@@ -7,5 +8,6 @@ public enum IAP
   RunicMed,
   RunicLarge,
   RunicXLarge,
-  RunicXXLarge
+  RunicXXLarge,
+  EliteSubscription
 }

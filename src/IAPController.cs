@@ -5,10 +5,10 @@ using Soomla.Store;
 using UnityEngine.Purchasing;
 
 /// <summary>
-/// Store purchases of the runic packs: prices, the runic each pack gives, and the purchase itself.
-/// A purchase goes to the store; a paid one is validated by the studio API (PFRecieptValidation)
-/// and only a verified one gives the pack's runic, once per purchase. The PurchasePopup shows how
-/// it went.
+/// Store purchases of the runic packs and the subscription: prices, the runic each pack gives, and
+/// the purchase itself. A purchase goes to the store; a paid one is validated by the studio API
+/// (PFRecieptValidation) and only a verified one gives the pack's runic, or the subscription, once
+/// per purchase. The PurchasePopup shows how it went.
 /// </summary>
 public static class IAPController
 {
@@ -21,7 +21,8 @@ public static class IAPController
         { IAP.RunicMed, 299 },
         { IAP.RunicLarge, 699 },
         { IAP.RunicXLarge, 1499 },
-        { IAP.RunicXXLarge, 2999 }
+        { IAP.RunicXXLarge, 2999 },
+        { IAP.EliteSubscription, 499 }
     };
 
     /// <summary>
@@ -66,12 +67,9 @@ public static class IAPController
         }
     }
 
-    /// <summary>
-    /// No product of this store is a subscription.
-    /// </summary>
     public static bool IsSubscriptonIAP(IAP iap)
     {
-        return false;
+        return iap == IAP.EliteSubscription;
     }
 
     public static float PurchaseIntToFloat(int cost)
@@ -160,7 +158,16 @@ public static class IAPController
             return;
         }
 
-        RunicDust.Award(RunicRewardForIAP(iap), RunicDust.RunicRewardOrigins.IAP);
+        if (IsSubscriptonIAP(iap))
+        {
+            // It runs for a month from now, by the server's clock.
+            DateTime start = PFServerTime.CurrentEstimatedServerDateTime;
+            SubscriptionIAPController.SetSubscriptionStatus(true, SubscriptionIAPController.PreviousSubscriber, start, start.AddMonths(1));
+        }
+        else
+        {
+            RunicDust.Award(RunicRewardForIAP(iap), RunicDust.RunicRewardOrigins.IAP);
+        }
         RecordsController.IncrementRecord(Record.IAPsAwarded);
         AudioManager.Play(ResourceManager.AudioLabel.IAPBuy);
     }

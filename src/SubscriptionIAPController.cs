@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// The 'Elite' subscription's status as the store reports it. The store sells no subscription, so
-/// each game load finds the player not subscribed; only SetSubscriptionStatus changes that.
+/// The 'Elite' subscription's status as the store reports it. Each game load finds the player not
+/// subscribed; only a verified subscription purchase (IAPController) changes that.
 /// </summary>
 public static class SubscriptionIAPController
 {
@@ -19,9 +19,9 @@ public static class SubscriptionIAPController
     }
 
     /// <summary>
-    /// Test-only: the status the store would report (dates in UTC).
+    /// The status the store reports (dates in UTC): set by the game's purchase path and by tests.
     /// </summary>
-    public static void SetSubscriptionStatus(bool subscribed, bool previousSubscriber, DateTime start, DateTime end)
+    internal static void SetSubscriptionStatus(bool subscribed, bool previousSubscriber, DateTime start, DateTime end)
     {
         bool changed = subscribed != IsSubscribed || previousSubscriber != PreviousSubscriber || start != SubStartDate || end != SubEndDate;
         IsSubscribed = subscribed;

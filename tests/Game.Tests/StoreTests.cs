@@ -85,24 +85,35 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void SubscriberRunicDripAccruesDailyAndIsCollected()
+	public void SubscriptionBoughtInItsPopupDripsRunicThatItsCollectGivesOnce()
 	{
-		DateTime now = PauseUntilNine();
-		SubscriptionIAPController.SetSubscriptionStatus(true, false, now.AddDays(-3), now.AddDays(30));
-		int drip = GameBalance.gameBalance.SubscriptionRunicDrip;
+		PauseUntilNine();
+		OpenRunicTab();
+		Pack(IAP.EliteSubscription).OnButtonPress();
+		UISubscriptionPopup popup = UIScreenManager.Instance.GetScreenComponent<UISubscriptionPopup>();
+		popup.OnCollectButton();
+		Assert.Equal(0, Runic);
 
-		EliteSubController.Instance.CollectRunicInQueue();
+		StoreInventory.TestPaysNext = true;
+		popup.OnBuyButton();
+		Engine.Run(0.5f);
+		Assert.True(SubscriptionIAPController.IsSubscribed);
+		Assert.False(Pack(IAP.EliteSubscription).gameObject.activeSelf);
+
+		int drip = GameBalance.gameBalance.SubscriptionRunicDrip, cap = GameBalance.gameBalance.SubscriptionRunicCap;
+		popup.OnCollectButton();
 		Assert.Equal(drip, Runic);
-		Assert.Equal(0, EliteSubController.Instance.GetRunicInQueue());
 
 		Engine.Pause(2 * 86400);
-		Assert.Equal(2 * drip, EliteSubController.Instance.GetRunicInQueue());
-		EliteSubController.Instance.CollectRunicInQueue();
+		Engine.RunFrame();
+		Assert.Equal((2 * drip).ToString(), popup.queueText.text);
+		popup.OnCollectButton();
+		popup.OnCollectButton();
 		Assert.Equal(3 * drip, Runic);
 
-		SubscriptionIAPController.SetSubscriptionStatus(false, false, DateTime.MinValue, DateTime.MinValue);
-		Engine.Pause(2 * 86400);
-		Assert.Equal(0, EliteSubController.Instance.GetRunicInQueue());
+		Engine.Pause(90 * 86400);
+		popup.OnCollectButton();
+		Assert.Equal(3 * drip + cap, Runic);
 	}
 
 	[Fact]
