@@ -38,6 +38,7 @@ public static class Program
 		{
 			case "tap": Engine.Click(Screen.width / 2f, Screen.height / 2f); break;
 			case "click": Engine.Click(Number(words[1]), Number(words[2])); Engine.RunFrame(); break;
+			case "drag": string[] d = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries); Engine.Drag(Number(d[1]), Number(d[2]), Number(d[3]), Number(d[4])); Engine.RunFrame(); break;
 			case "wait": Engine.Run(Number(words[1])); break;
 			case "pause": Engine.Pause(Number(words[1])); Engine.RunFrame(); break;
 			case "call": Call(line.Substring(4).Trim()); Engine.RunFrame(); break;

@@ -222,10 +222,12 @@ public class SocialMenu
 
 	private void AboutAction()
 	{
+		ResourceManager.mainGUI.OpenMenu(mainGUI.MenuView.About);
 	}
 
 	private void FAQAction()
 	{
+		ResourceManager.mainGUI.OpenMenu(mainGUI.MenuView.FAQ);
 	}
 
 	private void DailyAction()

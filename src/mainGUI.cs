@@ -30,10 +30,10 @@ public class mainGUI : MonoBehaviour
 	public enum MenuView
 	{
 		None,
+		Inventory,
 		Biomes,
 		PickaxeStore,
 		Pickaxes,
-		Inventory,
 		Gear,
 		Chests,
 		RunicStore,
@@ -41,17 +41,18 @@ public class mainGUI : MonoBehaviour
 		Settings,
 		Statistics,
 		About,
-		FAQ,
-		Info
+		FAQ
 	}
 
-	static readonly string[] menuLabels = { "", "Biomes", "Pick Store", "Pickaxes", "Blocks", "Gear", "Chests", "Runic", "Social", "Settings", "Stats", "About", "FAQ", "Info" };
+	static readonly string[] menuLabels = { "", "Blocks", "Biomes", "Pick Store", "Pickaxes", "Gear", "Chests", "Runic", "Social", "Settings", "Stats", "About", "FAQ" };
 
 	const int BUTTONS_PER_ROW = 7;
 	// PopupViewController draws at this depth; anything drawn deeper is muted while a popup shows.
 	const int POPUP_DEPTH = 2;
 	// alertGUIView draws at this depth and turns GUIinteractionEnabled off while an alert shows.
 	const int ALERT_DEPTH = 0;
+	// A list keeps the finger's last speed when it lets go and slows to a stop over this many seconds.
+	const float SCROLL_INERTIA = 0.75f;
 
 	public static Rect MainGUIArea;
 	public static Rect TouchClickLocation;
@@ -82,6 +83,9 @@ public class mainGUI : MonoBehaviour
 	RunicStoreView runicStoreView;
 
 	Coroutine flashRoutine;
+
+	bool listDragged;
+	float lastTouchY;
 
 	public static bool IsGUIinteractable(int guiDepth)
 	{
@@ -116,6 +120,46 @@ public class mainGUI : MonoBehaviour
 		// The pick store's rows (also the uGUI store's) copy its shared styles, set when it is built.
 		GetScrollView(MenuView.PickaxeStore);
 		LeanTween.value(gameObject, 0f, 1f, 1f).setEase(LeanTweenType.easeInOutSine).setLoopPingPong().setOnUpdate((float v) => GlowAlphaLerp = v);
+	}
+
+	/// <summary>
+	/// The open list follows a finger dragged inside it, then glides on (unscaled time, so a slowed
+	/// game does not slow the menus).
+	/// </summary>
+	void Update()
+	{
+		GUITouchScrollView view;
+		if (!scrollViews.TryGetValue(currentMenu, out view))
+		{
+			listDragged = false;
+			return;
+		}
+		Vector2 touch = Input.mousePosition;
+		if (Input.GetMouseButtonDown(0))
+		{
+			view.scrollVelocity = 0f;
+			// The menus draw at depth 5.
+			listDragged = view.IsTouchInsideList(touch) && IsGUIinteractable(5);
+		}
+		else if (listDragged && Input.GetMouseButton(0))
+		{
+			// Input's y counts up the screen: a finger moving up brings the rows below into view.
+			view.scrollPosition.y += touch.y - lastTouchY;
+			view.scrollVelocity = (touch.y - lastTouchY) / Time.unscaledDeltaTime;
+		}
+		else if (listDragged)
+		{
+			listDragged = false;
+			view.timeTouchPhaseEnded = Time.unscaledTime;
+		}
+		else if (view.scrollVelocity != 0f)
+		{
+			float t = (Time.unscaledTime - view.timeTouchPhaseEnded) / SCROLL_INERTIA;
+			view.scrollPosition.y += Mathf.Lerp(view.scrollVelocity, 0f, t) * Time.unscaledDeltaTime;
+			if (t >= 1f)
+				view.scrollVelocity = 0f;
+		}
+		lastTouchY = touch.y;
 	}
 
 	void OnDestroy()
@@ -202,7 +246,7 @@ public class mainGUI : MonoBehaviour
 		}
 	}
 
-	void OpenMenu(MenuView menu)
+	public void OpenMenu(MenuView menu)
 	{
 		returnToDefaultGUI();
 		currentMenu = menu;
@@ -232,7 +276,6 @@ public class mainGUI : MonoBehaviour
 			case MenuView.Statistics: view = new StatisticsScrollView(menuWindowRect, rowHeight); break;
 			case MenuView.About: view = new AboutTextScrollView(menuWindowRect, rowHeight); break;
 			case MenuView.FAQ: view = new FAQTextScrollView(menuWindowRect, rowHeight); break;
-			case MenuView.Info: view = new TextScrollView(menuWindowRect, rowHeight, "Text/About"); break;
 			default: return null;
 		}
 		scrollViews[menu] = view;

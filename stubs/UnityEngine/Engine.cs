@@ -105,6 +105,20 @@ namespace StandIn
 			PointerUp(x, y);
 		}
 
+		// Press, move by (dx, dy) over five frames, release there. A drag is no click: no IMGUI button
+		// takes it.
+		public static void Drag(float x, float y, float dx, float dy)
+		{
+			PointerDown(x, y);
+			for (int i = 1; i <= 5; i++)
+			{
+				Input.s_Pos = new Vector2(x + dx * i / 5f, y + dy * i / 5f);
+				RunFrame();
+			}
+			Input.s_Held = false;
+			RunFrame();
+		}
+
 		public static IReadOnlyList<GuiDraw> LastFrameDraws => GUI.s_LastDraws;
 		public static IReadOnlyList<string> OpenedUrls => Application.s_OpenedUrls;
 		// Errors and exceptions logged since the last Reset.

@@ -35,9 +35,9 @@ public class MiningTests : GameTest
 	public void TapsOffTheBlockOrUnderAScreenDoNotMine()
 	{
 		Engine.Click(Screen.width / 2f, 1300f);
-		Engine.Click(231f, 1689f);
+		Engine.Click(386f, 1689f);
 		Tap();
-		Engine.Click(231f, 1689f);
+		Engine.Click(386f, 1689f);
 		UIScreenManager.Instance.Show("StoreScreen");
 		Tap();
 
@@ -98,7 +98,7 @@ public class MiningTests : GameTest
 
 		// The old store's first row is now Cactus, bought with its cost button.
 		GameData.AddBlockToInventory(BlockIndex.Cactus, 250);
-		Engine.Click(231f, 1689f);
+		Engine.Click(386f, 1689f);
 		Engine.Click(920f, 650f);
 		Assert.True(PickaxeController.IsUnlocked(Pickaxe.Cactus));
 		Assert.Equal(0, Blocks(BlockIndex.Cactus));
@@ -169,7 +169,7 @@ public class MiningTests : GameTest
 	{
 		int cost = PickaxeController.GetBlockCost(Pickaxe.Wood);
 		GameData.AddBlockToInventory(BlockIndex.Wood, cost + 2);
-		Engine.Click(386f, 1689f);
+		Engine.Click(540f, 1689f);
 		Engine.Click(960f, 720f);
 
 		Assert.Equal(2, PickaxeController.GetLevel(Pickaxe.Wood));

@@ -32,10 +32,12 @@ public class OldGuiTests : GameTest
 	{
 		(string button, string row)[] menus =
 		{
-			("Biomes", "biome0"), ("Pick Store", "0/100"), ("Pickaxes", "c_btn_sel"), ("Blocks", "You do not have any blocks"),
+			("Blocks", "You do not have any blocks"), ("Biomes", "biome0"), ("Pick Store", "0/100"), ("Pickaxes", "c_btn_sel"),
 			("Gear", "Armor"), ("Chests", "Small Chest"), ("Runic", "$0.99"), ("Social", "Achievements"), ("Settings", "Game Audio:"),
-			("Stats", "Lifetime Picks:"), ("About", "icon_fb"), ("FAQ", "Frequently Asked Questions"), ("Info", "Thanks for playing"),
+			("Stats", "Lifetime Picks:"), ("About", "icon_fb"), ("FAQ", "Frequently Asked Questions"),
 		};
+		// The first base button, where the tutorial points and popped blocks fly, is the blocks inventory.
+		Assert.Equal(ResourceManager.mainGUI.baseButton1_imgLoc, Engine.LastFrameDraws.Single(d => d.Text == "Blocks").Rect);
 		int errors = Engine.Errors.Count;
 		foreach ((string button, string row) in menus)
 		{
@@ -43,7 +45,7 @@ public class OldGuiTests : GameTest
 			Assert.True(MenuShown());
 			Assert.True(Drawn(row), button + " shows " + row);
 		}
-		ClickOn("Info");
+		ClickOn("FAQ");
 		Assert.False(MenuShown());
 		Assert.Equal(errors, Engine.Errors.Count);
 	}
@@ -160,12 +162,33 @@ public class OldGuiTests : GameTest
 	[Fact]
 	public void AboutAndFaqShowTheirTextAndOpenLinks()
 	{
-		ClickOn("About");
+		// Social's small tiles open them (the first draw of the label is the tile's; the base button comes last).
+		ClickOn("Social");
+		ClickDraw(Engine.LastFrameDraws.First(d => d.Text == "About"));
+		Engine.RunFrame();
 		Assert.True(Drawn("Visit our studio site"));
 		ClickOn("icon_fb");
-		ClickOn("FAQ");
+		ClickOn("Social");
+		ClickDraw(Engine.LastFrameDraws.First(d => d.Text == "FAQ"));
+		Engine.RunFrame();
 		Assert.True(Drawn("Q: What are Picks?"));
 		Assert.Equal(new[] { "https://facebook.com/examplegame" }, Engine.OpenedUrls);
+	}
+
+	[Fact]
+	public void DraggingAListBringsItsLowerRowsIntoReach()
+	{
+		ClickOn("FAQ");
+		Assert.False(Drawn("Contact us"));
+		// Four flicks up the FAQ reach its end; a drag is no tap.
+		for (int i = 0; i < 4; i++)
+		{
+			Engine.Drag(540f, 1500f, 0f, -900f);
+			Engine.Run(1f);
+		}
+		Assert.Empty(Engine.OpenedUrls);
+		ClickOn("Contact us");
+		Assert.StartsWith("mailto:", Engine.OpenedUrls.Single());
 	}
 
 	[Fact]

@@ -201,7 +201,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void ScreenTextsComeFromTheLocalizationTable()
 	{
-		Engine.Click(77, 1688);
+		Engine.Click(231, 1688);
 		Engine.Run(1);
 
 		Assert.Contains(Engine.LastFrameDraws, d => d.ToString().Contains("\"Tundra\""));
@@ -213,7 +213,7 @@ public class StartTests : GameTest
 		FB.LoggedEvents.Clear();
 		AppsFlyer.TrackedEvents.Clear();
 		GameData.AddBlockToInventory(BlockIndex.Dirt, 300, false);
-		Engine.Click(77, 1688);
+		Engine.Click(231, 1688);
 		Engine.Run(1);
 		Engine.Click(790, 940);
 		Engine.Run(1);
