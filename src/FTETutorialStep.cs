@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A first-time tutorial step (a prefab under "UI/Tutorials/"): while its tutorials are still to do
 /// it shows with only its own HUD buttons working; its action completes them and the next step's
-/// prefab shows (none: the tutorials close). A completed step passes on at once.
+/// prefab shows (none: the tutorials close and the start prompts follow). A completed step passes
+/// on at once.
 /// </summary>
 public abstract class FTETutorialStep : MonoBehaviour
 {
@@ -54,6 +55,7 @@ public abstract class FTETutorialStep : MonoBehaviour
         if (string.IsNullOrEmpty(NextTutorial))
         {
             UITutorialManager.Instance.DestroyTutorials();
+            GameLogic.Instance.StartPrompts();
         }
         else
         {

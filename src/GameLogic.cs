@@ -6,8 +6,9 @@ using UnityEngine;
 /// <summary>
 /// The main scene's root: at start it loads the save and the game balance, arms the cheat
 /// detector, signs in to PlayFab and from there takes the cloud balance, the server time (the daily
-/// reward) and the cloud save; it credits the time the player was away; it saves when the app goes
-/// to the background or quits. It also hosts coroutines for objects that cannot run their own.
+/// reward) and the cloud save; it credits the time the player was away and asks the start prompts
+/// (sign-in consent, rate); it saves when the app goes to the background or quits. It also hosts
+/// coroutines for objects that cannot run their own.
 /// </summary>
 public class GameLogic : MonoBehaviour
 {
@@ -19,6 +20,9 @@ public class GameLogic : MonoBehaviour
     }
 
     private const string CheatDetectedScreenName = "CheatDetectedScreen";
+    private const string AchievePopupScreenName = "UIAchievePopup";
+    private const string RateTitle = "Rate Us!";
+    private const string RateMessage = "Enjoying the game?\n\nWould you rate it\nin the store?";
     private const string SecondTimer = "GameLogicSecond";
 
     /// <summary>
@@ -26,6 +30,8 @@ public class GameLogic : MonoBehaviour
     /// </summary>
     private DateTime backgroundTime;
     private bool inBackground;
+    // The sign-in consent is queued once a session (it stays queued until shown).
+    private bool consentAsked;
 
     private void Awake()
     {
@@ -64,6 +70,7 @@ public class GameLogic : MonoBehaviour
         {
             StartCoroutine(CoroutineUtility.SimpleWaitFrame(() => CreditTimeAway(lastSaveTime.Value)));
         }
+        StartCoroutine(CoroutineUtility.SimpleWaitFrame(StartPrompts));
     }
 
     /// <summary>
@@ -145,6 +152,33 @@ public class GameLogic : MonoBehaviour
             inBackground = false;
             CreditTimeAway(backgroundTime);
             PFServerTime.CheckPFUnixTime(false, OnServerTimeUpdated);
+            StartPrompts();
+        }
+    }
+
+    /// <summary>
+    /// At a start or return, and when the first-time steps end: once they are done, the Google Play
+    /// sign-in consent until it is answered, else the rate prompt while it is pending or was put
+    /// off on an earlier day. Never both at once; each waits in its own queue.
+    /// </summary>
+    public void StartPrompts()
+    {
+        if (!TutorialController.Instance.IsFTEComplete())
+        {
+            return;
+        }
+        if (!GameData.AchievementPopUpReply)
+        {
+            if (!consentAsked)
+            {
+                consentAsked = true;
+                UIScreenManager.Instance.QueueModal(new UIPopupQueueData(AchievePopupScreenName));
+            }
+        }
+        else if (GameData.RateStatus == Struts.RatePopUp.Pending || (GameData.RateStatus == Struts.RatePopUp.NotNow
+            && GameData.ratePopUpDayOfYear != UnbiasedTime.Instance.UtcNow().DayOfYear))
+        {
+            ResourceManager.alertViewGUI.showAlertHelper(alertGUIView.uAlertType.Rate, RateTitle, RateMessage);
         }
     }
 

@@ -40,12 +40,26 @@ public abstract class GameTest : IDisposable
 
 	protected static int Blocks(BlockIndex block) => GameData.activeBlockInventory[(int)block];
 
-	// The first-time tutorial steps done, as the last step leaves them (their HUD buttons on again).
+	// The first-time tutorial steps done, as the last step leaves them (their HUD buttons on again),
+	// and the prompts a start then asks answered (sign-in consent and rating declined).
 	protected static void CompleteTutorials()
 	{
 		foreach (TutorialType step in new[] { TutorialType.FTE1_swing, TutorialType.FTE4_questchest, TutorialType.FTE5_ability, TutorialType.FTE6_pickstore })
 			TutorialController.DisableTutorial(step);
 		UITutorialManager.Instance.DestroyTutorials();
+		GameData.AchievementPopUpReply = true;
+		GameData.RateStatus = Struts.RatePopUp.RateDisabled;
+	}
+
+	// The first-time steps as a new player takes them: the tap, the backpack, the biome menu.
+	protected static void TakeFirstTimeSteps()
+	{
+		Tap();
+		Engine.RunFrame();
+		UIHUDController.Instance.ToggleInventory();
+		Engine.RunFrame();
+		UIHUDController.Instance.ToggleBiome();
+		Engine.RunFrame();
 	}
 
 	public virtual void Dispose()

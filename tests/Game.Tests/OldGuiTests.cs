@@ -127,19 +127,58 @@ public class OldGuiTests : GameTest
 	}
 
 	[Fact]
-	public void AchievementConsentRecordsTheAnswer()
+	public void AchievementConsentFollowsTheFirstTimeStepsAndRecordsTheAnswer()
 	{
-		UIScreenManager.Instance.Show("UIAchievePopup");
+		// Answered (the constructor's): a start does not ask.
+		Restart();
+		Engine.Run(0.5f);
+		Assert.Empty(Engine.Components<UIAchievePopup>());
+
+		// Settings' "Reset Tutorial Screens": the next start has the first-time steps again, and the
+		// question comes at their end.
+		ClickOn("Settings");
+		float resetRow = Engine.LastFrameDraws.Single(d => d.Text == "Reset Tutorial Screens:").Rect.y;
+		ClickDraw(Engine.LastFrameDraws.Last(d => d.Kind == "Button" && d.Rect.y == resetRow));
+		Restart();
+		Assert.Empty(Engine.Components<UIAchievePopup>());
+		TakeFirstTimeSteps();
 		Live<UIAchievePopup>().OnNo();
 		Engine.RunFrame();
 		Assert.True(GameData.AchievementPopUpReply);
 		Assert.False(GameData.UserAchievementAuth);
+		Restart();
+		Engine.Run(0.5f);
+		Assert.Empty(Engine.Components<UIAchievePopup>());
 
 		UIScreenManager.Instance.Show("UIAchievePopup");
 		Live<UIAchievePopup>().OnYes();
 		Engine.Run(0.2f);
 		Assert.True(GameData.UserAchievementAuth);
 		Assert.Empty(Engine.Components<UIAchievePopup>());
+	}
+
+	[Fact]
+	public void RatePromptWaitsForTheConsentAndComesBackOnALaterDayUntilTurnedOff()
+	{
+		// A new player: the consent ends the first-time steps, the rate prompt waits for a start (a
+		// return from the background, that many seconds later).
+		void Return(float seconds) { Engine.Pause(seconds); Engine.Run(2f); }
+		Restart(keepLocalSave: false);
+		TakeFirstTimeSteps();
+		Live<UIAchievePopup>().OnNo();
+		Engine.Run(2f);
+		Assert.False(Drawn("Not now"));
+		Return(1);
+		ClickOn("Not now");
+		Assert.Equal(Struts.RatePopUp.NotNow, GameData.RateStatus);
+
+		Return(1);
+		Assert.False(Drawn("Not now"));
+		Return(86400);
+		ClickOn("No");
+		Assert.Equal(Struts.RatePopUp.RateDisabled, GameData.RateStatus);
+		Return(86400);
+		Assert.False(Drawn("Not now"));
 	}
 
 	[Fact]
