@@ -69,7 +69,7 @@ public class BiomeChestTests : GameTest
 		TapBiome(Biomes.Snow);
 		PressUnlock();
 		Engine.Run(0.5f);
-		Assert.NotNull(LastDraw(d => d.Text == "UI_POPUP/BIOMEUNLOCK_ORDER_ERROR_TITLE"));
+		Assert.NotNull(LastDraw(d => d.Text == I2.Loc.ScriptLocalization.Get("UI_POPUP/BIOMEUNLOCK_ORDER_ERROR_TITLE")));
 		Assert.False(GameData.biomesUnlocked[(int)Biomes.Snow]);
 		Assert.Equal(300, Blocks(BlockIndex.Sandstone));
 

@@ -208,7 +208,7 @@ public class OldGuiTests : GameTest
 			popup.SubmitCodeAction();
 			Engine.Run(1f);
 			Assert.Equal(runic, RunicDust.GetCount());
-			Assert.Equal(shown, popup.dotsText.text);
+			Assert.Equal(I2.Loc.ScriptLocalization.Get(shown), popup.dotsText.text);
 			popup.CancelAction();
 			Engine.Run(3f);
 		}

@@ -345,7 +345,7 @@ public class ProgressTests : GameTest
 	{
 		OpenPrestigeTab().OnPrestigeClick();
 		Engine.Run(0.5f);
-		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "UI_MENUS/PRESTIGE_REQUIREMENTS_REACH_THE_END");
+		Assert.Contains(Engine.LastFrameDraws, d => d.Text == I2.Loc.ScriptLocalization.Get("UI_MENUS/PRESTIGE_REQUIREMENTS_REACH_THE_END"));
 		Assert.Contains("REACH_THE_END", GetReason());
 		GameData.biomesUnlocked[(int)Biomes.TheEnd] = true;
 		Assert.Contains("ENTER_THE_END", GetReason());

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using CodeStage.AntiCheat.Detectors;
 using Facebook.Unity;
@@ -206,6 +208,20 @@ public class StartTests : GameTest
 
 		Assert.Contains(Engine.LastFrameDraws, d => d.ToString().Contains("\"Tundra\""));
 	}
+
+	// Every term the scripts name as a literal has a text (not the prefixes terms are built from,
+	// such as "TIER/T").
+	[Fact]
+	public void EveryTermTheScriptsNameHasAText()
+	{
+		string src = Path.Combine(Path.GetDirectoryName(ThisFile()), "..", "..", "src");
+		string[] missing = Directory.GetFiles(src, "*.cs")
+			.SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"([A-Z][A-Z0-9_]*/[A-Z0-9_]{2,})\"").Select(m => m.Groups[1].Value))
+			.Where(term => I2.Loc.ScriptLocalization.Get(term) == term).Distinct().ToArray();
+		Assert.Empty(missing);
+	}
+
+	static string ThisFile([CallerFilePath] string path = "") => path;
 
 	[Fact]
 	public void PrestigePurchaseAndBiomeUnlockAreLoggedToTheEnabledPlatformsOnly()
