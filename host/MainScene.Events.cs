@@ -1,4 +1,5 @@
 using System;
+using I2.Loc;
 using Story;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,10 +26,20 @@ public static partial class MainScene
 
 	static partial void BuildScreens()
 	{
-		Screen(UISimplePopup.PrefabScreenName, typeof(UISimplePopup));
-		Screen("UISpendRunicPopup", typeof(UISpendRunicPopup));
+		var simple = Screen(UISimplePopup.PrefabScreenName, typeof(UISimplePopup)).GetComponent<UISimplePopup>();
+		simple.bodyLocParams = ParamsOf(simple.bodyLoc, simple.bodyLocParams);
+		var spend = Screen("UISpendRunicPopup", typeof(UISpendRunicPopup)).GetComponent<UISpendRunicPopup>();
+		spend.titleTextLocParams = ParamsOf(spend.titleLoc, spend.titleTextLocParams);
 		Screen("UITextInfoModal", typeof(UITextInfoModal));
-		Screen("UIEventExpiringModal", typeof(UIEventExpiringModal));
+		var expiring = Screen("UIEventExpiringModal", typeof(UIEventExpiringModal)).GetComponent<UIEventExpiringModal>();
+		expiring.DaysRemaininLocParam = ParamsOf(expiring.DaysRemainLoc, expiring.DaysRemaininLocParam);
+	}
+
+	// A Localize's parameters sit on its own text, as in the prefabs (the scene gave them a blank).
+	static LocalizationParamsManager ParamsOf(Localize loc, LocalizationParamsManager blank)
+	{
+		Destroy(blank);
+		return loc.gameObject.AddComponent<LocalizationParamsManager>();
 	}
 
 	// UICanvasController's popups: prefabs it instantiates under the canvas.

@@ -194,7 +194,7 @@ public class PickaxeStoreScrollView : GUITouchScrollView {
 				
 				GUI.DrawTexture(tImgContainer, item.img);
 
-				GUI.Label(tTitleContainer, item.labelTerm, item.titleStyle);
+				GUI.Label(tTitleContainer, I2.Loc.ScriptLocalization.Get(item.labelTerm), item.titleStyle);
 
 				GUI.DrawTexture(tCostContainer, buttonTexture);
 

@@ -1,7 +1,8 @@
 // Stand-in for I2 Localization (namespace I2.Loc): one language, its terms read from the TextAsset
 // Resources/I2Languages (a JSON object term -> text). A term with no entry comes back as it is.
 // Localize puts its term's text into the TextMeshPro or uGUI Text on its object, with the
-// {[NAME]} parameters of the LocalizationParamsManager there filled in.
+// {[NAME]} parameters of the LocalizationParamsManager there filled in; as in a scene, a Localize sits
+// on a text (one whose object holds none, such as a blank the scene handed a field, gets a TextMeshPro).
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using StandIn;
@@ -51,6 +52,11 @@ namespace I2.Loc
 		{
 			m_Term = primary;
 			OnLocalize();
+		}
+
+		void Awake()
+		{
+			if (GetComponent<TMP_Text>() == null && GetComponent<Text>() == null) gameObject.AddComponent<TextMeshProUGUI>();
 		}
 
 		void OnEnable() => OnLocalize();

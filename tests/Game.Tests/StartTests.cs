@@ -200,13 +200,23 @@ public class StartTests : GameTest
 		Assert.True(RunUntil(() => GameBalance.gameBalance.pickSinkRefillTime == 90));
 	}
 
+	// The screens show the table's texts: an IMGUI menu's, the old pick store's row titles (a term
+	// each), a uGUI popup's Localize fields with their parameters.
 	[Fact]
 	public void ScreenTextsComeFromTheLocalizationTable()
 	{
 		Engine.Click(77, 1688);
 		Engine.Run(1);
-
 		Assert.Contains(Engine.LastFrameDraws, d => d.ToString().Contains("\"Tundra\""));
+
+		Engine.Click(231, 1688);
+		Engine.Run(1);
+		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "Clay");
+
+		UISpendRunicPopup.CreateBuyMorePopup(50);
+		UISimplePopup popup = Engine.Components<UISimplePopup>()[0];
+		Assert.Equal("Not Enough Runic", popup.titleLoc.GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("You need 50 more Runic. Visit the store?", popup.bodyLoc.GetComponent<TMPro.TMP_Text>().text);
 	}
 
 	// Every term the scripts name as a literal has a text (not the prefixes terms are built from,
