@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using CodeStage.AntiCheat.Detectors;
 using Facebook.Unity;
@@ -198,14 +200,38 @@ public class StartTests : GameTest
 		Assert.True(RunUntil(() => GameBalance.gameBalance.pickSinkRefillTime == 90));
 	}
 
+	// The screens show the table's texts: an IMGUI menu's, the old pick store's row titles (a term
+	// each), a uGUI popup's Localize fields with their parameters.
 	[Fact]
 	public void ScreenTextsComeFromTheLocalizationTable()
 	{
 		Engine.Click(231, 1688);
 		Engine.Run(1);
-
 		Assert.Contains(Engine.LastFrameDraws, d => d.ToString().Contains("\"Tundra\""));
+
+		Engine.Click(231, 1688);
+		Engine.Run(1);
+		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "Clay");
+
+		UISpendRunicPopup.CreateBuyMorePopup(50);
+		UISimplePopup popup = Engine.Components<UISimplePopup>()[0];
+		Assert.Equal("Not Enough Runic", popup.titleLoc.GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("You need 50 more Runic. Visit the store?", popup.bodyLoc.GetComponent<TMPro.TMP_Text>().text);
 	}
+
+	// Every term the scripts name as a literal has a text (not the prefixes terms are built from,
+	// such as "TIER/T").
+	[Fact]
+	public void EveryTermTheScriptsNameHasAText()
+	{
+		string src = Path.Combine(Path.GetDirectoryName(ThisFile()), "..", "..", "src");
+		string[] missing = Directory.GetFiles(src, "*.cs")
+			.SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"([A-Z][A-Z0-9_]*/[A-Z0-9_]{2,})\"").Select(m => m.Groups[1].Value))
+			.Where(term => I2.Loc.ScriptLocalization.Get(term) == term).Distinct().ToArray();
+		Assert.Empty(missing);
+	}
+
+	static string ThisFile([CallerFilePath] string path = "") => path;
 
 	[Fact]
 	public void PrestigePurchaseAndBiomeUnlockAreLoggedToTheEnabledPlatformsOnly()
