@@ -209,7 +209,7 @@ public class StartTests : GameTest
 		Engine.Run(1);
 		Assert.Contains(Engine.LastFrameDraws, d => d.ToString().Contains("\"Tundra\""));
 
-		Engine.Click(231, 1688);
+		Engine.Click(386, 1688);
 		Engine.Run(1);
 		Assert.Contains(Engine.LastFrameDraws, d => d.Text == "Clay");
 
