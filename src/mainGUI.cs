@@ -246,7 +246,7 @@ public class mainGUI : MonoBehaviour
 		}
 	}
 
-	public void OpenMenu(MenuView menu)
+	internal void OpenMenu(MenuView menu)
 	{
 		returnToDefaultGUI();
 		currentMenu = menu;
