@@ -109,7 +109,7 @@ public class AbilityGUIController : UnityEngine.MonoBehaviour
                                          new UnityEngine.Vector2(ButtonSize * 0.65f, ButtonSize));
         };
 
-        this.UpdateUnlocks();
+        this.AppResumeReloadUI();
     }
 
     void UpdateRects()
@@ -171,6 +171,12 @@ public class AbilityGUIController : UnityEngine.MonoBehaviour
     public void AppResumeReloadUI()
     {
         UpdateUnlocks();
+
+        // Before Start the animation data does not exist yet; Start calls this method again.
+        if (this.animationCoroutines == null)
+        {
+            return;
+        }
 
         for (int i = 0; i < PlayerController.AbilityArray.Length; i++)
         {
