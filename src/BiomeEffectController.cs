@@ -23,6 +23,11 @@ public class BiomeEffectController : MonoBehaviour
 		BiomeController.BiomeChange += OnBiomeChange;
 	}
 
+	void OnDestroy ()
+	{
+		BiomeController.BiomeChange -= OnBiomeChange;
+	}
+
 	void OnBiomeChange ()
 	{
 		// Effects load by biome name from Resources; a biome without one just removes the old
