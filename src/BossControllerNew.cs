@@ -86,6 +86,10 @@ public class BossControllerNew : MonoBehaviour
 
     private void OnDestroy()
     {
+        if (_instance != this)
+        {
+            return;
+        }
         BlockLevelManager.Instance.OnBlockBreak -= OnWallBreak;
         PFServerTime.OnPFServerTimeUpdated -= UpdateBossList;
     }
@@ -185,12 +189,17 @@ public class BossControllerNew : MonoBehaviour
         // picks entry 2.
         int index = BossSummonIndex % BossRotationList.Count;
         BossType boss = BossRotationList[index];
-        // Skips bosses that can't be summoned yet. If none in the list qualify, this loop never
-        // ends.
-        while (!CanSummonBoss(boss))
+        // Skips bosses that can't be summoned yet. If none in the list qualify, no boss is
+        // summoned.
+        int tries = 0;
+        while (!CanSummonBoss(boss) && tries++ < BossRotationList.Count)
         {
             index = (index + 1) % BossRotationList.Count;
             boss = BossRotationList[index];
+        }
+        if (!CanSummonBoss(boss))
+        {
+            return;
         }
 
         SummonBoss(boss);
@@ -202,7 +211,8 @@ public class BossControllerNew : MonoBehaviour
         int index = BossSummonIndex % BossRotationList.Count;
         BossType boss = BossRotationList[index];
         BossSummonIndex = index;
-        while (!CanSummonBoss(boss))
+        int tries = 0;
+        while (!CanSummonBoss(boss) && tries++ < BossRotationList.Count)
         {
             BossSummonIndex = (BossSummonIndex + 1) % BossRotationList.Count;
             boss = BossRotationList[BossSummonIndex];

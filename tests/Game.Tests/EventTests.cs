@@ -75,6 +75,14 @@ public class EventTests : GameTest
 		Assert.Equal(0, BossControllerNew.bossSummonTimerRemaining);
 		Assert.Equal(0, BossControllerNew.BossSummonIndex);
 		Assert.Equal(0, BossControllerNew.blocksForSummon);
+
+		// A rotation (the server's season list) of bosses none of which can come yet summons nothing.
+		BossControllerNew.BossRotationList = new System.Collections.Generic.List<BossType> { BossType.Witch };
+		MakeBossReady();
+		BossControllerNew.SummonBoss();
+		Engine.RunFrame();
+		Assert.False(BossControllerNew.BossActive);
+		Assert.Equal(BossType.Witch, BossControllerNew.GetNextBossType());
 		TutorialController.DisableTutorial(TutorialType.FTE10_boss);
 		Assert.Equal(GameBalance.gameBalance.BossBlockRequirement, BossControllerNew.BossBlockRequirement());
 	}
