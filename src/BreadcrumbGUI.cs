@@ -43,6 +43,7 @@ public class BreadcrumbGUI : MonoBehaviour
 			crumb.callback = null;
 			crumb.FinishCrumb();
 		}
+		bCrumbs.Clear();
 		
 		for(int i = 0; i < specialCrumbsEnabled.Length; ++i)
 		{
