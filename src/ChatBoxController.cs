@@ -155,10 +155,10 @@ public class ChatBoxController:SingletonBehaviour<ChatBoxController>
                 }
                 else if (curChar == '\n')
                 {
-                    // The key is offset + 3. The output offset is shifted by the 2 characters of
-                    // the leading "* ", plus 1 so the mark goes after the '\n'. For example,
+                    // The key is offset + 1 so the mark goes after the '\n', shifted by the 2
+                    // characters of each "* " recorded before it. For example,
                     // "a\nb" becomes "* a\n* b".
-                    prinsertions.Add(offset + 3, "* ");
+                    prinsertions.Add(offset + 1 + 2 * prinsertions.Count, "* ");
                 }
             }
             retStr += curChar.ToString();

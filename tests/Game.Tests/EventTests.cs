@@ -31,6 +31,7 @@ public class EventTests : GameTest
 		BossScript boss = Engine.Components<BossScript>().Single();
 		Assert.Equal(BossType.BoleMole, boss.BossDataObj.BossType);
 		Assert.Equal("Bole Mole", Engine.Components<Story.UIChatBoxInstance>().Single().SpeakerText.text);
+		Assert.Equal("* a\n* b\n* c", ChatBoxController.ChatifyText("a\nb\nc", new System.Collections.Generic.Dictionary<int, float>()));
 		for (int i = 0; i < 100 && boss != null; i++) Tap();
 
 		Assert.True(boss == null);
