@@ -187,12 +187,18 @@ public class ChestRewardView
     }
 
     /// <summary>
-    /// Looping rotation tweens run forever (ping-pong with -1), so they are cancelled here; this
-    /// runs only when the garbage collector finalizes the object.
+    /// Looping rotation tweens run forever (ping-pong with -1), so they are cancelled when the
+    /// window closes; any still listed are cancelled here when the garbage collector finalizes the object.
     /// </summary>
     ~ChestRewardView()
     {
         foreach( var tt in tweenIds ) LeanTween.cancel( tt );
+    }
+
+    private void CancelLoopTweens()
+    {
+        foreach( var tt in tweenIds ) LeanTween.cancel( tt );
+        tweenIds.Clear();
     }
 
 
@@ -270,12 +276,13 @@ public class ChestRewardView
             GUI.Label( okayButton_ani.rect, buttonString, buttonText );
         }
 
-        // Both buttons only start the shrink and set GUIclosingDown; the window is removed
+        // Both buttons start the shrink, stop the looping glow spins and set GUIclosingDown; the window is removed
         // elsewhere once the close is observed. The continue press also opens the festive egg
         // popup when the egg was shown.
         if( buttonEnabled && GUI.Button( okayButton_ani.rect, GUIContent.none, GUIStyle.none ) ) {
             LeanTween.scale( windowRect_ani, new Vector2( windowRect.width, 0f ), INSTANT_MENU ? 0f : 0.3f ).setEase( LeanTweenType.easeOutCirc );
             GUIclosingDown = true;
+            CancelLoopTweens();
 
             if (eggEnabled) {
                 UICanvasController.CreateFestiveEgg();
@@ -283,6 +290,7 @@ public class ChestRewardView
         } else if( buttonEnabled && buyAnotherEnabled && GUI.Button( buyAnother.rect, GUIContent.none, GUIStyle.none ) ) {
             LeanTween.scale( windowRect_ani, new Vector2( windowRect.width, 0f ), INSTANT_MENU ? 0f : 0.3f ).setEase( LeanTweenType.easeOutCirc );
             GUIclosingDown = true;
+            CancelLoopTweens();
         }
 
         // Before the buttons are enabled, a tap anywhere sets animationSpeedUp, which removes the
