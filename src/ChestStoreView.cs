@@ -236,7 +236,7 @@ public class ChestStoreView
 
       GUI.Label(videoAdRect_shadow, videoAdText, buttonTextBlack);
       GUI.Label(videoAdRect, videoAdText, buttonText);
-      if (GUI.Button(videoAdRect, GUIContent.none, GUIStyle.none))
+      if (mainGUI.IsGUIinteractable(GUI.depth) && GUI.Button(videoAdRect, GUIContent.none, GUIStyle.none))
       {
         showAd();
       }
