@@ -117,7 +117,13 @@ public static class DeviceSync
                 cloudScriptDelegate = delegate (ExecuteCloudScriptResult eCloudScriptResult)
                 {
                     PFErrorHandler.LogCloudScriptResult(eCloudScriptResult);
-                    var resultStrings = (PlayFab.Json.JsonObject)eCloudScriptResult.FunctionResult;
+                    var resultStrings = eCloudScriptResult.FunctionResult as PlayFab.Json.JsonObject;
+                    if (eCloudScriptResult.Error != null || resultStrings == null)
+                    {
+                        InputController.StopActivityIndicator();
+                        UISimplePopup.CreatePopupWithParam("UI_POPUP/SYNC_ERROR_TITLE", "UI_POPUP/PLEASE_TRY_AGAIN", Localizer.NUM_KEY, "001");
+                        return;
+                    }
 
                     object saveOriginObj;
                     if (resultStrings.TryGetValue("resultMessage", out saveOriginObj))
