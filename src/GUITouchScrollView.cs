@@ -129,7 +129,7 @@ public class GUITouchScrollView {
     public void RestoreSavedScrollPosition() {
         savedScroll = false;
         // A saved position outside 0 to scrollMax is dropped; the flag is cleared either way.
-        if(savedScrollPos <= scrollMax && savedScrollPos > 0)
+        if(savedScrollPos <= scrollMax && savedScrollPos >= 0)
             scrollPosition.y = savedScrollPos;
     }
 
@@ -154,6 +154,7 @@ public class GUITouchScrollView {
         float touchY = (Screen.height - touchPos.y);
         touchY += scrollPosition.y;
         touchY -= listMargin.y;         //needed to convert the touch's y coords into the list's coords
+        touchY -= windowRect.y;
         int row = (int)(touchY / rowSize.y);
         // Can return numRows, one past the last row index, and is not clamped below zero.
         row = Math.Min(row, numRows);
