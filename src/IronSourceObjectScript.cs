@@ -112,6 +112,24 @@ public class IronSourceObjectScript : MonoBehaviour
         IronSourceEvents.onOfferwallAvailableEvent += OfferwallAvailableEvent;
     }
 
+    void OnDisable()
+    {
+        IronSourceEvents.onRewardedVideoAdOpenedEvent -= RewardedVideoAdOpenedEvent;
+        IronSourceEvents.onRewardedVideoAdClosedEvent -= RewardedVideoAdClosedEvent;
+        IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= RewardedVideoAvailabilityChangedEvent;
+        IronSourceEvents.onRewardedVideoAdStartedEvent -= RewardedVideoAdStartedEvent;
+        IronSourceEvents.onRewardedVideoAdEndedEvent -= RewardedVideoAdEndedEvent;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
+        IronSourceEvents.onRewardedVideoAdShowFailedEvent -= RewardedVideoAdShowFailedEvent;
+
+        IronSourceEvents.onOfferwallClosedEvent -= OfferwallClosedEvent;
+        IronSourceEvents.onOfferwallOpenedEvent -= OfferwallOpenedEvent;
+        IronSourceEvents.onOfferwallShowFailedEvent -= OfferwallShowFailedEvent;
+        IronSourceEvents.onOfferwallAdCreditedEvent -= OfferwallAdCreditedEvent;
+        IronSourceEvents.onGetOfferwallCreditsFailedEvent -= GetOfferwallCreditsFailedEvent;
+        IronSourceEvents.onOfferwallAvailableEvent -= OfferwallAvailableEvent;
+    }
+
     void OnApplicationPause(bool isPaused)
     {
         if (enableAds)
