@@ -65,7 +65,7 @@ public class OldButtonSpinAni : MonoBehaviour
     spinnerValue = 0.0;
     spinnerText = "+0";
 
-    // Set here and cleared only in Cleanup; a pause destroys the object without clearing it.
+    // Set here and cleared only in Cleanup; a pause also runs Cleanup.
     mainGUI.ToggleGUIState(mainGUI.GUIState.IdleReward, true);
 
     LeanTween.move(buttonRect, destination, 1).setEase(LeanTweenType.easeOutBounce).setDelay(1.5f).setOnComplete(TweenInComplete);
@@ -95,7 +95,7 @@ public class OldButtonSpinAni : MonoBehaviour
     // Pausing drops the reward without it being earned.
     if(pauseStatus)
     {
-      Destroy(gameObject);
+      Cleanup();
     }
   }
 
