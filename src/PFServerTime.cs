@@ -108,9 +108,8 @@ public static class PFServerTime
             
             PFAuthController.AuthRetryWithCallback(()=>
             {
-                // The retry passes no callback, so a caller's callback is dropped when login had
-                // to be retried.
-                CheckPFUnixTime(true);//re-call this function, mark as retryAttempt to block further retries.
+                // The retry passes the caller's callback along when login had to be retried.
+                CheckPFUnixTime(true, callback);//re-call this function, mark as retryAttempt to block further retries.
             });
         }
     }
