@@ -65,6 +65,8 @@ public class PaintbrushScript : MonoBehaviour {
 		PickaxePowerController.PickaxePowerEvent -= CheckPowerState;
 		PickaxeController.PickaxeUpgraded -= UpdatePaintParticleColors;
 		GameData.SwingPickEvent -= BurstPaint;
+		GameData.TouchPickEvent -= SpawnSplatEffect;
+		GameData.SwingPickEvent -= SpawnSplatEffect;
 		Destroy (splatManagerReference);
 	}
 
