@@ -10,8 +10,8 @@ public static class TextController
 
 	public static byte[] GetBytes(string givenString)
 	{
-		// ASCII encoding turns non-ASCII characters into '?', so this does not round-trip with
+		// UTF-8 encoding keeps non-ASCII characters, so this round-trips with
 		// GetUTF8String.
-		return Encoding.ASCII.GetBytes (givenString);
+		return Encoding.UTF8.GetBytes (givenString);
 	}
 }
