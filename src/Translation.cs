@@ -295,8 +295,8 @@ public class Translation
 
     /// <summary>
     /// Each enum type is added exactly once, because Dictionary.Add throws on a duplicate key and
-    /// that would make Instance fail. CommonTextTitle is not registered, so GetLocString returns
-    /// the empty string for every CommonText value.
+    /// that would make Instance fail. CommonTextTitle is registered as well, so GetLocString returns
+    /// a title for every CommonText value that has an entry.
     /// </summary>
     private Translation()
     {
@@ -315,6 +315,7 @@ public class Translation
         enumTypeLookupDict.Add(typeof(Biomes), BiomeTitles);
         enumTypeLookupDict.Add(typeof(SpecialEvent), SeasonTitles);
         enumTypeLookupDict.Add(typeof(GearInventoryScrollView.GearGroup), GearGroupTitles);
+        enumTypeLookupDict.Add(typeof(CommonText), CommonTextTitle);
     }
 
     /// <summary>
