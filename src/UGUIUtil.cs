@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UGUIUtil : MonoBehaviour
 {
     public static UGUIUtil _instance;
+
+    private readonly Dictionary<CanvasGroup, int> _fadeIds = new Dictionary<CanvasGroup, int>();
 
     void Awake()
     {
@@ -22,13 +25,20 @@ public class UGUIUtil : MonoBehaviour
 
     private void _fadeCanvasGroup(CanvasGroup cg, float to, float time)
     {
+        int runningId;
+        if (_fadeIds.TryGetValue(cg, out runningId))
+        {
+            LeanTween.cancel(runningId);
+            _fadeIds.Remove(cg);
+        }
+
         // Exact float match; nothing is tweened when already at the target.
         if (cg.alpha == to) return;
 
         // Tweens from the current alpha, so a half-finished fade continues smoothly.
-        LeanTween.value(cg.alpha, to, time).setOnUpdate((float tween) =>
+        _fadeIds[cg] = LeanTween.value(cg.alpha, to, time).setOnUpdate((float tween) =>
         {
             cg.alpha = tween;
-        });
+        }).uniqueId;
     }
 }
