@@ -92,11 +92,15 @@ public class UIAbilityUpgradeLine : MonoBehaviour
 
     private void OnEnable()
     {
+        if (targetAbility != null)
+        {
+            targetAbility.OnAbilityUpgrade -= UpdateDisplay;
+            targetAbility.OnAbilityUpgrade += UpdateDisplay;
+        }
         UpdateDisplay();
     }
     /// <summary>
-    /// This only removes the handler; OnEnable repaints but does not subscribe again, so upgrades
-    /// after a disable/enable cycle stop refreshing the row until the target is assigned again.
+    /// This only removes the handler; OnEnable subscribes again and repaints.
     /// </summary>
     private void OnDisable()
     {
@@ -128,6 +132,7 @@ public class UIAbilityUpgradeLine : MonoBehaviour
 
         if(!locked)
         {
+            levelText.enabled = true;
             string levelNumStr = a.RawLevel.ToString();
             int boostedLevel = a.BoostedLevel;
             int buffedLevel = a.BuffedLevel;
@@ -142,8 +147,7 @@ public class UIAbilityUpgradeLine : MonoBehaviour
         }
         else
         {
-            // Once hidden here nothing in this method turns levelText back on, so an ability
-            // unlocked later keeps a hidden level until something else enables it.
+            // Hidden while locked; the unlocked branch turns levelText back on.
             levelText.enabled = false;
         }
 
