@@ -179,6 +179,7 @@ public class UIFurnaceBlockSelectScreen : UIScreenManager.UIScreen
         widget = biomeTrans.GetComponent<UIBlockBiomeGroup>();
 
         widget.showSpecialBlocks = true;
+        widget.showMythicalBlocks = false;
         widget.showSeasonalBlocks = false;
         widget.showOutOfSeasonBlocks = false;
         widget.showBlocksWithoutRecipe = showBlocksWithoutRecipe;
