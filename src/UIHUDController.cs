@@ -107,8 +107,9 @@ public class UIHUDController : UIScreenManager.UIScreen
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        // The chest and save-load subscriptions made in Start are not removed here.
+        // The chest subscriptions made in Start are not removed here.
         UIScreenManager.Instance.OnScreenChange -= OnScreenChange;
+        SaveSystem.LoadCompletedEvent -= OnGameStateLoaded;
         GameData.BlockAddedEvent -= GameData_BlockAddedEvent;
         GameData.OnBlockSpentEvent -= UpdateBlockCallsToAction;
         PickaxeController.PickaxeUpgraded -= UpdateBlockCallsToAction;
