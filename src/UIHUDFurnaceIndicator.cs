@@ -19,6 +19,12 @@ public class UIHUDFurnaceIndicator : MonoBehaviour {
         FurnaceController.FurnaceAnimationEvent += FurnaceAnimationTick;
     }
 
+    void OnDestroy() {
+        FurnaceController.FurnaceTimerTick -= FurnaceTick;
+        FurnaceController.FurnaceConversionDone -= FurnaceTick;
+        FurnaceController.FurnaceAnimationEvent -= FurnaceAnimationTick;
+    }
+
     private void FurnaceTick() {
         // Fades in if the indicator is not shown or is fully transparent, so a fade-out in
         // progress is reversed.
