@@ -225,6 +225,7 @@ public class UIRedeemCodePopup : UIScreenManager.UIScreen
         {
             dotsText.text = "X_X";
             yield return new WaitForSeconds(1.2f);
+            UIScreenManager.Instance.BackToRoot();
         }
 
 

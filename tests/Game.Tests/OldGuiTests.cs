@@ -305,6 +305,8 @@ public class OldGuiTests : GameTest
 			Engine.Run(1f);
 			Assert.Equal(runic, RunicDust.GetCount());
 			Assert.Equal(I2.Loc.ScriptLocalization.Get(shown), popup.dotsText.text);
+			Engine.Run(2f);
+			Assert.Equal("Main", UIScreenManager.Instance.GetActiveScreenName());
 			popup.CancelAction();
 			Engine.Run(3f);
 		}
