@@ -50,13 +50,11 @@ public class UIRunicMachineTab : UISubcanvas {
 
     public void RefreshView() {
         //Reset the watch count once a new day has started
-        if (GameData.runicMachineWatchCount > 0) {
-            // The day is compared only by DayOfYear, so the same day number in a different year
-            // counts as the same day and the count is not reset.
-            if(GameData.runicMachineLastDay != UnbiasedTime.Instance.UtcNow().DayOfYear) {
-                GameData.runicMachineLastDay = UnbiasedTime.Instance.UtcNow().DayOfYear;
-                GameData.runicMachineWatchCount = 0;
-            }
+        // The day is compared only by DayOfYear, so the same day number in a different year
+        // counts as the same day and the count is not reset.
+        if(GameData.runicMachineLastDay != UnbiasedTime.Instance.UtcNow().DayOfYear) {
+            GameData.runicMachineLastDay = UnbiasedTime.Instance.UtcNow().DayOfYear;
+            GameData.runicMachineWatchCount = 0;
         }
 
         // Shows the limit minus the watch count; with a limit of 5 and 2 watches this reads 3.
