@@ -58,9 +58,8 @@ public class baseLaserScript : MonoBehaviour
 		{
 		    base.gameObject.AddComponent<LineRenderer>();
 		}
-        // The hit effect is created only for a Primary laser without MakeParticle. Update and
-        // ChildParticleCheck read _Effect for every Primary laser, so this instance must exist for
-        // them.
+        // The hit effect is created only for a Primary laser without MakeParticle; with
+        // MakeParticle, Update spawns LaserHitEffect at each hit instead.
         if (!MakeParticle && currentLaserType == LaserType.Primary)
         {
             MakedEffect = Instantiate(LaserHitEffect, base.transform.position, base.transform.rotation);
@@ -100,7 +99,7 @@ public class baseLaserScript : MonoBehaviour
             isHit = true;
             NowLength = hit.distance;
             if (MakeParticle)
-                Instantiate(_Effect, hit.point, hit.transform.rotation);
+                Instantiate(LaserHitEffect, hit.point, hit.transform.rotation);
             else if (currentLaserType == LaserType.Primary)
             {
                 // Without an end point the whole frame is skipped, including the state update and
@@ -114,7 +113,7 @@ public class baseLaserScript : MonoBehaviour
         else
         {
             isHit = false;
-            NowLength = MaxLength;
+            NowLength = float.IsInfinity(MaxLength) ? Vector3.Distance(startPos.position, endPos.position) : MaxLength;
         }
         ChildParticleCheck();
 
@@ -220,7 +219,7 @@ public class baseLaserScript : MonoBehaviour
 
     private void ChildParticleCheck()
     {
-        if (currentLaserType == LaserType.Primary)
+        if (currentLaserType == LaserType.Primary && _Effect != null)
         {
             ParticleSystem[] systems = _Effect.GetComponentsInChildren<ParticleSystem>();
 
