@@ -46,6 +46,8 @@ public class MythicHammerScript : MonoBehaviour
 	void OnDestroy()
 	{
 		PickaxePowerController.PickaxePowerEvent -= CheckPickaxePowerEvent;
+		GameData.TouchPickEvent -= DoubleTouchPick;
+		GameData.SwingPickEvent -= DoubleTouchPick;
 	}
 
 	private void CheckPickaxePowerEvent(PickaxePowerController.PowerState powerState)
