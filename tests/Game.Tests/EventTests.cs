@@ -31,6 +31,7 @@ public class EventTests : GameTest
 		BossScript boss = Engine.Components<BossScript>().Single();
 		Assert.Equal(BossType.BoleMole, boss.BossDataObj.BossType);
 		Assert.Equal("Bole Mole", Engine.Components<Story.UIChatBoxInstance>().Single().SpeakerText.text);
+		Assert.Equal("* a\n* b\n* c", ChatBoxController.ChatifyText("a\nb\nc", new System.Collections.Generic.Dictionary<int, float>()));
 		for (int i = 0; i < 100 && boss != null; i++) Tap();
 
 		Assert.True(boss == null);
@@ -75,6 +76,14 @@ public class EventTests : GameTest
 		Assert.Equal(0, BossControllerNew.bossSummonTimerRemaining);
 		Assert.Equal(0, BossControllerNew.BossSummonIndex);
 		Assert.Equal(0, BossControllerNew.blocksForSummon);
+
+		// A rotation (the server's season list) of bosses none of which can come yet summons nothing.
+		BossControllerNew.BossRotationList = new System.Collections.Generic.List<BossType> { BossType.Witch };
+		MakeBossReady();
+		BossControllerNew.SummonBoss();
+		Engine.RunFrame();
+		Assert.False(BossControllerNew.BossActive);
+		Assert.Equal(BossType.Witch, BossControllerNew.GetNextBossType());
 		TutorialController.DisableTutorial(TutorialType.FTE10_boss);
 		Assert.Equal(GameBalance.gameBalance.BossBlockRequirement, BossControllerNew.BossBlockRequirement());
 	}
