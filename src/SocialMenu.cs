@@ -31,7 +31,7 @@ public class SocialMenu
 
 	public SocialMenu(Rect wRect)
 	{
-		List<SocialButton> list = new List<SocialButton>
+		List<SocialButton> buttons = new List<SocialButton>
 		{
 			new SocialButton
 			{
@@ -52,11 +52,11 @@ public class SocialMenu
 		};
 		shareAwardShowing = SocialEvent.shareRewardAvailable();
 		shareImg = (Resources.Load((!shareAwardShowing) ? "Textures/GUI/share" : "Textures/GUI/shareReward") as Texture2D);
-		// Share is the last entry at this point, so Count - 1 picks it. This holds only until obj
-		// is appended.
-		list[list.Count - 1].img = shareImg;
-		list[list.Count - 1].callback = ShareAction;
-		List<SocialButton> obj = new List<SocialButton>
+		// Share is the last entry at this point, so Count - 1 picks it. This holds only until
+		// moreButtons is appended.
+		buttons[buttons.Count - 1].img = shareImg;
+		buttons[buttons.Count - 1].callback = ShareAction;
+		List<SocialButton> moreButtons = new List<SocialButton>
 		{
 			new SocialButton
 			{
@@ -83,92 +83,92 @@ public class SocialMenu
 				callback = DailyAction
 			}
 		};
-		list.AddRange(obj);
-		float num = wRect.height * 0.36f;
-		float num2 = 0.35f;
+		buttons.AddRange(moreButtons);
+		float bigSize = wRect.height * 0.36f;
+		float smallHeightRatio = 0.35f;
 		// Vertical gap: what remains of the height after two big rows and one small row (0.35 of a
 		// big button), split five ways. For height 100 and width 200: size 36, gap 3.08, left
 		// margin 62.46, small width 22.97. Three small buttons plus two gaps then span 75.08, the
 		// same as two big buttons plus one gap.
-		float num3 = (wRect.height - num * (2f + num2)) / 5f;
-		float num4 = (wRect.width - num * 2f - num3) / 2f;
-		float num5 = (wRect.width - num4 * 2f - num3 * 2f) / 3f;
-		list[0].rLoc = new Rect(wRect.x + num4, wRect.y + num3, num, num);
-		list[1].rLoc = new Rect(list[0].rLoc.xMax + num3, list[0].rLoc.y, num, num);
-		list[2].rLoc = new Rect(list[0].rLoc.x, list[0].rLoc.yMax + num3, num, num);
-		list[3].rLoc = new Rect(list[2].rLoc.xMax + num3, list[2].rLoc.y, num, num);
-		list[4].rLoc = new Rect(list[0].rLoc.x, list[2].rLoc.yMax + num3, num5, num * num2);
-		list[5].rLoc = new Rect(list[4].rLoc.xMax + num3, list[4].rLoc.y, num5, list[4].rLoc.height);
-		list[6].rLoc = new Rect(list[5].rLoc.xMax + num3, list[4].rLoc.y, num5, list[4].rLoc.height);
+		float gap = (wRect.height - bigSize * (2f + smallHeightRatio)) / 5f;
+		float margin = (wRect.width - bigSize * 2f - gap) / 2f;
+		float smallWidth = (wRect.width - margin * 2f - gap * 2f) / 3f;
+		buttons[0].rLoc = new Rect(wRect.x + margin, wRect.y + gap, bigSize, bigSize);
+		buttons[1].rLoc = new Rect(buttons[0].rLoc.xMax + gap, buttons[0].rLoc.y, bigSize, bigSize);
+		buttons[2].rLoc = new Rect(buttons[0].rLoc.x, buttons[0].rLoc.yMax + gap, bigSize, bigSize);
+		buttons[3].rLoc = new Rect(buttons[2].rLoc.xMax + gap, buttons[2].rLoc.y, bigSize, bigSize);
+		buttons[4].rLoc = new Rect(buttons[0].rLoc.x, buttons[2].rLoc.yMax + gap, smallWidth, bigSize * smallHeightRatio);
+		buttons[5].rLoc = new Rect(buttons[4].rLoc.xMax + gap, buttons[4].rLoc.y, smallWidth, buttons[4].rLoc.height);
+		buttons[6].rLoc = new Rect(buttons[5].rLoc.xMax + gap, buttons[4].rLoc.y, smallWidth, buttons[4].rLoc.height);
 		buttonList = new List<SocialButton>
 		{
-			list[0],
-			list[1],
-			list[2],
-			list[3]
+			buttons[0],
+			buttons[1],
+			buttons[2],
+			buttons[3]
 		};
-		List<SocialButton> list2 = new List<SocialButton>
+		List<SocialButton> smallButtons = new List<SocialButton>
 		{
-			list[4],
-			list[5],
-			list[6]
+			buttons[4],
+			buttons[5],
+			buttons[6]
 		};
-		GUIStyle gUIStyle = new GUIStyle(GUIUtil.baseTextStyle);
-		gUIStyle.alignment = TextAnchor.MiddleCenter;
-		GUIStyle gUIStyle2 = new GUIStyle(gUIStyle);
-		gUIStyle2.normal.textColor = Color.black;
-		GUIStyle gUIStyle3 = new GUIStyle(gUIStyle);
-		GUIStyle gUIStyle4 = new GUIStyle(gUIStyle2);
-		int num6 = 0;
+		GUIStyle bigStyle = new GUIStyle(GUIUtil.baseTextStyle);
+		bigStyle.alignment = TextAnchor.MiddleCenter;
+		GUIStyle bigShadowStyle = new GUIStyle(bigStyle);
+		bigShadowStyle.normal.textColor = Color.black;
+		GUIStyle smallStyle = new GUIStyle(bigStyle);
+		GUIStyle smallShadowStyle = new GUIStyle(bigShadowStyle);
+		int longest = 0;
 		for (int i = 0; i < buttonList.Count; i++)
 		{
 			// Big-button text sits in the lower half of the tile, leaving the top half for the
 			// icon.
 			buttonList[i].rText = new Rect(buttonList[i].rLoc.x, buttonList[i].rLoc.y + buttonList[i].rLoc.height / 2f, buttonList[i].rLoc.width, buttonList[i].rLoc.height / 2f);
 			// A strict comparison keeps the earlier index on ties.
-			if (buttonList[i].text.Length > buttonList[num6].text.Length)
+			if (buttonList[i].text.Length > buttonList[longest].text.Length)
 			{
-				num6 = i;
+				longest = i;
 			}
-			buttonList[i].textStyle = gUIStyle;
-			buttonList[i].textStyle_b = gUIStyle2;
+			buttonList[i].textStyle = bigStyle;
+			buttonList[i].textStyle_b = bigShadowStyle;
 		}
 		// Sized from the longest label only. Every big button holds the same style object, so this
 		// one assignment resizes them all.
-		gUIStyle.fontSize = GUIUtil.FontSizeCalc(gUIStyle, buttonList[num6].text, new Vector2(num * 0.8f, num * 0.3f));
+		bigStyle.fontSize = GUIUtil.FontSizeCalc(bigStyle, buttonList[longest].text, new Vector2(bigSize * 0.8f, bigSize * 0.3f));
 		// The shadow style must match the main style's size or the shadow would not line up.
-		gUIStyle2.fontSize = gUIStyle.fontSize;
-		num6 = 0;
-		for (int j = 0; j < list2.Count; j++)
+		bigShadowStyle.fontSize = bigStyle.fontSize;
+		longest = 0;
+		for (int j = 0; j < smallButtons.Count; j++)
 		{
-			list2[j].rText = new Rect(list2[j].rLoc);
-			if (list2[j].text.Length > list2[num6].text.Length)
+			smallButtons[j].rText = new Rect(smallButtons[j].rLoc);
+			if (smallButtons[j].text.Length > smallButtons[longest].text.Length)
 			{
-				num6 = j;
+				longest = j;
 			}
-			list2[j].textStyle = gUIStyle3;
-			list2[j].textStyle_b = gUIStyle4;
+			smallButtons[j].textStyle = smallStyle;
+			smallButtons[j].textStyle_b = smallShadowStyle;
 		}
-		gUIStyle3.fontSize = GUIUtil.FontSizeCalc(gUIStyle3, list2[num6].text, new Vector2(list2[0].rLoc.width * 0.65f, list2[0].rLoc.height * 0.5f));
-		gUIStyle4.fontSize = gUIStyle3.fontSize;
+		smallStyle.fontSize = GUIUtil.FontSizeCalc(smallStyle, smallButtons[longest].text, new Vector2(smallButtons[0].rLoc.width * 0.65f, smallButtons[0].rLoc.height * 0.5f));
+		smallShadowStyle.fontSize = smallStyle.fontSize;
 		// From here buttonList holds all seven buttons: big first, then small.
-		buttonList.AddRange(list2);
+		buttonList.AddRange(smallButtons);
 		// The shadow offset scales with the window width, so the shadow looks the same at any
 		// resolution.
-		float num7 = wRect.width * 0.005f;
+		float shadowOffset = wRect.width * 0.005f;
 		foreach (SocialButton button in buttonList)
 		{
-			button.rText_b = new Rect(button.rText.x + num7, button.rText.y + num7, button.rText.width, button.rText.height);
+			button.rText_b = new Rect(button.rText.x + shadowOffset, button.rText.y + shadowOffset, button.rText.width, button.rText.height);
 		}
 	}
 
 	public void updateData()
 	{
 		// The share texture reloads only when availability changes, not on every call.
-		bool flag = SocialEvent.shareRewardAvailable();
-		if (shareAwardShowing != flag)
+		bool available = SocialEvent.shareRewardAvailable();
+		if (shareAwardShowing != available)
 		{
-			shareAwardShowing = flag;
+			shareAwardShowing = available;
 			shareImg = (Resources.Load((!shareAwardShowing) ? "Textures/GUI/share" : "Textures/GUI/shareReward") as Texture2D);
 			// Index 2 is Share only because buttonList keeps the big buttons first, in the order
 			// they were built. Reordering them breaks this.
