@@ -44,33 +44,33 @@ public class WelcomeV221Popup : PopupView
 	public WelcomeV221Popup()
 	{
 		// In landscape the panel takes half the screen width instead of 80%.
-		backgroundRect = ((!GUIextensions.IsLandscape) ? new LTRect((float)Screen.width * 0.1f, (float)Screen.height * 0.22f, (float)Screen.width * 0.8f, (float)Screen.height * 0.6f, 0f) : new LTRect((float)Screen.width * 0.25f, (float)Screen.height * 0.22f, (float)Screen.width * 0.5f, (float)Screen.height * 0.6f, 0f));
+		backgroundRect = ((!GUIextensions.IsLandscape) ? new LTRect(Screen.width * 0.1f, Screen.height * 0.22f, Screen.width * 0.8f, Screen.height * 0.6f, 0f) : new LTRect(Screen.width * 0.25f, Screen.height * 0.22f, Screen.width * 0.5f, Screen.height * 0.6f, 0f));
 		// This is the base spacing unit, 2% of the panel height. Vertical gaps are multiples of
 		// it.
-		float num = backgroundRect.height * 0.02f;
-		float num2 = num / 2f;
-		titleRect = new Rect(backgroundRect.x, backgroundRect.y + num, backgroundRect.width, backgroundRect.height * 0.15f);
-		float num3 = backgroundRect.height * 0.1f;
-		// Three square icons of side num3 sit across the width with four equal gaps, so the row is
-		// centred. For example, a 800x600 background gives num3 = 60 and num4 = (800 - 180) / 4 =
-		// 155.
-		float num4 = (backgroundRect.width - num3 * 3f) / 4f;
+		float spacing = backgroundRect.height * 0.02f;
+		float halfSpacing = spacing / 2f;
+		titleRect = new Rect(backgroundRect.x, backgroundRect.y + spacing, backgroundRect.width, backgroundRect.height * 0.15f);
+		float iconSize = backgroundRect.height * 0.1f;
+		// Three square icons of side iconSize sit across the width with four equal gaps, so the row
+		// is centred. For example, a 800x600 background gives iconSize = 60 and iconGap =
+		// (800 - 180) / 4 = 155.
+		float iconGap = (backgroundRect.width - iconSize * 3f) / 4f;
 		pickaxeImgRects = new LTRect[3];
-		pickaxeImgRects[0] = new LTRect(backgroundRect.x + num4, titleRect.yMax + num * 2f, num3, num3, 0f);
-		pickaxeImgRects[1] = new LTRect(pickaxeImgRects[0].rect.xMax + num4, pickaxeImgRects[0].y, num3, num3, 0f);
-		pickaxeImgRects[2] = new LTRect(pickaxeImgRects[1].rect.xMax + num4, pickaxeImgRects[0].y, num3, num3, 0f);
-		pickaxeTextRect = new LTRect(backgroundRect.x, pickaxeImgRects[0].rect.yMax + num2, backgroundRect.width, backgroundRect.height * 0.12f, 0f);
-		luckyTextRect = new LTRect(backgroundRect.x, pickaxeTextRect.rect.yMax + num * 3.5f, backgroundRect.width, pickaxeTextRect.height / 2f, 0f);
+		pickaxeImgRects[0] = new LTRect(backgroundRect.x + iconGap, titleRect.yMax + spacing * 2f, iconSize, iconSize, 0f);
+		pickaxeImgRects[1] = new LTRect(pickaxeImgRects[0].rect.xMax + iconGap, pickaxeImgRects[0].y, iconSize, iconSize, 0f);
+		pickaxeImgRects[2] = new LTRect(pickaxeImgRects[1].rect.xMax + iconGap, pickaxeImgRects[0].y, iconSize, iconSize, 0f);
+		pickaxeTextRect = new LTRect(backgroundRect.x, pickaxeImgRects[0].rect.yMax + halfSpacing, backgroundRect.width, backgroundRect.height * 0.12f, 0f);
+		luckyTextRect = new LTRect(backgroundRect.x, pickaxeTextRect.rect.yMax + spacing * 3.5f, backgroundRect.width, pickaxeTextRect.height / 2f, 0f);
 		luckyEventImgRects = new LTRect[3];
-		luckyEventImgRects[0] = new LTRect(backgroundRect.x + num4, luckyTextRect.rect.yMax + num2, num3, num3, 0f);
-		luckyEventImgRects[1] = new LTRect(luckyEventImgRects[0].rect.xMax + num4, luckyEventImgRects[0].y, num3, num3, 0f);
-		luckyEventImgRects[2] = new LTRect(luckyEventImgRects[1].rect.xMax + num4, luckyEventImgRects[0].y, num3, num3, 0f);
+		luckyEventImgRects[0] = new LTRect(backgroundRect.x + iconGap, luckyTextRect.rect.yMax + halfSpacing, iconSize, iconSize, 0f);
+		luckyEventImgRects[1] = new LTRect(luckyEventImgRects[0].rect.xMax + iconGap, luckyEventImgRects[0].y, iconSize, iconSize, 0f);
+		luckyEventImgRects[2] = new LTRect(luckyEventImgRects[1].rect.xMax + iconGap, luckyEventImgRects[0].y, iconSize, iconSize, 0f);
 		luckyExplainTextRect = new LTRect(backgroundRect.x, luckyEventImgRects[0].rect.yMax, backgroundRect.width, backgroundRect.height * 0.16f, 0f);
 		// The button fills whatever height is left, minus two spacing units above it and two
 		// below. The layout above must stay shorter than the background, or this height turns zero
 		// or negative.
-		float height = backgroundRect.rect.yMax - luckyExplainTextRect.rect.yMax - num * 4f;
-		okayBtn = new LTRect(backgroundRect.x + backgroundRect.width * 0.2f, luckyExplainTextRect.rect.yMax + num * 2f, backgroundRect.width * 0.6f, height, 0f);
+		float height = backgroundRect.rect.yMax - luckyExplainTextRect.rect.yMax - spacing * 4f;
+		okayBtn = new LTRect(backgroundRect.x + backgroundRect.width * 0.2f, luckyExplainTextRect.rect.yMax + spacing * 2f, backgroundRect.width * 0.6f, height, 0f);
 		titleStyle = new GUIStyle(GUIUtil.baseTextStyle);
 		titleStyle.richText = true;
 		titleStyle.alignment = TextAnchor.MiddleCenter;
