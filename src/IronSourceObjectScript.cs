@@ -70,7 +70,7 @@ public class IronSourceObjectScript : MonoBehaviour
             GameLogic.Instance.StartCoroutineWithDelay(() =>
             {
                 InitIronSource(PlatformController.DeviceID());
-            }, (float)5);
+            }, 5f);
         });
     }
 
@@ -219,8 +219,8 @@ public class IronSourceObjectScript : MonoBehaviour
         // Orientation is re-forced immediately and again at 5 and 10 seconds, because the ad may
         // leave the screen rotated.
         OrientationCheck();
-        GameLogic.Instance.StartCoroutineWithDelay(OrientationCheck, (float)5);
-        GameLogic.Instance.StartCoroutineWithDelay(OrientationCheck, (float)10);
+        GameLogic.Instance.StartCoroutineWithDelay(OrientationCheck, 5f);
+        GameLogic.Instance.StartCoroutineWithDelay(OrientationCheck, 10f);
 
         // The closed and rewarded callbacks can arrive in either order. Whichever comes second
         // grants the reward, so it is granted exactly once per pair.

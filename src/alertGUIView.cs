@@ -122,28 +122,28 @@ public class alertGUIView : MonoBehaviour
                     // destination scale and position, and a tween of the width never moves its
                     // corner.
                     containerLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerLocDestScale = new Vector2((float)Screen.width * 0.8f,(float)Screen.height * 0.45f);
-                    containerLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.32f);
+                    containerLocDestScale = new Vector2(Screen.width * 0.8f,Screen.height * 0.45f);
+                    containerLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.32f);
                     containerTweenType = LeanTweenType.easeOutCubic;
                     
                     containerBorderLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
                     // The border is 2% of screen width larger than the container, which leaves a
                     // 1% rim on each side. With a width of 640, the rim is 6.4 px.
-                    containerBorderLocDestScale = new Vector2((float)Screen.width * 0.82f,containerLocDestScale.y + ((float)Screen.width * 0.02f));
-                    containerBorderLocDestXY = new Vector2((float)Screen.width * 0.09f, containerLocDestXY.y - ((float)Screen.width * 0.01f));
+                    containerBorderLocDestScale = new Vector2(Screen.width * 0.82f,containerLocDestScale.y + (Screen.width * 0.02f));
+                    containerBorderLocDestXY = new Vector2(Screen.width * 0.09f, containerLocDestXY.y - (Screen.width * 0.01f));
 
-                    titleLoc = new LTRect((float)Screen.width * 0.1f,(float)Screen.height * 0.37f,(float)Screen.width * 0.8f,1,0);
-                    titleLocDestXY = new Vector2(titleLoc.x, (float)Screen.height * 0.35f);
+                    titleLoc = new LTRect(Screen.width * 0.1f,Screen.height * 0.37f,Screen.width * 0.8f,1,0);
+                    titleLocDestXY = new Vector2(titleLoc.x, Screen.height * 0.35f);
 
                     //20% of screen height placed center 42% down screen height
-                    float imgTemp = (float)Screen.height * 0.2f;
-                    imgLoc = new LTRect((float)Screen.width /2 - imgTemp / 2, (float)Screen.height * 0.42f, imgTemp, imgTemp, 0);
-                    imgLocXY = new Vector2(imgLoc.x, (float)Screen.height * 0.4f);
+                    float imgTemp = Screen.height * 0.2f;
+                    imgLoc = new LTRect((float)Screen.width /2 - imgTemp / 2, Screen.height * 0.42f, imgTemp, imgTemp, 0);
+                    imgLocXY = new Vector2(imgLoc.x, Screen.height * 0.4f);
 
                     // The message height fills from 62% of the height down to the container bottom
                     // at 32% + 45% = 77%, so about 15% of screen height.
-                    messageLoc = new LTRect((float)Screen.width * 0.1f,(float)Screen.height * 0.62f,(float)Screen.width * 0.8f, (containerLocDestXY.y + containerLocDestScale.y) - (float)Screen.height * 0.62f, 0);
-                    messageLocDestXY = new Vector2(messageLoc.x,(float)Screen.height * 0.6f);
+                    messageLoc = new LTRect(Screen.width * 0.1f,Screen.height * 0.62f,Screen.width * 0.8f, (containerLocDestXY.y + containerLocDestScale.y) - Screen.height * 0.62f, 0);
+                    messageLocDestXY = new Vector2(messageLoc.x,Screen.height * 0.6f);
                     // Font sizes are scaled from a 640 px reference width. At 1280 px wide, 24
                     // becomes 48.
                     messageStyle.fontSize = (int)(((float)Screen.width / 640) * 24);
@@ -155,23 +155,23 @@ public class alertGUIView : MonoBehaviour
                 break;
                 case uAlertType.SharePopup :
                     containerLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerLocDestScale = new Vector2((float)Screen.width * 0.8f,(float)Screen.height * 0.3f);
-                    containerLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.25f);
+                    containerLocDestScale = new Vector2(Screen.width * 0.8f,Screen.height * 0.3f);
+                    containerLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.25f);
                     containerTweenType = LeanTweenType.easeOutBounce;
                     
                     containerBorderLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerBorderLocDestScale = new Vector2((float)Screen.width * 0.82f,containerLocDestScale.y + ((float)Screen.width * 0.02f));
-                    containerBorderLocDestXY = new Vector2((float)Screen.width * 0.09f, containerLocDestXY.y - ((float)Screen.width * 0.01f));
+                    containerBorderLocDestScale = new Vector2(Screen.width * 0.82f,containerLocDestScale.y + (Screen.width * 0.02f));
+                    containerBorderLocDestXY = new Vector2(Screen.width * 0.09f, containerLocDestXY.y - (Screen.width * 0.01f));
 
 
-                    titleLoc = new LTRect((float)Screen.width * 0.11f,(float)Screen.height * 0.32f,(float)Screen.width * 0.8f,1,0);
-                    titleLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.3f);
+                    titleLoc = new LTRect(Screen.width * 0.11f,Screen.height * 0.32f,Screen.width * 0.8f,1,0);
+                    titleLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.3f);
 
                     messageLoc = new LTRect(0,0,0,0,0);
                     messageLocDestXY = new Vector2(messageLoc.x, messageLoc.y);
 
-                    yesButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.37f, (float)Screen.width * 0.4f, (float)Screen.height * 0.06f, 0);
-                    noButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.45f, (float)Screen.width * 0.4f, (float)Screen.height * 0.06f, 0);
+                    yesButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.37f, Screen.width * 0.4f, Screen.height * 0.06f, 0);
+                    noButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.45f, Screen.width * 0.4f, Screen.height * 0.06f, 0);
                     yesButtonText = "Facebook";
                     noButtonText = "Twitter";
 
@@ -193,24 +193,24 @@ public class alertGUIView : MonoBehaviour
                 case uAlertType.Rate :
                 case uAlertType.AchieveCheck :
                     containerLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerLocDestScale = new Vector2((float)Screen.width * 0.8f,(float)Screen.height * 0.53f);
-                    containerLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.25f);
+                    containerLocDestScale = new Vector2(Screen.width * 0.8f,Screen.height * 0.53f);
+                    containerLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.25f);
                     containerTweenType = LeanTweenType.easeOutBounce;
                     
                     containerBorderLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerBorderLocDestScale = new Vector2((float)Screen.width * 0.82f,containerLocDestScale.y + ((float)Screen.width * 0.02f));
-                    containerBorderLocDestXY = new Vector2((float)Screen.width * 0.09f, containerLocDestXY.y - ((float)Screen.width * 0.01f));
+                    containerBorderLocDestScale = new Vector2(Screen.width * 0.82f,containerLocDestScale.y + (Screen.width * 0.02f));
+                    containerBorderLocDestXY = new Vector2(Screen.width * 0.09f, containerLocDestXY.y - (Screen.width * 0.01f));
 
 
-                    titleLoc = new LTRect((float)Screen.width * 0.11f,(float)Screen.height * 0.32f,(float)Screen.width * 0.8f,1,0);
-                    titleLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.3f);
+                    titleLoc = new LTRect(Screen.width * 0.11f,Screen.height * 0.32f,Screen.width * 0.8f,1,0);
+                    titleLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.3f);
 
-                    messageLoc = new LTRect((float)Screen.width * 0.11f,(float)Screen.height * 0.44f,(float)Screen.width * 0.8f,1,0);
-                    messageLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.42f);
+                    messageLoc = new LTRect(Screen.width * 0.11f,Screen.height * 0.44f,Screen.width * 0.8f,1,0);
+                    messageLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.42f);
 
-                    yesButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.52f, (float)Screen.width * 0.4f, (float)Screen.height * 0.06f, 0);
-                    exitButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.6f, (float)Screen.width * 0.4f, (float)Screen.height * 0.06f, 0);
-                    noButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.68f, (float)Screen.width * 0.4f, (float)Screen.height * 0.06f, 0);
+                    yesButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.52f, Screen.width * 0.4f, Screen.height * 0.06f, 0);
+                    exitButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.6f, Screen.width * 0.4f, Screen.height * 0.06f, 0);
+                    noButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.68f, Screen.width * 0.4f, Screen.height * 0.06f, 0);
                     yesButtonText = "Yes";
                     exitButtonText = "Not now";
                     noButtonText = "No";
@@ -232,8 +232,8 @@ public class alertGUIView : MonoBehaviour
 
                     // The title and message start 1.5 screen widths to the right, off screen, and
                     // fly in.
-                    titleLoc = new LTRect((float)Screen.width * 1.5f,(float)Screen.height * 0.4f,Screen.width,1,1);
-                    messageLoc = new LTRect((float)Screen.width * 1.5f,(float)Screen.height * 0.55f,Screen.width,1,1);
+                    titleLoc = new LTRect(Screen.width * 1.5f,Screen.height * 0.4f,Screen.width,1,1);
+                    messageLoc = new LTRect(Screen.width * 1.5f,Screen.height * 0.55f,Screen.width,1,1);
 
                     messageStyle.fontSize = (int)(((float)Screen.width / 640) * 28);
 
@@ -242,16 +242,16 @@ public class alertGUIView : MonoBehaviour
                 break;
                 case uAlertType.IAP:
                     iapCommonInit();
-                    messageLoc = new LTRect((float)Screen.width * 0.1f,(float)Screen.height * 0.42f,(float)Screen.width * 0.8f,(float)Screen.height * 0.18f, 0);
+                    messageLoc = new LTRect(Screen.width * 0.1f,Screen.height * 0.42f,Screen.width * 0.8f,Screen.height * 0.18f, 0);
                     messageLocDestXY = new Vector2(messageLoc.x,messageLoc.y);
-                    noButtonLoc = new LTRect((float)Screen.width * 0.26f,(float)Screen.height * 0.6f, (float)Screen.width * 0.48f, (float)Screen.height * 0.06f, 0);
+                    noButtonLoc = new LTRect(Screen.width * 0.26f,Screen.height * 0.6f, Screen.width * 0.48f, Screen.height * 0.06f, 0);
                     // The block icon is a square 75% of the button height, inset 5% from the
                     // button's left and vertically centred. The text fills the rest of the button
                     // width.
                     blockLoc = new LTRect(noButtonLoc.x + noButtonLoc.width * 0.05f, noButtonLoc.y + noButtonLoc.height * 0.125f, noButtonLoc.height * 0.75f, noButtonLoc.height * 0.75f, 0);
                     blockTextLoc = new LTRect(blockLoc.x + blockLoc.width, noButtonLoc.y, noButtonLoc.width - (blockLoc.width + noButtonLoc.width * 0.05f), noButtonLoc.height, 0);
                     
-                    yesButtonLoc = new LTRect(noButtonLoc.x, (float)Screen.height * 0.69f, (float)Screen.width * 0.48f, (float)Screen.height * 0.06f, 0);
+                    yesButtonLoc = new LTRect(noButtonLoc.x, Screen.height * 0.69f, Screen.width * 0.48f, Screen.height * 0.06f, 0);
                     // The "- OR -" label fills the gap between the two purchase buttons, across
                     // the full container width.
                     exitButtonLoc = new LTRect(containerLocDestXY.x,noButtonLoc.rect.yMax,containerLocDestScale.x,yesButtonLoc.y - noButtonLoc.rect.yMax, 0);
@@ -265,10 +265,10 @@ public class alertGUIView : MonoBehaviour
                 break;
                 case uAlertType.nIAP:
                     iapCommonInit();
-                    messageLoc = new LTRect((float)Screen.width * 0.1f,(float)Screen.height * 0.42f,(float)Screen.width * 0.8f,(float)Screen.height * 0.26f, 0);
+                    messageLoc = new LTRect(Screen.width * 0.1f,Screen.height * 0.42f,Screen.width * 0.8f,Screen.height * 0.26f, 0);
                     messageLocDestXY = new Vector2(messageLoc.x,messageLoc.y);
 
-                    noButtonLoc = new LTRect((float)Screen.width * 0.26f,(float)Screen.height * 0.69f, (float)Screen.width * 0.48f, (float)Screen.height * 0.06f, 0);
+                    noButtonLoc = new LTRect(Screen.width * 0.26f,Screen.height * 0.69f, Screen.width * 0.48f, Screen.height * 0.06f, 0);
                     blockLoc = new LTRect(noButtonLoc.x + noButtonLoc.width * 0.05f, noButtonLoc.y + noButtonLoc.height * 0.125f, noButtonLoc.height * 0.75f, noButtonLoc.height * 0.75f, 0);
                     blockTextLoc = new LTRect(blockLoc.x + blockLoc.width, noButtonLoc.y, noButtonLoc.width - (blockLoc.width + noButtonLoc.width * 0.05f), noButtonLoc.height, 0);
                     
@@ -280,22 +280,22 @@ public class alertGUIView : MonoBehaviour
                 
                 case uAlertType.AdReward :
                     containerLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerLocDestScale = new Vector2((float)Screen.width * 0.8f,(float)Screen.height * 0.3f);
-                    containerLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.35f);
+                    containerLocDestScale = new Vector2(Screen.width * 0.8f,Screen.height * 0.3f);
+                    containerLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.35f);
                     containerTweenType = LeanTweenType.easeOutBounce;
                     
                     containerBorderLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerBorderLocDestScale = new Vector2((float)Screen.width * 0.82f,containerLocDestScale.y + ((float)Screen.width * 0.02f));
-                    containerBorderLocDestXY = new Vector2((float)Screen.width * 0.09f, containerLocDestXY.y - ((float)Screen.width * 0.01f));
+                    containerBorderLocDestScale = new Vector2(Screen.width * 0.82f,containerLocDestScale.y + (Screen.width * 0.02f));
+                    containerBorderLocDestXY = new Vector2(Screen.width * 0.09f, containerLocDestXY.y - (Screen.width * 0.01f));
 
-                    titleLoc = new LTRect((float)Screen.width * 0.11f,(float)Screen.height * 0.4f,(float)Screen.width * 0.8f,1,0);
-                    titleLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.38f);
+                    titleLoc = new LTRect(Screen.width * 0.11f,Screen.height * 0.4f,Screen.width * 0.8f,1,0);
+                    titleLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.38f);
 
-                    messageLoc = new LTRect(containerLocDestXY.x + (float)Screen.width * 0.08f,(float)Screen.height * 0.46f,containerBorderLocDestScale.x - (float)Screen.width * 0.08f,1,0);
+                    messageLoc = new LTRect(containerLocDestXY.x + Screen.width * 0.08f,Screen.height * 0.46f,containerBorderLocDestScale.x - Screen.width * 0.08f,1,0);
                     messageLocDestXY = new Vector2(messageLoc.x,messageLoc.y);
 
-                    yesButtonLoc = new LTRect(containerLocDestXY.x,messageLoc.y + (float)Screen.height * 0.05f,containerBorderLocDestScale.x,1,0);
-                    exitButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.55f, (float)Screen.width * 0.4f, (float)Screen.height * 0.07f, 0);
+                    yesButtonLoc = new LTRect(containerLocDestXY.x,messageLoc.y + Screen.height * 0.05f,containerBorderLocDestScale.x,1,0);
+                    exitButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.55f, Screen.width * 0.4f, Screen.height * 0.07f, 0);
                     exitButtonText = "Okay";
                     
                     // The raw reward text moves to noButtonText as the target of the reveal, and
@@ -327,21 +327,21 @@ public class alertGUIView : MonoBehaviour
                 default :
                     exitButtonText = "Okay";
                     containerLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerLocDestScale = new Vector2((float)Screen.width * 0.8f,(float)Screen.height * 0.35f);
-                    containerLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.35f);
+                    containerLocDestScale = new Vector2(Screen.width * 0.8f,Screen.height * 0.35f);
+                    containerLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.35f);
                     containerTweenType = LeanTweenType.easeOutBounce;
                     
                     containerBorderLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-                    containerBorderLocDestScale = new Vector2((float)Screen.width * 0.82f,containerLocDestScale.y + ((float)Screen.width * 0.02f));
-                    containerBorderLocDestXY = new Vector2((float)Screen.width * 0.09f, containerLocDestXY.y - ((float)Screen.width * 0.01f));
+                    containerBorderLocDestScale = new Vector2(Screen.width * 0.82f,containerLocDestScale.y + (Screen.width * 0.02f));
+                    containerBorderLocDestXY = new Vector2(Screen.width * 0.09f, containerLocDestXY.y - (Screen.width * 0.01f));
 
-                    titleLoc = new LTRect((float)Screen.width * 0.11f,(float)Screen.height * 0.4f,(float)Screen.width * 0.8f,1,0);
-                    titleLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.38f);
+                    titleLoc = new LTRect(Screen.width * 0.11f,Screen.height * 0.4f,Screen.width * 0.8f,1,0);
+                    titleLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.38f);
 
-                    messageLoc = new LTRect((float)Screen.width * 0.11f,(float)Screen.height * 0.54f,(float)Screen.width * 0.8f,1,0);
-                    messageLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.52f);
+                    messageLoc = new LTRect(Screen.width * 0.11f,Screen.height * 0.54f,Screen.width * 0.8f,1,0);
+                    messageLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.52f);
 
-                    exitButtonLoc = new LTRect((float)Screen.width * 0.3f,(float)Screen.height * 0.6f, (float)Screen.width * 0.4f, (float)Screen.height * 0.07f, 0);
+                    exitButtonLoc = new LTRect(Screen.width * 0.3f,Screen.height * 0.6f, Screen.width * 0.4f, Screen.height * 0.07f, 0);
 
                     messageStyle.fontSize = (int)(((float)Screen.width / 640) * 28);
                     messageStyle.alignment = TextAnchor.MiddleCenter;
@@ -352,10 +352,10 @@ public class alertGUIView : MonoBehaviour
                     imgTexture = (Texture2D)Resources.Load("Textures/GUI/empty_button");
                 break;
                 case uAlertType.Cloud:
-                    containerLoc = new LTRect((float)Screen.width * 0.1f, (float)Screen.height * 0.25f,(float)Screen.width * 0.8f, (float)Screen.height * 0.5f, 0);
-                    containerBorderLoc = new LTRect((float)Screen.width * 0.09f, containerLoc.y - ((float)Screen.width * 0.01f), (float)Screen.width * 0.82f,containerLoc.height + ((float)Screen.width * 0.02f), 0);
-                    titleLoc = new LTRect((float)Screen.width * 0.1f, containerLoc.y + containerLoc.height * 0.05f, (float)Screen.width * 0.8f, (containerLoc.height * 0.1f), 0);
-                    messageLoc = new LTRect((float)Screen.width * 0.1f, titleLoc.rect.yMax + containerLoc.height * 0.05f, (float)Screen.width * 0.8f,(containerLoc.height * 0.5f), 0);
+                    containerLoc = new LTRect(Screen.width * 0.1f, Screen.height * 0.25f,Screen.width * 0.8f, Screen.height * 0.5f, 0);
+                    containerBorderLoc = new LTRect(Screen.width * 0.09f, containerLoc.y - (Screen.width * 0.01f), Screen.width * 0.82f,containerLoc.height + (Screen.width * 0.02f), 0);
+                    titleLoc = new LTRect(Screen.width * 0.1f, containerLoc.y + containerLoc.height * 0.05f, Screen.width * 0.8f, (containerLoc.height * 0.1f), 0);
+                    messageLoc = new LTRect(Screen.width * 0.1f, titleLoc.rect.yMax + containerLoc.height * 0.05f, Screen.width * 0.8f,(containerLoc.height * 0.5f), 0);
                     yesButtonLoc = new LTRect(containerLoc.x + containerLoc.width * 0.07f, messageLoc.rect.yMax + containerLoc.height * 0.05f, containerLoc.width * 0.395f, containerLoc.height * 0.15f, 0);
             	    noButtonLoc = new LTRect(yesButtonLoc.rect.xMax + containerLoc.width * 0.07f, yesButtonLoc.y, yesButtonLoc.width, yesButtonLoc.height, 0);
                     yesButtonText = "Yes";
@@ -385,10 +385,10 @@ public class alertGUIView : MonoBehaviour
                 case uAlertType.LoadRecov: 
                 case uAlertType.CloudSaveRecov: 
                 case uAlertType.CloudEnable:
-                    containerLoc = new LTRect((float)Screen.width * 0.1f, (float)Screen.height * 0.25f,(float)Screen.width * 0.8f, (float)Screen.height * 0.3f, 0);
-                    containerBorderLoc = new LTRect((float)Screen.width * 0.09f, containerLoc.y - ((float)Screen.width * 0.01f), (float)Screen.width * 0.82f, containerLoc.height + ((float)Screen.width * 0.02f), 0);
-                    titleLoc = new LTRect((float)Screen.width * 0.1f, containerLoc.y + containerLoc.height * 0.05f, (float)Screen.width * 0.8f, (containerLoc.height * 0.1f), 0);
-                    messageLoc = new LTRect((float)Screen.width * 0.1f, titleLoc.rect.yMax + containerLoc.height * 0.05f, (float)Screen.width * 0.8f,(containerLoc.height * 0.5f), 0);
+                    containerLoc = new LTRect(Screen.width * 0.1f, Screen.height * 0.25f,Screen.width * 0.8f, Screen.height * 0.3f, 0);
+                    containerBorderLoc = new LTRect(Screen.width * 0.09f, containerLoc.y - (Screen.width * 0.01f), Screen.width * 0.82f, containerLoc.height + (Screen.width * 0.02f), 0);
+                    titleLoc = new LTRect(Screen.width * 0.1f, containerLoc.y + containerLoc.height * 0.05f, Screen.width * 0.8f, (containerLoc.height * 0.1f), 0);
+                    messageLoc = new LTRect(Screen.width * 0.1f, titleLoc.rect.yMax + containerLoc.height * 0.05f, Screen.width * 0.8f,(containerLoc.height * 0.5f), 0);
                     yesButtonLoc = new LTRect(containerLoc.x + containerLoc.width * 0.07f, messageLoc.rect.yMax + containerLoc.height * 0.05f, containerLoc.width * 0.395f, containerLoc.height * 0.15f, 0);
                     noButtonLoc = new LTRect(yesButtonLoc.rect.xMax + containerLoc.width * 0.07f, yesButtonLoc.y, yesButtonLoc.width, yesButtonLoc.height, 0);
                     yesButtonText = "Yes";
@@ -405,10 +405,10 @@ public class alertGUIView : MonoBehaviour
                 break;
                 case uAlertType.ShareConfirm :
 
-                    containerLoc = new LTRect((float)Screen.width * 0.1f, (float)Screen.height * 0.25f,(float)Screen.width * 0.8f, (float)Screen.height * 0.3f, 0);
-                    containerBorderLoc = new LTRect((float)Screen.width * 0.09f, containerLoc.y - ((float)Screen.width * 0.01f), (float)Screen.width * 0.82f, containerLoc.height + ((float)Screen.width * 0.02f), 0);
-                    titleLoc = new LTRect((float)Screen.width * 0.1f, containerLoc.y + containerLoc.height * 0.05f, (float)Screen.width * 0.8f, (containerLoc.height * 0.1f), 0);
-                    messageLoc = new LTRect((float)Screen.width * 0.1f, titleLoc.rect.yMax + containerLoc.height * 0.05f, (float)Screen.width * 0.8f,(containerLoc.height * 0.5f), 0);
+                    containerLoc = new LTRect(Screen.width * 0.1f, Screen.height * 0.25f,Screen.width * 0.8f, Screen.height * 0.3f, 0);
+                    containerBorderLoc = new LTRect(Screen.width * 0.09f, containerLoc.y - (Screen.width * 0.01f), Screen.width * 0.82f, containerLoc.height + (Screen.width * 0.02f), 0);
+                    titleLoc = new LTRect(Screen.width * 0.1f, containerLoc.y + containerLoc.height * 0.05f, Screen.width * 0.8f, (containerLoc.height * 0.1f), 0);
+                    messageLoc = new LTRect(Screen.width * 0.1f, titleLoc.rect.yMax + containerLoc.height * 0.05f, Screen.width * 0.8f,(containerLoc.height * 0.5f), 0);
                     yesButtonLoc = new LTRect(containerLoc.x + containerLoc.width * 0.07f, messageLoc.rect.yMax + containerLoc.height * 0.05f, containerLoc.width * 0.395f, containerLoc.height * 0.15f, 0);
                     noButtonLoc = new LTRect(yesButtonLoc.rect.xMax + containerLoc.width * 0.07f, yesButtonLoc.y, yesButtonLoc.width, yesButtonLoc.height, 0);
                     yesButtonText = "Yes";
@@ -446,20 +446,20 @@ public class alertGUIView : MonoBehaviour
         private void iapCommonInit()
         {
             containerLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-            containerLocDestScale = new Vector2((float)Screen.width * 0.8f,(float)Screen.height * 0.45f);
-            containerLocDestXY = new Vector2((float)Screen.width * 0.1f, (float)Screen.height * 0.32f);
+            containerLocDestScale = new Vector2(Screen.width * 0.8f,Screen.height * 0.45f);
+            containerLocDestXY = new Vector2(Screen.width * 0.1f, Screen.height * 0.32f);
             containerTweenType = LeanTweenType.easeOutCubic;
             
             containerBorderLoc = new LTRect(Screen.width / 2f,Screen.height / 2f,0,0,0);
-            containerBorderLocDestScale = new Vector2((float)Screen.width * 0.82f,containerLocDestScale.y + ((float)Screen.width * 0.02f));
-            containerBorderLocDestXY = new Vector2((float)Screen.width * 0.09f, containerLocDestXY.y - ((float)Screen.width * 0.01f));
+            containerBorderLocDestScale = new Vector2(Screen.width * 0.82f,containerLocDestScale.y + (Screen.width * 0.02f));
+            containerBorderLocDestXY = new Vector2(Screen.width * 0.09f, containerLocDestXY.y - (Screen.width * 0.01f));
 
-            titleLoc = new LTRect((float)Screen.width *0.1f, (float)Screen.height * 0.35f, (float)Screen.width * 0.58f, (float)Screen.height * 0.08f, 0);
+            titleLoc = new LTRect(Screen.width *0.1f, Screen.height * 0.35f, Screen.width * 0.58f, Screen.height * 0.08f, 0);
             titleLocDestXY = new Vector2(titleLoc.x,titleLoc.y);
 
             //11% of screen width placed right of the title, 34% down screen height
-            float imgTemp = (float)Screen.width * 0.22f / 2;
-            imgLoc = new LTRect(titleLoc.rect.xMax + imgTemp / 2, (float)Screen.height * 0.34f, imgTemp,imgTemp, 0);
+            float imgTemp = Screen.width * 0.22f / 2;
+            imgLoc = new LTRect(titleLoc.rect.xMax + imgTemp / 2, Screen.height * 0.34f, imgTemp,imgTemp, 0);
 
             messageStyle.alignment = TextAnchor.MiddleCenter;
             int fntSizeTemp = 27;
@@ -1044,18 +1044,18 @@ public class alertGUIView : MonoBehaviour
 
                 yield return new WaitForSeconds(0.25f);
                 
-                Vector2 newPos = new Vector2((float)Screen.width * 0.06f, alert.titleLoc.y);
+                Vector2 newPos = new Vector2(Screen.width * 0.06f, alert.titleLoc.y);
                 LeanTween.move(alert.titleLoc,newPos,0.3f).setEase(LeanTweenType.easeOutCubic).setDelay(0.1f);
                 LeanTween.move(alert.messageLoc,new Vector2(newPos.x, alert.messageLoc.y),0.3f).setEase(LeanTweenType.easeOutCubic).setDelay(0.1f);
 
-                Vector2 newPos2 = new Vector2(-(float)Screen.width * 0.06f, alert.titleLoc.y);
+                Vector2 newPos2 = new Vector2(-Screen.width * 0.06f, alert.titleLoc.y);
                 // The text drifts slowly across the middle for flyByTime seconds, then slides off
                 // to the left. That last tween's completion closes the alert, so a Flyby needs no
                 // tap.
                 LeanTween.move(alert.titleLoc,newPos2, alert.flyByTime).setDelay(0.25f);
                 LeanTween.move(alert.messageLoc, new Vector2(newPos2.x, alert.messageLoc.y), alert.flyByTime).setDelay(0.25f);
                 
-                Vector2 newPos3 = new Vector2(-(float)Screen.width * 1.5f, alert.titleLoc.y);
+                Vector2 newPos3 = new Vector2(-Screen.width * 1.5f, alert.titleLoc.y);
                 LeanTween.move(alert.titleLoc,newPos3,0.3f).setEase(LeanTweenType.easeInCubic).setDelay(alert.flyByTime + 0.2f);
                 // Its delay is flyByTime + 0.2 s after the coroutine's 0.25 s wait, about 2.95 s
                 // in all with the default 2.5. cleanUp then runs even if another alert took its
