@@ -117,29 +117,29 @@ public static class PrestigeController
     /// </summary>
     public static void BlockArrayReset()
     {
-        global::System.Collections.Generic.Dictionary<BlockIndex, int> dictionary = new global::System.Collections.Generic.Dictionary<BlockIndex, int>();
+        global::System.Collections.Generic.Dictionary<BlockIndex, int> keptCounts = new global::System.Collections.Generic.Dictionary<BlockIndex, int>();
         foreach (BlockIndex blockIndex in BlockLevelManager.BlockDataDict.Keys)
         {
             // Blocks not dusted on prestige are always kept; dusted ones survive only when
             // seasonal and in the active season, or mythical.
             if (!BlockLevelManager.BlockDataDict[blockIndex].DustedOnPrestige)
             {
-                dictionary.Add(blockIndex, GameData.activeBlockInventory[(int)blockIndex]);
+                keptCounts.Add(blockIndex, GameData.activeBlockInventory[(int)blockIndex]);
             }
             else if (BlockLevelManager.BlockDataDict[blockIndex].IsSeasonal && BlockLevelManager.BlockDataDict[blockIndex].Seasons.Contains(GameData.ACTIVE_SEASON))
             {
-                dictionary.Add(blockIndex, GameData.activeBlockInventory[(int)blockIndex]);
+                keptCounts.Add(blockIndex, GameData.activeBlockInventory[(int)blockIndex]);
             }
             else if (BlockLevelManager.BlockDataDict[blockIndex].isMythicalBlock)
             {
-                dictionary.Add(blockIndex, GameData.activeBlockInventory[(int)blockIndex]);
+                keptCounts.Add(blockIndex, GameData.activeBlockInventory[(int)blockIndex]);
             }
         }
 
         GameData.activeBlockInventory = new int[global::System.Enum.GetNames(typeof(BlockIndex)).Length];
-        foreach (BlockIndex key in dictionary.Keys)
+        foreach (BlockIndex key in keptCounts.Keys)
         {
-            GameData.activeBlockInventory[(int)key] = dictionary[key];
+            GameData.activeBlockInventory[(int)key] = keptCounts[key];
         }
     }
 
@@ -153,15 +153,15 @@ public static class PrestigeController
 
     public static double GetTotalBlockInventory()
     {
-        double num = 0.0;
+        double total = 0.0;
         for (int i = 0; i < GameData.activeBlockInventory.Length; i++)
         {
             if (i != (int)BlockIndex.Runic && i != (int)BlockIndex.EnderPearl)
             {
-                num += GameData.activeBlockInventory[i];
+                total += GameData.activeBlockInventory[i];
             }
         }
-        return num;
+        return total;
     }
 
     public static int GetRunicTotalOfInventory()
@@ -172,11 +172,11 @@ public static class PrestigeController
     public static string GetLevelForAnalytics()
     {
         Biomes mineralBiome = BiomeController.TopBiomeUnlocked();
-        int num = (int)mineralBiome;
+        int level = (int)mineralBiome;
         // Analytics value grows by 13 per prestige level plus the top biome index; for example
         // biome 5 at level 2 gives 31.
-        num += PrestigeController.Level * 13;
-        return num.ToString();
+        level += PrestigeController.Level * 13;
+        return level.ToString();
     }
 
     private const string reasonKey_MaxLevel = "UI_MENUS/PRESTIGE_REQUIREMENTS_MAX_LEVEL";

@@ -60,10 +60,10 @@ public class UIChestRewardItem : MonoBehaviour
 		countText.text = p_count.ToString();
 		// Glow follows the block's own rarity or the caller's force flag, but the special sound
 		// follows the block's rarity alone.
-		bool flag = BlockLevelManager.IsBlockRare(id);
-		glowRoot.SetActive(flag || p_forceRare);
+		bool rare = BlockLevelManager.IsBlockRare(id);
+		glowRoot.SetActive(rare || p_forceRare);
 		isNewRoot.SetActive(value: false);
-		audioLabel = ((!flag) ? ResourceManager.AudioLabel.ChestItem : ResourceManager.AudioLabel.ChestItemSpecial);
+		audioLabel = ((!rare) ? ResourceManager.AudioLabel.ChestItem : ResourceManager.AudioLabel.ChestItemSpecial);
 	}
 
 	/// <summary>
@@ -165,12 +165,12 @@ public class UIChestRewardItem : MonoBehaviour
 		}
 		// Counts as new only when the ability is flagged new and this grant accounts for all of
 		// its quantity or all but one, e.g. Quantity 3 with count 3 or 2.
-		bool flag = ability.IsNew && (ability.Quantity - 1 == count || ability.Quantity == count);
+		bool isNew = ability.IsNew && (ability.Quantity - 1 == count || ability.Quantity == count);
 		nameTextLoc.SetTerm(ability.AbilityShortNameKey);
 		countText.text = count.ToString();
-		audioLabel = ((!flag) ? ResourceManager.AudioLabel.ChestItem : ResourceManager.AudioLabel.ChestItemSpecial);
-		glowRoot.SetActive(flag);
-		isNewRoot.SetActive(flag);
+		audioLabel = ((!isNew) ? ResourceManager.AudioLabel.ChestItem : ResourceManager.AudioLabel.ChestItemSpecial);
+		glowRoot.SetActive(isNew);
+		isNewRoot.SetActive(isNew);
 	}
 
 	public void SetForPapaKlawz()

@@ -191,23 +191,23 @@ public class UIDebugMenu : MonoBehaviour
 		// The first loads only record a baseline; comparisons start once iterator exceeds 1.
 		if (iterator > 1)
 		{
-			bool flag = false;
+			bool mismatch = false;
 			if (currArtLevels != totalArtifactLevels)
 			{
 				Debug.Log("Artifact levels not equal: " + currArtLevels + "/" + totalArtifactLevels);
-				flag = true;
+				mismatch = true;
 			}
 			if (totalArtifactSeed != currArtSeeds)
 			{
 				Debug.Log("Artifact seeds not equal: " + currArtSeeds + "/" + totalArtifactSeed);
-				flag = true;
+				mismatch = true;
 			}
 			if (currNum != totalArtifactNumber)
 			{
 				Debug.Log("Artifact number not equal: " + currNum + "/" + totalArtifactNumber);
-				flag = true;
+				mismatch = true;
 			}
-			if (flag)
+			if (mismatch)
 			{
 				// Any mismatch between consecutive loads pauses the editor for inspection.
 				Debug.Break();
@@ -225,26 +225,24 @@ public class UIDebugMenu : MonoBehaviour
 
 	private int GetArtifactLevelSum(System.Collections.Generic.List<ArtifactData> allArts)
 	{
-		int num = 0;
+		int sum = 0;
 		for (int i = 0; i < allArts.Count; i++)
 		{
-			ArtifactData artifactData = allArts[i];
-			num += artifactData.basePowerLevel;
+			sum += allArts[i].basePowerLevel;
 		}
-		return num;
+		return sum;
 	}
 
 	private int GetArtifactSeedSum(System.Collections.Generic.List<ArtifactData> allArts)
 	{
-		int num = 0;
+		int sum = 0;
 		for (int i = 0; i < allArts.Count; i++)
 		{
-			ArtifactData artifactData = allArts[i];
 			// Seeds are summed as a cheap fingerprint; an int sum can overflow and wrap without
 			// error.
-			num += artifactData.randomSeedValue;
+			sum += allArts[i].randomSeedValue;
 		}
-		return num;
+		return sum;
 	}
 
 	public void ClearLog()
