@@ -45,19 +45,19 @@ public class UIFurnaceBlockSelectScreen : UIScreenManager.UIScreen
     {
         base.Show();
 
-        int num = System.Enum.GetValues(typeof(Biomes)).Length,i;
+        int biomeCount = System.Enum.GetValues(typeof(Biomes)).Length,i;
         
         // The pool is sized to the biome count only; the special, mythical and seasonal widgets
         // spawned later are extra spawns from the same pool.
         M8.PoolController.CreatePool("FurnaceBiome").AddType(
-            this.biomePrototype.transform, num, num);
+            this.biomePrototype.transform, biomeCount, biomeCount);
 
 
         UIBlockBiomeGroup widget;
         Transform biomeTrans;
         //create biome widgets
 		var activeInventory = GameData.activeBlockInventory;
-        for (i = 0; i < num; i++)
+        for (i = 0; i < biomeCount; i++)
         {
             biomeTrans = M8.PoolController.Spawn(
                 "FurnaceBiome",
