@@ -4,8 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// Biomes, mobs and the discovery wheel (J2, J24, J25); chests, the daily reward and the return
-// reward (J7, J21, J22).
+// Biomes, mobs and the discovery wheel; chests, the daily reward and the return reward.
 public class BiomeChestTests : GameTest
 {
 	// Every tutorial done, as the game marks them when each step is finished.
@@ -171,7 +170,7 @@ public class BiomeChestTests : GameTest
 		Assert.True(GameData.activeBlockInventory.Sum() > blocks || ChestController.instance.GetNumActiveChests() == 1);
 	}
 
-	// J25: each Daring Doodad level lowers the blocks between discoveries (100, at level 20 half).
+	// Each Daring Doodad level lowers the blocks between discoveries (100, at level 20 half).
 	[Fact]
 	public void TheDaringDoodadLowersTheDiscoveryBlockRequirement()
 	{

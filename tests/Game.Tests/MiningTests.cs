@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// Mining and pickaxes (J1, J3-J6) from a new game: Wood in hand at level 1 (10 damage, 1% crit).
+// Mining and pickaxes from a new game: Wood in hand at level 1 (10 damage, 1% crit).
 public class MiningTests : GameTest
 {
 	static int Record(Record record) => RecordsController.GetIntRecord(record);
@@ -204,7 +204,7 @@ public class MiningTests : GameTest
 		Assert.Equal(1, Record(global::Record.PickaxePowerUses));
 	}
 
-	// J6: the power on Lightning runs its own storm: the light dims, then the screen flashes white.
+	// The power on Lightning runs its own storm: the light dims, then the screen flashes white.
 	[Fact]
 	public void ThePowerOnLightningDimsTheLightThenFlashes()
 	{

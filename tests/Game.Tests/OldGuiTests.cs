@@ -6,7 +6,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// The old IMGUI main screen, its menus and popups, and the settings area (J30-J38).
+// The old IMGUI main screen, its menus and popups, and the settings area.
 public class OldGuiTests : GameTest
 {
 	public OldGuiTests() => CompleteTutorials();

@@ -2,8 +2,8 @@ using System.Linq;
 using StandIn;
 using Xunit;
 
-// Abilities, skill trees and artifacts (J8-J10); prestige, mythical items, gear, special items, the
-// pick store, the furnace and the snowmon (J11-J15, J28, J29).
+// Abilities, skill trees and artifacts; prestige, mythical items, gear, special items, the
+// pick store, the furnace and the snowmon.
 public class ProgressTests : GameTest
 {
 	readonly int m_sceneErrors;
@@ -34,7 +34,7 @@ public class ProgressTests : GameTest
 
 	static Ability Get(AbilityType type) => AbilityController.AbilityCollection[type];
 
-	// J8: the HUD button of the slot holding the drill: the drill mines blocks while in use, then the
+	// The HUD button of the slot holding the drill: the drill mines blocks while in use, then the
 	// ability cools down and the button does nothing until it is ready again.
 	[Fact]
 	public void TheDrillMinesBlocksThenCoolsDown()
@@ -95,7 +95,7 @@ public class ProgressTests : GameTest
 		Assert.False(AbilityController.ActivateAbility(0));
 	}
 
-	// J9: a card of the ability tab placed in a free slot shows on the HUD; the skill tree popup sets
+	// A card of the ability tab placed in a free slot shows on the HUD; the skill tree popup sets
 	// the tree.
 	[Fact]
 	public void AnAbilityEquippedInTheTabShowsOnTheHudAndATreeIsChosen()
@@ -164,7 +164,7 @@ public class ProgressTests : GameTest
 		return Live<UIArtifactWidget>(1);
 	}
 
-	// J10: the artifact card: equip, upgrade for dust (refused when short), trash for its refund.
+	// The artifact card: equip, upgrade for dust (refused when short), trash for its refund.
 	[Fact]
 	public void AnArtifactIsEquippedUpgradedForDustAndTrashed()
 	{
@@ -225,7 +225,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(0, RunicDust.GetCount());
 	}
 
-	// J28: a block with a recipe chosen in the furnace picker is made from its ingredients in its time.
+	// A block with a recipe chosen in the furnace picker is made from its ingredients in its time.
 	[Fact]
 	public void TheFurnaceTurnsDirtIntoClayInItsTime()
 	{
@@ -267,7 +267,7 @@ public class ProgressTests : GameTest
 		Assert.False(FurnaceController.FurnaceActive);
 	}
 
-	// J29: three blocks picked in the snowmon builder (base, middle, head) build the snowmon scene.
+	// Three blocks picked in the snowmon builder (base, middle, head) build the snowmon scene.
 	[Fact]
 	public void ThreeBlocksPickedBuildTheSnowmon()
 	{
@@ -298,7 +298,7 @@ public class ProgressTests : GameTest
 		PrestigeController.UpdatePrestigeCost();
 	}
 
-	// J11: the prestige tab's button, confirmed: the picks are paid, and after the pickaxe's spin and
+	// The prestige tab's button, confirmed: the picks are paid, and after the pickaxe's spin and
 	// the effect the level rises, the progress resets (biomes locked, picks and dusted blocks gone)
 	// and the prestige's ender pearls are given, with the Legendary Contraption's one per level.
 	[Fact]
@@ -374,7 +374,7 @@ public class ProgressTests : GameTest
 		return Engine.Components<UIGearStoreItem>().First(r => r.targetItem != null && r.targetItem.iType == type && r.targetItem.itemIndex == index);
 	}
 
-	// J12: a mythical item's row in the gear store: a level costs 25 of its mythical block and adds
+	// A mythical item's row in the gear store: a level costs 25 of its mythical block and adds
 	// its share of a prestige's PPS; short, refused.
 	[Fact]
 	public void LevellingAMythicalItemSpendsItsBlocks()
@@ -406,7 +406,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(5, MythicalBlockController.GiftOfConqCurrentProgress());
 	}
 
-	// J13: buying gear in the gear store raises its level and PPS and spends its cost; short, refused;
+	// Buying gear in the gear store raises its level and PPS and spends its cost; short, refused;
 	// the next level, paid in a locked biome's block, is not offered; the gear menu shows it owned.
 	[Fact]
 	public void BuyingGearRaisesItsLevelAndPps()
@@ -445,7 +445,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(1, PPSEpicGear.GetCost(EpicGear.Diving_Gear, 0).cost);
 	}
 
-	// J14: special item levels and seasonal treasures are bought for their cost; short, refused.
+	// Special item levels and seasonal treasures are bought for their cost; short, refused.
 	[Fact]
 	public void SpecialItemsAndSeasonalTreasuresAreBoughtForTheirCost()
 	{
@@ -482,7 +482,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(3800 - 25 - 50 - 100 - 200 - 300 * 4, RunicDust.GetCount());
 	}
 
-	// J15: the pick store sells blocks of the biome for picks until its stock is gone; then it is
+	// The pick store sells blocks of the biome for picks until its stock is gone; then it is
 	// closed until the refill time has passed.
 	[Fact]
 	public void ThePickStoreSellsBlocksUntilItsStockRunsOut()
