@@ -428,9 +428,7 @@ public class ReturnRewardGUI : MonoBehaviour
         float blockCountItemLength = blockLength * 0.4f;
         for (int i = 0; i < blockLocs.Length; i++)
         {
-            // syncSpinIter is used here only as a 0.1 height factor; changing the cloud wait
-            // interval also moves these labels.
-            blockLabelLocs[i] = new LTRect(blockLocs[i].rect.x, blockLocs[i].rect.y - ((float)Screen.height / (float)Screen.width <= 1.55f ? blockLocs[i].height * syncSpinIter : blockLocs[i].height * 0.14f), blockLocs[i].rect.width, blockLocs[i].height * 0.2f, 0);
+            blockLabelLocs[i] = new LTRect(blockLocs[i].rect.x, blockLocs[i].rect.y - ((float)Screen.height / (float)Screen.width <= 1.55f ? blockLocs[i].height * 0.1f : blockLocs[i].height * 0.14f), blockLocs[i].rect.width, blockLocs[i].height * 0.2f, 0);
             blockCountLocs[i] = new LTRect(blockLocs[i].rect.xMax - (blockCountItemLength * 0.7f), blockLocs[i].rect.yMax - (blockCountItemLength * 0.7f), blockCountItemLength, blockCountItemLength, 0);
         }
 
