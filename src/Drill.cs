@@ -129,7 +129,7 @@ public class Drill : Ability
                     AmountToUpgrade = 12000
                 }
             },
-            { 15, new AbilityLevelStruct() {
+            { DRILL_MAX_LEVEL, new AbilityLevelStruct() {
                     AbilityStat = new Dictionary<AbilityStatType, float>() {
                         { AbilityStatType.Duration, 85 }
                     },

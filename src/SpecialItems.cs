@@ -129,7 +129,7 @@ public static class SpecialItems
     // info popup and subLabel take almost the same text but differ in some cases so wrote some different segemtns for each
     public static string GetSubLabel(SpecialItem item, int level, bool infoPopup = false)
     {
-        if (item == SpecialItem.BlockDoubler && level > 0 && level <= 4)
+        if (item == SpecialItem.BlockDoubler && level > 0 && level <= MAXBLOCKDOULBER)
         {
             // The info popup shows the full bonus, e.g. "+3 Blocks on Break" at level 3, while the
             // shop label shows only the next +1 step.
