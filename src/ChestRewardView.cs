@@ -192,7 +192,7 @@ public class ChestRewardView
     /// </summary>
     ~ChestRewardView()
     {
-        foreach( var tt in tweenIds ) LeanTween.cancel( tt );
+        CancelLoopTweens();
     }
 
     private void CancelLoopTweens()
