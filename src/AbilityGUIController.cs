@@ -190,12 +190,7 @@ public class AbilityGUIController : UnityEngine.MonoBehaviour
             }
             else if (PlayerController.AbilityArray[i].CurrentAbilityState == Ability.AbilityState.Ready)
             {
-                // Start can run after this method, so buttonMaskEnabled may still be empty and
-                // indexing it would throw.
-                if (this.buttonMaskEnabled.Length > 0)
-                {
-                    this.buttonMaskEnabled[i] = false;
-                }
+                this.buttonMaskEnabled[i] = false;
             }
         }
     }
