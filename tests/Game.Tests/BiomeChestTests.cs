@@ -257,10 +257,17 @@ public class BiomeChestTests : GameTest
 	static int Today => Fentetix.Common.FromUnixTime(PFServerTime.PFUnixTime).DayOfYear;
 
 	// The daily reward counts days of the year (its first days and a year's end have rules of
-	// their own): the clock moves on to 3 January when today is near the turn of the year.
+	// their own): the clock moves on to 3 January when today is near the turn of the year. A day's
+	// last hour has its own rule too (an open then asks the server's time again), so the clock
+	// moves on to the next midnight from 22:30.
 	static void AwayFromTheTurnOfTheYear()
 	{
 		DateTime now = Engine.UtcNow;
+		if (now.TimeOfDay > new TimeSpan(22, 30, 0))
+		{
+			Engine.Pause((float)(now.Date.AddDays(1) - now).TotalSeconds);
+			now = Engine.UtcNow;
+		}
 		if (now.DayOfYear > 2 && now.DayOfYear < 355) return;
 		Engine.Pause((float)(new DateTime(now.DayOfYear < 355 ? now.Year : now.Year + 1, 1, 3, 0, 0, 0, DateTimeKind.Utc) - now).TotalSeconds);
 		Engine.RunFrame();
