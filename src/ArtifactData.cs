@@ -16,9 +16,11 @@ public class ArtifactData
 
 	/// <summary>
 	/// Stored per artifact so RollArtifactStats can replay the roll logic it was created with;
-	/// raising this changes what future rerolls produce.
+	/// raising this changes what future rerolls produce. From 4 the weighted skill pick gives each
+	/// skill exactly its weight; earlier versions keep their inclusive pick so saved artifacts roll
+	/// the same.
 	/// </summary>
-	public const int CURR_CREATION_VERSION = 3;
+	public const int CURR_CREATION_VERSION = 4;
 
 	/// <summary>
 	/// Rarity thresholds are inclusive upper bounds in GetRarityString/GetRarityForLevel, but
@@ -514,14 +516,14 @@ public class ArtifactData
 		}
 
 		SkillType newSkillType = (SkillType)m_randomGen.Next(0, validSkillCount);
-		// Weighted pick: with weights 3,1 the roll lies in 0-3, and 0-3 all hit the first entry
-		// because the check uses <=, so the first skill gets one extra slot.
+		// Weighted pick: with weights 3,1 the roll lies in 0-3; 0-2 hit the first entry and 3 the
+		// second. Before version 4 the check was <=, so 0-3 all hit the first entry.
 		int roll = m_randomGen.Next(0, totalWeight);
 		int check = 0;
 		for (int i=0; i<validSkills.Count; i++)
 		{
 			check += GetSkillWeightV3(validSkills[i]);
-			if (roll <= check)
+			if (roll < check || (roll == check && creationVersion < 4))
 			{
 				newSkillType = validSkills[i];
 				break;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using StandIn;
 using Xunit;
@@ -206,6 +207,17 @@ public class ProgressTests : GameTest
 		copy.RollArtifactStats(copy.randomSeedValue);
 		Assert.Equal(artifact.skillBoostDict, copy.skillBoostDict);
 		Assert.Equal(artifact.abilityBoost, copy.abilityBoost);
+
+		// Skills come by the balance's weights: with 3 and 1 the second is picked too; an artifact
+		// saved before version 4 keeps the pick it was made with, which never reached the second.
+		GameBalance.gameBalance.DefaultArtifactSkillWeight = 0;
+		GameBalance.gameBalance.ArtifactSkillWeight = new Dictionary<SkillType, int> { { SkillType.PickDamage, 3 }, { SkillType.CritChance, 1 } };
+		ArtifactData weighted = NewArtifact(40), saved = new ArtifactData();
+		Assert.Contains(SkillType.CritChance, weighted.skillBoostDict.Keys);
+		saved.SetBasePowerLevel(40);
+		saved.SetCreationVersion(3);
+		saved.RollArtifactStats(weighted.randomSeedValue);
+		Assert.Equal(new[] { SkillType.PickDamage }, saved.skillBoostDict.Keys);
 	}
 
 	// With every slot full, equipping asks for a new slot's runic (100 per slot held); paid, it equips.
