@@ -466,8 +466,14 @@ public class CloudSave : MonoBehaviour
                 }
                 byte[] data = mScreenImage != null ? mScreenImage.EncodeToPNG() : null;
                 byte[] bytes = EncryptPrefs.GetSaveFileInBytes();
-                // Returns early while mIsSaving is still true and without calling FinishCloudOp.
-                if (bytes == null) return;
+                // Returns early without calling FinishCloudOp; the save flags are cleared so the
+                // next open reads.
+                if (bytes == null)
+                {
+                    mIsSaving = false;
+                    mIsCloudSaving = false;
+                    return;
+                }
                 TimeSpan playedTime = EncryptPrefs.GetTotalPlayTime();
 
                 SavedGameMetadataUpdate.Builder builder = 
@@ -496,6 +502,10 @@ public class CloudSave : MonoBehaviour
                 AppEventsLogger.LogError("CloudError:GooglePlay");
                 shouldNotifyCloudSaveError = false;
             }
+            // A failed save open clears its flags, so a later download reads and a later upload is
+            // reported.
+            mIsSaving = false;
+            mIsCloudSaving = false;
             UpdateStatus();
             FinishCloudOp();
         }
@@ -537,7 +547,7 @@ public class CloudSave : MonoBehaviour
         // Captures the top 30% of the screen. For example, a height of 1000 gives a 300 pixel tall
         // texture read from y=700. This must run where ReadPixels can read the frame.
         mScreenImage = new Texture2D(Screen.width, (int)(Screen.height * 0.3f));
-        mScreenImage.ReadPixels(new Rect(0, Screen.height - (Screen.height * 0.3f), Screen.width, Screen.height), 0, 0);
+        mScreenImage.ReadPixels(new Rect(0, Screen.height - (Screen.height * 0.3f), Screen.width, Screen.height * 0.3f), 0, 0);
         mScreenImage.Apply();
     }
 }

@@ -325,6 +325,10 @@ public class OldGuiTests : GameTest
 
 		Restart(keepLocalSave: false);
 		Assert.Equal(0d, GameData.totalPicks);
+		// Keeping this device's save while signed out of the cloud fails its cloud write; the
+		// download after it still reads the cloud save.
+		ResourceManager.gameLogic.FinishLocalLoadRecovery();
+		Engine.Run(0.5f);
 		ResourceManager.cloudSave.DownloadPopup();
 		Engine.Run(1f);
 		Assert.Equal(picks, GameData.totalPicks);
