@@ -114,7 +114,8 @@ public class ChestController : SingletonBehaviour<ChestController>
 			if (i < freeChests.Length)
 			{
 				freeChests[i].InitFromSavedData(freeTimers[i]);
-				freeChests[i].chestSize = ChestSize.free;
+				// As at init: the running season's variant, else the plain free chest.
+				freeChests[i].chestSize = GameData.ACTIVE_SEASON != SpecialEvent.None ? FreeChestSizeForSeason(GameData.ACTIVE_SEASON) : ChestSize.free;
 			}
 		}
 		

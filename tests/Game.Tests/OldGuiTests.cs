@@ -326,12 +326,14 @@ public class OldGuiTests : GameTest
 		Restart(keepLocalSave: false);
 		Assert.Equal(0d, GameData.totalPicks);
 		// Keeping this device's save while signed out of the cloud fails its cloud write; the
-		// download after it still reads the cloud save.
+		// download after it still reads the cloud save (in a season: the free chest keeps its kind).
 		ResourceManager.gameLogic.FinishLocalLoadRecovery();
 		Engine.Run(0.5f);
+		GameData.SetActiveSeason(SpecialEvent.Winter);
 		ResourceManager.cloudSave.DownloadPopup();
 		Engine.Run(1f);
 		Assert.Equal(picks, GameData.totalPicks);
+		Assert.Equal(ChestSize.winter_free, ChestController.instance.freeChests[0].chestSize);
 	}
 
 	[Fact]
