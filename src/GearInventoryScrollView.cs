@@ -191,6 +191,11 @@ public class GearInventoryScrollView : GUITouchScrollView
                     numItemsInGroup++;
                 }
             }
+            // A group whose items are all skipped is left out, as an empty one.
+            if (numItemsInGroup == 0)
+            {
+                continue;
+            }
 
             // Whole rows come from integer division and the remainder goes to a final row that is
             // centered, e.g. 7 items at 5 per row gives 1 full row and 2 items centered.
@@ -215,14 +220,14 @@ public class GearInventoryScrollView : GUITouchScrollView
 
             for (int i = 0; i < currGroup.Count; i++)
             {
+                if (currGroup[i].skipped) //skip unavailable gear
+                {
+                    continue;
+                }
                 // Only buttons overlapping the visible band are drawn and clickable. Off-screen
                 // items still advance the layout position below.
                 if (rCirc.yMax >= scrollPosition.y && rCirc.yMin <= scrollPosition.y + rScrollFrame.height)
                 {
-                    if (currGroup[i].skipped) //skip unavailable gear
-                    {
-                        continue;
-                    }
                     if (currGroup[i].GlowImg != null) //show rare border
                     {
                         Color bC = GUI.color;
@@ -231,6 +236,7 @@ public class GearInventoryScrollView : GUITouchScrollView
                     }
 
                     GUI.DrawTexture(rCirc, btn_texture);
+                    GUI.DrawTexture(rCircImg, currGroup[i].Img.texture);
 
                     if (currGroup[i].hidden)
                     {
@@ -241,6 +247,7 @@ public class GearInventoryScrollView : GUITouchScrollView
                         GUI.color = lightOverlay;
                         GUI.DrawTexture(rCirc, btn_texture);
                         GUI.color = darkOverlay;
+                        GUI.DrawTexture(rCircImg, currGroup[i].Img.texture);
                         GUI.color = whiteOverlay;
                         GUI.DrawTexture(rCircLock, qMarkTex);
                         GUI.color = tempGUIcolor;

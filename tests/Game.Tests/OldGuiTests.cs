@@ -33,7 +33,7 @@ public class OldGuiTests : GameTest
 		(string button, string row)[] menus =
 		{
 			("Blocks", "You do not have any blocks"), ("Biomes", "biome0"), ("Pick Store", "0/100"), ("Pickaxes", "c_btn_sel"),
-			("Gear", "Armor"), ("Chests", "Small Chest"), ("Runic", "$0.99"), ("Social", "Achievements"), ("Settings", "Game Audio:"),
+			("Gear", "Helmet"), ("Chests", "Small Chest"), ("Runic", "$0.99"), ("Social", "Achievements"), ("Settings", "Game Audio:"),
 			("Stats", "Lifetime Picks:"), ("About", "icon_fb"), ("FAQ", "Frequently Asked Questions"),
 		};
 		// The first base button, where the tutorial points and popped blocks fly, is the blocks inventory.
